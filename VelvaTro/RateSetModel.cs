@@ -1,0 +1,7 @@
+namespace VelvaTro
+{
+    public class RateSetModel
+    {
+        public string Customer_pk { get; set; }
+    }
+}
