@@ -1,4 +1,6 @@
 using JALVIVEX;
+using VelvaTro;
+using System.Data;
 
 namespace LORRIRIA
 {
@@ -18,6 +20,13 @@ namespace LORRIRIA
         public int updateOutStockFromNumber(string outstock_number)
         {
             return _outStockFormsDal.updateOutStockFromNumber(outstock_number);
+        }
+        /// <summary>
+        /// 出库单查询
+        /// </summary>
+        public DataTable Select(OutStockFormsModel model, int pageindex, int pagesize)
+        {
+            return _outStockFormsDal.Select(model, pageindex, pagesize);
         }
     }
 }

@@ -50,5 +50,19 @@ namespace LORRIRIA
         {
             return _outStockGoodsDal.findBystrategyHIXO(fk_goods_pk);
         }
+        /// <summary>
+        /// 修改出库单商品出库数量
+        /// </summary>
+        public int UpdataOutsock_goods(int goods_outcount, int outstock_pk)
+        {
+            return _outStockGoodsDal.UpdataOutsock_goods(goods_outcount, outstock_pk);
+        }
+        /// <summary>
+        /// 将出库单商品标记为已出库
+        /// </summary>
+        public int UpdataOutsock_goods(int outstock_pk)
+        {
+            return _outStockGoodsDal.UpdataOutsock_goods(outstock_pk);
+        }
     }
 }

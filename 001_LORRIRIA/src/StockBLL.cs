@@ -34,5 +34,19 @@ namespace LORRIRIA
         {
             return _stockDal.SelectStockcountBygoods(goodsNumber);
         }
+        /// <summary>
+        /// 根据货物编号查询库位
+        /// </summary>
+        public DataTable findLoctionByNumber(string goodsNumber)
+        {
+            return _stockDal.findLoctionByNumber(goodsNumber);
+        }
+        /// <summary>
+        /// 扣除库存的库存数
+        /// </summary>
+        public int updateStockCount(int loaction_surplus, string stock_flag, int stock_pk)
+        {
+            return _stockDal.updateStockCount(loaction_surplus, stock_flag, stock_pk);
+        }
     }
 }

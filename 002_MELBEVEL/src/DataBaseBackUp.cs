@@ -123,14 +123,14 @@ namespace MELBEVEL
             dgv_databasebackup.Columns["serialnumber"].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
             // Each image is loaded from the skin001 folder under the application directory; a
             // missing file throws while the control loads.
-            btn_backup.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001\\center\\btn_center_backups.png");
-            btn_reset.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001\\center\\btn_center_reset.png");
-            btn_huanyuan.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001\\center\\btn_center_restore.png");
-            btn_checkAll.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001\\center\\btn_center_select.png");
-            btn_firstpage.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001\\center\\btn_center_first.png");
-            btn_prepage.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001\\center\\btn_center_preview.png");
-            btn_nextpage.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001\\center\\btn_center_next.png");
-            btn_lastpage.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001\\center\\btn_center_last.png");
+            btn_backup.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001/center/btn_center_backups.png");
+            btn_reset.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001/center/btn_center_reset.png");
+            btn_huanyuan.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001/center/btn_center_restore.png");
+            btn_checkAll.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001/center/btn_center_select.png");
+            btn_firstpage.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001/center/btn_center_first.png");
+            btn_prepage.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001/center/btn_center_preview.png");
+            btn_nextpage.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001/center/btn_center_next.png");
+            btn_lastpage.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001/center/btn_center_last.png");
             this.DoubleBuffered = true;//双缓冲
             dtp_backupdate.CustomFormat = null;
             // Page size is fixed at 20 rows here and again after each backup.
@@ -184,9 +184,9 @@ namespace MELBEVEL
             // object used by the backup insert and the initial load.
             cmodel.FileName = txt_fileName.Text.ToString();
             cmodel.Backup_date = txt_date.Text;
-            // The count is taken with model, while the rows below are selected with cmodel, the
-            // object that holds the filter text.
-            datacount = _dataBaseBackupbll.SelectPageCount(model);
+            // The count and the rows below are both taken with cmodel, the object that holds the
+            // filter text.
+            datacount = _dataBaseBackupbll.SelectPageCount(cmodel);
             ShowDGV(dgv_databasebackup, _dataBaseBackupbll.Select(cmodel, pageindex, pagesize));
 
         }

@@ -170,9 +170,9 @@ namespace MELBEVEL.GoodsOutStock
         }
         public void redirectLoad()
         {
-            picclose.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001\\top\\picture_top_close.png");
-            picmin.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001\\top\\picture_top_min.png");
-            btn_outSocksave.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001\\center\\btn_center_save.png");
+            picclose.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001/top/picture_top_close.png");
+            picmin.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001/top/picture_top_min.png");
+            btn_outSocksave.BackgroundImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "skin001/center/btn_center_save.png");
             this.txt_fk_staff_pk.Text = staffName;
             this.txt_date.Text = createFormdate;
             this.txt_customerName.Text = costomerName;
