@@ -7,7 +7,7 @@ using MELBEVEL.GoodsOutStock;
 
 namespace MELBEVEL
 {
-    static class Program
+    public static class Program
     {
         /// <summary>
         /// 程序入口：无参数时打开数据库备份；参数为出库单号时打开该出库单的出库界面

@@ -497,6 +497,7 @@ namespace WexInstaller.Plugins
                             foundValue = true;
                         }
                         break;
+                    case "autostart":
                     case "autostartservice":
                         if (bool.TryParse(val, out checkedValue))
                         {
@@ -601,9 +602,7 @@ namespace WexInstaller.Plugins
             get
             {
                 string location = Owner.GetInstalledProductRegistryKey("Location");
-                // Location is assumed to end with a path separator, since "bin" is appended
-                // directly.
-                string binaryPath = String.Format("{0}bin\\mysqld.exe", location);
+                string binaryPath = Path.Combine(location, "bin", "mysqld.exe");
 
                 return IsProcessRunning(binaryPath);
             }
