@@ -100,5 +100,21 @@ namespace MELBEVEL.Tests
                 Assert.True(grid.Rows.Count > 1);
             }
         }
+
+        [Fact]
+        public void PageCountRoundsUpOnlyPastAFullPage()
+        {
+            string tag = Ui.Tag();
+            for (int i = 0; i < 20; i++)
+            {
+                new DataBaseBackupBLL().Insert(new DataBaseBackupModel { FileName = tag + i, FilePath = "/tmp/x", Backup_date = "2030-01-01" });
+            }
+            using (Form form = Open())
+            {
+                Ui.Get<TextBox>(form.Controls[0], "txt_fileName").Text = tag;
+                Ui.Click(form.Controls[0], "btn_checkAll");
+                Assert.Equal("1 /1", Ui.Get<Label>(form.Controls[0], "tab_page").Text);
+            }
+        }
     }
 }

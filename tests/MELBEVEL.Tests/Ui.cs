@@ -100,7 +100,8 @@ namespace MELBEVEL.Tests
 
         public static void Click(object owner, string button)
         {
-            Get<Button>(owner, button).PerformClick();
+            // OnClick, as the button's click reaches it; PerformClick skips a hidden button.
+            typeof(Button).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Get<Button>(owner, button), new object[] { EventArgs.Empty });
         }
 
         public static DataTable Query(string sql, params object[] values)

@@ -23,10 +23,10 @@ namespace MELBEVEL.GoodsOutStock
         OutGoodsLogBLL _outGoodsLogBll = new OutGoodsLogBLL();
         OutStockGoodsBLL _osgbll = new OutStockGoodsBLL();
         OutstrategyBLL _outstrategyBll = new OutstrategyBLL();
-        public DataGridView dgv_stock = new DataGridView();
-        public TextBox txt_count = new TextBox();
-        public Label lbl_info = new Label();
-        public Button btn_ok = new Button();
+        private DataGridView dgv_stock = new DataGridView();
+        private TextBox txt_count = new TextBox();
+        private Label lbl_info = new Label();
+        private Button btn_ok = new Button();
 
         public StockCarriageWindow()
         {

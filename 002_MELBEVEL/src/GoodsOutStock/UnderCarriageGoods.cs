@@ -414,7 +414,7 @@ namespace MELBEVEL.GoodsOutStock
                     return;
                 }
                 int rowIndex = dgv_outStockGood.CurrentCell.RowIndex;
-                dgv_outStockGood.Rows.RemoveAt(rowIndex);
+                ((DataRowView)dgv_outStockGood.Rows[rowIndex].DataBoundItem).Row.Delete();
                 DataTable dtbupdate = (DataTable)dgv_outStockGood.DataSource;//获取DataGridView的数据源
 
                 dtbupdate.TableName = "tab_movestock_goods";
