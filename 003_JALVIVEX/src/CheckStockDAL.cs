@@ -263,9 +263,9 @@ namespace JALVIVEX
                 MySqlCommand Sqlcmd = new MySqlCommand();
                 Sqlcmd.Connection = dbc.GetConn();//连接数据库
                 Sqlcmd.CommandText = sb.ToString();
-                // "→%X%" matches rows whose part after the arrow contains X, i.e. stock moved into
+                // "%→X%" matches rows whose part after the arrow contains X, i.e. stock moved into
                 // area X, mirroring the outbound-transfer pattern.
-                Sqlcmd.Parameters.AddWithValue("@location", "→%" + model.GoodsLoaction + "%");
+                Sqlcmd.Parameters.AddWithValue("@location", "%→" + model.GoodsLoaction + "%");
                 Sqlcmd.Parameters.AddWithValue("@goodsNumber", model.GoodsNumber);
                 Sqlcmd.Parameters.AddWithValue("@checkdate", model.Checkdate);
                 object OutAmount = Sqlcmd.ExecuteScalar();//执行

@@ -70,13 +70,13 @@ namespace JALVIVEX
             MySqlTransaction myTrans = null;
             var sb = new StringBuilder();
             sb.Append("INSERT INTO tab_movestock_goods ");
-            sb.Append("(fk_movestock_pk,fk_goodsnub,movestock_goods_count,fk_srclocation_pk,fk_tarlocation_pk,movestock_goods_flag) ");
+            sb.Append("(fk_movestock_pk,fk_goodsnub,fk_goods_pk,movestock_goods_count,fk_srclocation_pk,fk_tarlocation_pk,movestock_goods_flag) ");
             sb.Append(" VALUES ");
-            sb.Append("(@fk_movestock_pk,@fk_goodsnub,@movestock_goods_count,@fk_srclocation_pk,@fk_tarlocation_pk,@movestock_goods_flag)");
+            sb.Append("(@fk_movestock_pk,@fk_goodsnub,@fk_goodsnub,@movestock_goods_count,@fk_srclocation_pk,@fk_tarlocation_pk,@movestock_goods_flag)");
             var myCommand = new MySqlCommand();
             myCommand.CommandText = sb.ToString();
             myCommand.Parameters.AddWithValue("@fk_movestock_pk", ParamValue(model.Fk_movestock_pk));
-            // The model's Fk_goods_pk is stored in column fk_goodsnub.
+            // The model's Fk_goods_pk is stored in columns fk_goodsnub and fk_goods_pk.
             myCommand.Parameters.AddWithValue("@fk_goodsnub", ParamValue(model.Fk_goods_pk));
             myCommand.Parameters.AddWithValue("@movestock_goods_count", ParamValue(model.Movestock_goods_nub));
             myCommand.Parameters.AddWithValue("@fk_srclocation_pk", ParamValue(model.Oldstock));

@@ -51,6 +51,12 @@ namespace MELBEVEL.Tests
                 {
                     if (!f.Visible || !f.Modal || seen.Contains(f)) continue;
                     seen.Add(f);
+                    if (queue.Count == 0)
+                    {
+                        messages.Add("unanswered: " + f.Text);
+                        f.Close();
+                        continue;
+                    }
                     object answer = queue.Dequeue();
                     if (f.GetType().Name == "MessageBoxForm")
                     {
@@ -81,6 +87,7 @@ namespace MELBEVEL.Tests
                 timer.Dispose();
             }
             Assert.Empty(queue);
+            Assert.DoesNotContain(messages, m => m.StartsWith("unanswered: "));
             return messages;
         }
 
