@@ -54,7 +54,7 @@ namespace WexInstaller.Example
                 }
                 Console.WriteLine("Settings file: {0}", controller.Template.ConfigurationFile);
                 Console.WriteLine(controller.IsRunning ? "The server answers on 127.0.0.1:{0}: {1}" : "The server is not running.", controller.Port, Query(controller.Port, "SELECT VERSION()"));
-                return controller.CurrentState == ConfigState.ConfigurationComplete || controller.IsRunning ? 0 : 1;
+                return args.Contains("remove") != (controller.CurrentState == ConfigState.ConfigurationComplete || controller.IsRunning) ? 0 : 1;
             }
             finally
             {

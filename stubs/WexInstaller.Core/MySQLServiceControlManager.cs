@@ -18,11 +18,7 @@ namespace WexInstaller.Core
     {
         private class Service
         {
-            public string DisplayName;
             public string BinaryPath;
-            public string Account;
-            public string Password;
-            public bool AutoStart;
             public Process Process;
         }
 
@@ -40,7 +36,7 @@ namespace WexInstaller.Core
         {
             lock (services)
             {
-                services[name] = new Service { DisplayName = displayName, BinaryPath = binaryPath, Account = account, Password = password, AutoStart = autoStart };
+                services[name] = new Service { BinaryPath = binaryPath };
             }
         }
 
@@ -48,9 +44,6 @@ namespace WexInstaller.Core
         {
             Service s = Get(name);
             s.BinaryPath = binaryPath;
-            s.Account = account;
-            s.Password = password;
-            s.AutoStart = autoStart;
         }
 
         public string BinaryPath(string name)

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace WexInstaller.Core
 {
-    public enum ProductState { Unknown, Install, Installed, UpgradeConfigure, Uninstall }
+    public enum ProductState { Installed, UpgradeConfigure, Uninstall }
 
     public enum ServerInstallationType { Developer, Server, Dedicated }
 

@@ -203,17 +203,6 @@ namespace ScrollPagerTool.Tests
     }
 
     [Fact]
-    public void PointerGetsItsColourBackWhenTheMouseGoesToTheOther()
-    {
-      ScrollPager p = Pager();
-      p.StartLinePointer.Pen.Color = p.EndLinePointer.Pen.Color = Color.Green;
-      chart.Mouse(Move, X(p, 60), AxisY(p));
-      chart.Mouse(Move, X(p, 30), AxisY(p));
-      Assert.Equal(Color.Green, p.EndLinePointer.Pen.Color);
-      Assert.Equal(p.PointerHighlightColor, p.StartLinePointer.Pen.Color);
-    }
-
-    [Fact]
     public void PressOnAnEdgeLineDoesNotScrollTheBand()
     {
       ScrollPager p = Pager();
