@@ -7,18 +7,13 @@ namespace WexInstaller.Plugins
     /// <summary>
     /// New configuration page: root password and the new server users.
     /// </summary>
-    public class ServerConfigUserPanel : InstallerPanel
+    public class ServerConfigUserPanel : ServerConfigPanel
     {
-        private ServerConfigurationController controller;
-        private Label pageNumberLabel;
-
         public ServerConfigUserPanel(ServerConfigurationController controller)
+            : base(controller, "Accounts and Roles")
         {
-            this.controller = controller;
-            FlowLayoutPanel flow = PanelControls.Create(this, "Accounts and Roles", out pageNumberLabel);
-
-            PanelControls.AddText(flow, "Root password", controller.RootPassword, v => controller.RootPassword = v, true);
-            PanelControls.AddText(flow, "Current root password (existing data only)", controller.ExistingRootPassword, v => controller.ExistingRootPassword = v, true);
+            AddText("Root password", controller.RootPassword, v => controller.RootPassword = v, true);
+            AddText("Current root password (existing data only)", controller.ExistingRootPassword, v => controller.ExistingRootPassword = v, true);
 
             ListBox users = new ListBox { Width = 300 };
             foreach (ServerUser u in controller.NewServerUsers)
@@ -37,9 +32,9 @@ namespace WexInstaller.Plugins
                 }
             }
             flow.Controls.Add(role);
-            TextBox name = PanelControls.AddText(flow, "User name", "", v => { });
-            TextBox host = PanelControls.AddText(flow, "Host", "localhost", v => { });
-            TextBox password = PanelControls.AddText(flow, "Password", "", v => { }, true);
+            TextBox name = AddText("User name", "", v => { });
+            TextBox host = AddText("Host", "localhost", v => { });
+            TextBox password = AddText("Password", "", v => { }, true);
             Button add = new Button { Text = "Add User", AutoSize = true };
             add.Click += (s, e) =>
             {
@@ -54,16 +49,6 @@ namespace WexInstaller.Plugins
         private static string UserText(ServerUser u)
         {
             return String.Format("{0}@{1} ({2})", u.Username, u.Host, u.UserRole == null ? "" : u.UserRole.ID);
-        }
-
-        protected override void OnVisibleChanged(EventArgs e)
-        {
-            base.OnVisibleChanged(e);
-            if (Visible)
-            {
-                controller.UpdateTabCount();
-                pageNumberLabel.Text = controller.GetPageNumberLabel(this);
-            }
         }
     }
 }
