@@ -187,6 +187,7 @@ namespace MELBEVEL
             // The count and the rows below are both taken with cmodel, the object that holds the
             // filter text.
             datacount = _dataBaseBackupbll.SelectPageCount(cmodel);
+            pageindex = 1;
             ShowDGV(dgv_databasebackup, _dataBaseBackupbll.Select(cmodel, pageindex, pagesize));
 
         }
@@ -249,6 +250,7 @@ namespace MELBEVEL
         private void btn_reset_Click(object sender, EventArgs e)
         {
             pageindex = 1;
+            datacount = 0;
             txt_fileName.Text = "";
            
             cmodel.FileName = "";

@@ -13,11 +13,22 @@ namespace MELBEVEL
         /// 程序入口：无参数时打开数据库备份；参数为出库单号时打开该出库单的出库界面
         /// </summary>
         [STAThread]
-        static void Main(string[] args)
+        static int Main(string[] args)
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(CreateForm(args));
+            Form form;
+            try
+            {
+                form = CreateForm(args);
+            }
+            catch (ArgumentException ex)
+            {
+                MessageBox.Show(ex.Message);
+                return 1;
+            }
+            Application.Run(form);
+            return 0;
         }
 
         public static Form CreateForm(string[] args)

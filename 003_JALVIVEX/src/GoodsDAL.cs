@@ -377,9 +377,7 @@ namespace JALVIVEX
         /// <returns></returns>
         public DataTable selectcustomerbygoodsNum(string goodsNumber,string customerName)
         {
-            // The two tables are joined with no join condition. Any customer with this name pairs
-            // with every goods row that has this number, whichever customer owns it.
-            string str = "select * from tab_goods g,tab_customer c where g.goods_number='" + Escape(goodsNumber) + "' and c.customer_name='" + Escape(customerName) + "'";
+            string str = "select * from tab_goods g,tab_customer c where g.fk_customer_number=c.customer_number and g.goods_number='" + Escape(goodsNumber) + "' and c.customer_name='" + Escape(customerName) + "'";
             return dbc.Table(str.ToString());
         }
         /// <summary>

@@ -114,7 +114,7 @@ namespace JALVIVEX
             sb.Append("WHERE movestock_goods_pk=@movestock_goods_pk");
             var myCommand = new MySqlCommand();
             myCommand.CommandText = sb.ToString();
-            myCommand.Parameters.AddWithValue("@fk_goodsnub", ParamValue(model.Movestock_goods_nub));
+            myCommand.Parameters.AddWithValue("@fk_goodsnub", ParamValue(model.Fk_goods_pk));
             myCommand.Parameters.AddWithValue("@fk_srclocation_pk", ParamValue(model.Oldstock));
             myCommand.Parameters.AddWithValue("@fk_tarlocation_pk", ParamValue(model.Newstock));
             myCommand.Parameters.AddWithValue("@fk_goods_pk", ParamValue(model.Fk_goods_pk));

@@ -779,9 +779,8 @@ namespace JALVIVEX
         public DataTable selectOutStock(string begintime, string endtime, string customer_name)
         {
 
-            // No day is added here, unlike in selectInstockCount, so the same endtime bounds the
-            // two ledgers differently.
-            string endtimeone = String.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(endtime));
+            //将结束时间加大一天
+            string endtimeone = String.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(endtime).AddDays(1));
             try
             {
                 StringBuilder sql = new StringBuilder();

@@ -45,7 +45,7 @@ namespace JALVIVEX
         { string sql = "";
            if (!string.IsNullOrEmpty(location))
             {
-               sql = "select sum(outgoods_count) as outcount,fk_location_pk   from tab_outstockgood_log where outgoods_date<='" + Escape(mydate) + "' and stock_state='出库' and fk_location_pk like '" + Escape(location) + "' group by fk_location_pk";
+               sql = "select sum(outgoods_count) as outcount,fk_location_pk   from tab_outstockgood_log where outgoods_date<='" + Escape(mydate) + "' and stock_state='出库' and fk_location_pk like '%" + Escape(location) + "%' group by fk_location_pk";
 
 
            }//if结束

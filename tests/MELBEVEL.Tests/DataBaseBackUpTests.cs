@@ -83,21 +83,23 @@ namespace MELBEVEL.Tests
                 Assert.Equal("2 /2", page.Text);
                 Ui.Click(screen, "btn_firstpage");
                 Assert.Equal("1 /2", page.Text);
+                Ui.Click(screen, "btn_nextpage");
 
                 Ui.Get<TextBox>(screen, "txt_date").Text = "2031-05-06";
-                Ui.Click(screen, "btn_checkAll");
+                Ui.Drive(() => Ui.Click(screen, "btn_checkAll"));
                 Assert.Equal(tag + "0", ((DataTable)grid.DataSource).Rows[0]["filename"]);
                 Assert.Equal("1 /1", page.Text);
                 Assert.Single(((DataTable)grid.DataSource).Rows);
+
+                Ui.Click(screen, "btn_reset");
+                Assert.Equal("", Ui.Get<TextBox>(screen, "txt_fileName").Text);
+                Assert.True(grid.Rows.Count > 1);
+                Assert.NotEqual("1 /1", page.Text);
 
                 DataTable kept = (DataTable)grid.DataSource;
                 Ui.Get<TextBox>(screen, "txt_fileName").Text = tag + "none";
                 Assert.Equal(new[] { "没有符合条件的数据！" }, Ui.Drive(() => Ui.Click(screen, "btn_checkAll"), "OK"));
                 Assert.Same(kept, grid.DataSource);
-
-                Ui.Click(screen, "btn_reset");
-                Assert.Equal("", Ui.Get<TextBox>(screen, "txt_fileName").Text);
-                Assert.True(grid.Rows.Count > 1);
             }
         }
 

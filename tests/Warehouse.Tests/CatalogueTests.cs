@@ -15,7 +15,7 @@ namespace Warehouse.Tests
         public void GoodsAreAddedSearchedLookedUpExportedAndDeleted()
         {
             string t = Db.Tag(), cus = "N" + t;
-            Db.Exec("INSERT INTO tab_customer(customer_name,customer_number) VALUES(@p0,@p1)", "Cus" + t, cus);
+            Db.Exec("INSERT INTO tab_customer(customer_name,customer_number) VALUES(@p0,@p1),(@p2,@p3)", "Cus" + t, cus, "Other" + t, "O" + t);
             var bll = new GoodsBLL();
             Assert.Equal(1, bll.Insert(new GoodsModel { fk_customer_number = cus, goods_number = t + "G1", goods_name = "bolt" + t, goods_unit = "box", goods_spec = "10", per_unit = "0.5", goods_tray = "0.1", batch_number = "1" }));
             Assert.Equal(1, bll.Insert(new GoodsModel { fk_customer_number = cus, goods_number = t + "G2", goods_name = "nut" + t, goods_unit = "box", goods_spec = "20", per_unit = "0.2", goods_tray = "0.1", batch_number = "1" }));
@@ -35,6 +35,7 @@ namespace Warehouse.Tests
             Assert.Contains(t + "G1", bll.Select());
             Assert.Equal(new[] { "bolt" + t, "washer" + t }, bll.SelectGoodsNameBycName("Cus" + t).OrderBy(n => n));
             Assert.Single(bll.selectcustomerbygoodsNum(t + "G1", "Cus" + t).Rows);
+            Assert.Empty(bll.selectcustomerbygoodsNum(t + "G1", "Other" + t).Rows);
             Assert.Single(bll.selectGoodsByCustomerNumberAndGoodsName(cus, "washer" + t, t + "G2", 0).Rows);
             Assert.Empty(bll.selectGoodsByCustomerNumberAndGoodsName(cus, "washer" + t, t + "G2", int.Parse(pk)).Rows);
             Assert.Equal(2, bll.SelectExcel(filter, 1, 1).Rows.Count);

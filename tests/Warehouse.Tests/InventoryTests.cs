@@ -203,6 +203,8 @@ namespace Warehouse.Tests
             Assert.Equal(6, Db.Int(lines.Select(byGoods, 1, 10).Rows[0]["movestock_goods_count"]));
             Assert.Equal(g, lines.SelectGoods2(num).Rows[0]["fk_goodsnub"]);
             Assert.Single(lines.SelectGoods3(num, 1, 10).Rows);
+            lines.model = new MoveStockGoods { Movestock_goods_pk = lines.Select(byGoods, 1, 10).Rows[0]["movestock_goods_pk"].ToString(), Fk_goods_pk = g, Movestock_goods_nub = "6", Oldstock = src, Newstock = tar };
+            Assert.Equal(1, lines.UpdateGoods());
             lines.model = new MoveStockGoods { Fk_goods_pk = g };
             Assert.Single(lines.SelectGoods(num).Rows);
             Assert.Single(lines.Goodsflag(num, "未移库").Rows);

@@ -56,8 +56,10 @@ namespace Warehouse.Tests
             Assert.Equal(2, dal.selectBygoodnumByoutfromNumber("RK" + t, g).Rows.Count);
             Assert.Equal(4, Db.Int(dal.selectoutGoods(cus, "2025-03-01", "2025-03-31", "bolt" + t).Rows[0]["outgoods_count"]));
             Assert.Equal(new[] { 10, 5 }, Db.Rows(stock.selectInGoods(cus, "2025-03-01", "2025-03-31", "")).Select(r => Db.Int(r["outgoods_count"])));
-            Assert.Equal(15, Db.Int(stock.selectInstockCount("2025-03-01", "2025-03-31", cus).Rows[0]["dayinstockcount"]));
-            Assert.Equal(4, Db.Int(stock.selectOutStock("2025-03-01", "2025-03-31", cus).Rows[0]["dayoutstockcount"]));
+            Log(bll, g, "1", "2025-03-31 10:00:00", "RK" + t, "L1", "入库");
+            Log(bll, g, "1", "2025-03-31 10:00:00", order, "L1", "出库");
+            Assert.Equal(16, Db.Int(stock.selectInstockCount("2025-03-01", "2025-03-31", cus).Rows[0]["dayinstockcount"]));
+            Assert.Equal(5, Db.Int(stock.selectOutStock("2025-03-01", "2025-03-31", cus).Rows[0]["dayoutstockcount"]));
         }
 
         [Fact]
@@ -122,7 +124,7 @@ namespace Warehouse.Tests
             Assert.Equal(8, Db.Int(volume.selectinstock("V" + t, day, "").Rows[0]["incount"]));
             Assert.Equal(l1, volume.selectinstock("", day, l1).Rows[0]["fk_location_pk"]);
             Assert.Contains(Db.Rows(volume.selectinstock("", day, "")), r => r["fk_location_pk"].ToString() == l1);
-            Assert.Equal(3, Db.Int(volume.selectoutstock(l1, day).Rows[0]["outcount"]));
+            Assert.Equal(3, Db.Int(volume.selectoutstock("V" + t, day).Rows[0]["outcount"]));
             Assert.Equal(3, Db.Int(volume.selectoutstockByloaction(l1, day).Rows[0]["outcount"]));
             Assert.Equal(2, Db.Int(volume.selectMoveByloactionIn(l2, day).Rows[0]["outcount"]));
             Assert.Equal(2, Db.Int(volume.selectMoveByloactionOut(l1, day).Rows[0]["outcount"]));
