@@ -50,7 +50,9 @@ namespace WexInstaller.Example
                     product.CurrentState = ProductState.Uninstall;
                     controller = NewController(product, options);
                     controller.PreAction();
-                    Console.WriteLine("Removal: service {0} stopped, firewall rule deleted.", controller.ServiceName);
+                    string rules = root + "firewall.rules";
+                    Console.WriteLine("Removal: service {0} is {1}; firewall rule for port {2} in the rules file: {3}.", controller.ServiceName,
+                        controller.ScManager.GetServiceStatus(controller.ServiceName), controller.Port, File.Exists(rules) && File.ReadLines(rules).Any(l => l.StartsWith(controller.Port + " ")));
                 }
                 Console.WriteLine("Settings file: {0}", controller.Template.ConfigurationFile);
                 Console.WriteLine(controller.IsRunning ? "The server answers on 127.0.0.1:{0}: {1}" : "The server is not running.", controller.Port, Query(controller.Port, "SELECT VERSION()"));

@@ -614,13 +614,19 @@ namespace WexInstaller.Plugins
 
             foreach (Process p in Process.GetProcesses())
             {
-                // MainModule can throw for processes that belong to other users or to 64-bit
-                // processes. The name filter limits that to processes whose names contain
-                // "mysqld".
-                if (p.ProcessName.Contains("mysqld") &&
-                    p.MainModule.FileName.ToLowerInvariant() == lowPath)
+                // ProcessName and MainModule throw for a process that has exited during the scan,
+                // and MainModule for processes of other users or 64-bit processes; such a process
+                // is skipped.
+                try
                 {
-                    return true;
+                    if (p.ProcessName.Contains("mysqld") &&
+                        p.MainModule.FileName.ToLowerInvariant() == lowPath)
+                    {
+                        return true;
+                    }
+                }
+                catch
+                {
                 }
             }
             return false;
@@ -687,10 +693,8 @@ namespace WexInstaller.Plugins
                 _currentStep += 1;
                 step = _currentStep;
             }
-            // Integer division runs before the rounding, so Math.Round has nothing to do. With 16
-            // steps, step 3 gives 300/16 = 18, not 18.75. The Math.Min caps the result at 100 once
-            // more calls are made than _totalSteps allows.
-            double p = Math.Round((double)((step * 100) / (_totalSteps)));
+            // The Math.Min caps the result at 100 once more calls are made than _totalSteps allows.
+            double p = Math.Round((double)(step * 100) / _totalSteps);
             return Math.Min((int)p, 100);
         }
 

@@ -177,7 +177,7 @@ namespace WexInstaller.Plugins.Tests
             Assert.Equal(ConfigState.ConfigurationError, c.CurrentState);
             Assert.Equal(Resources.ServerConfigEventAddNewUsersSuccess, events.Last().Message);
             Assert.Equal(events.Select(e => e.Percent).OrderBy(p => p), events.Select(e => e.Percent));
-            Assert.Equal(15 * 100 / 16, events.Last().Percent);
+            Assert.Equal(94, events.Last().Percent);
         }
 
         [Fact]
