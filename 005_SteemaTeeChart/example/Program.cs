@@ -36,10 +36,8 @@ namespace ScrollPagerExample
       ScrollPager pager = new ScrollPager(chart.Chart);
       // The tool lays the chart out from its size, so it gets its series once the window is laid out.
       form.Load += delegate { pager.Series = line; };
-      edit.Click += delegate
-      {
-        using (ScrollPagerEditor editor = new ScrollPagerEditor(pager)) editor.ShowDialog(form);
-      };
+      // Modeless: under Mono a modal dialog would disable the tool editors that its tabs hold as forms.
+      edit.Click += delegate { new ScrollPagerEditor(pager).Show(form); };
       Application.Run(form);
     }
   }
