@@ -26,7 +26,8 @@ namespace WexInstaller.Example
             string root = Path.Combine(Path.GetTempPath(), "wex-example-" + Process.GetCurrentProcess().Id) + "/";
             // The netsh.exe stand-in lies beside this program and keeps its rules in the layout.
             Environment.SetEnvironmentVariable("PATH", AppDomain.CurrentDomain.BaseDirectory + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
-            Environment.SetEnvironmentVariable("NETSH_RULES", root + "firewall.rules");
+            string rules = root + "firewall.rules";
+            Environment.SetEnvironmentVariable("NETSH_RULES", rules);
             ServerConfigurationController controller = null;
             try
             {
@@ -50,7 +51,6 @@ namespace WexInstaller.Example
                     product.CurrentState = ProductState.Uninstall;
                     controller = NewController(product, options);
                     controller.PreAction();
-                    string rules = root + "firewall.rules";
                     Console.WriteLine("Removal: service {0} is {1}; firewall rule for port {2} in the rules file: {3}.", controller.ServiceName,
                         controller.ScManager.GetServiceStatus(controller.ServiceName), controller.Port, File.Exists(rules) && File.ReadLines(rules).Any(l => l.StartsWith(controller.Port + " ")));
                 }
