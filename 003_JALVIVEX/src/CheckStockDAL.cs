@@ -44,9 +44,8 @@ namespace JALVIVEX
             }
             catch
             {
-                // If GetConn or building the command throws before the transaction exists,
-                // transaction is still null here.
-                transaction.Rollback();
+                transaction?.Rollback();
+                dbc.Close();
             }
             // Returns 0 when the insert fails and was rolled back.
             return Convert.ToInt32(id);//返回受影响的行数
@@ -140,6 +139,7 @@ namespace JALVIVEX
             }
             catch
             {
+                dbc.Close();
                 return 0;
             }
         }
@@ -181,6 +181,7 @@ namespace JALVIVEX
             }
             catch
             {
+                dbc.Close();
                 return 0;
             }
         }
@@ -227,6 +228,7 @@ namespace JALVIVEX
             }
             catch
             {
+                dbc.Close();
                 return 0;
             }
         }
@@ -275,6 +277,7 @@ namespace JALVIVEX
             }
             catch
             {
+                dbc.Close();
                 return 0;
             }
         }

@@ -87,9 +87,8 @@ namespace JALVIVEX
             }
             catch
             {
-                // If GetConn or CreateTransaction throws, tran is still null here, and this line
-                // then throws a NullReferenceException instead of returning 0.
-                tran.Rollback();
+                tran?.Rollback();
+                this.dbc.Close();
             }
             return num;
         }
@@ -283,7 +282,8 @@ namespace JALVIVEX
             }
             catch
             {
-                tran.Rollback();
+                tran?.Rollback();
+                this.dbc.Close();
             }
             return Convert.ToInt32(num);
         }
@@ -312,7 +312,8 @@ namespace JALVIVEX
             }
             catch
             {
-                tran.Rollback();
+                tran?.Rollback();
+                this.dbc.Close();
             }
             return Convert.ToInt32(num);
         }

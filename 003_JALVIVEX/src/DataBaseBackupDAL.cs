@@ -50,7 +50,8 @@ namespace JALVIVEX
             }
             catch
             {
-                ts.Rollback();
+                ts?.Rollback();
+                dbc.Close();
             }
             return Convert.ToInt32(count);
         }

@@ -151,7 +151,8 @@ namespace JALVIVEX
             }
             catch
             {
-                mySqlTransaction.Rollback();
+                mySqlTransaction?.Rollback();
+                dbc.Close();
             }
             return Convert.ToInt32(num);
         }
@@ -181,7 +182,8 @@ namespace JALVIVEX
             }
             catch
             {
-                mySqlTransaction.Rollback();
+                mySqlTransaction?.Rollback();
+                dbc.Close();
             }
             return Convert.ToInt32(num);
         }
@@ -212,7 +214,8 @@ namespace JALVIVEX
             }
             catch
             {
-                mySqlTransaction.Rollback();
+                mySqlTransaction?.Rollback();
+                dbc.Close();
             }
             return Convert.ToInt32(num);
         }

@@ -39,7 +39,8 @@ namespace JALVIVEX
             }
             catch
             {
-                tsn.Rollback();
+                tsn?.Rollback();
+                dbc.Close();
             }
             return Convert.ToInt32(i);
         }
@@ -66,7 +67,8 @@ namespace JALVIVEX
             }
             catch
             {
-                tsn.Rollback();
+                tsn?.Rollback();
+                dbc.Close();
             }
             return Convert.ToInt32(i);
         }
@@ -96,7 +98,8 @@ namespace JALVIVEX
             }
             catch
             {
-                tsn.Rollback();
+                tsn?.Rollback();
+                dbc.Close();
             }
             return Convert.ToInt32(i);
         }

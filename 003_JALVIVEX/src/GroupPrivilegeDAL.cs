@@ -47,8 +47,6 @@ namespace JALVIVEX
                 MySqlCommand SqlCmd = new MySqlCommand();
                 SqlCmd.Connection = dbc.GetConn();
                 // The transaction is begun only after the connection is attached to the command.
-                // If the code fails before this line, the variable is still null when the catch
-                // block runs.
                 mySqlTransaction = dbc.CreateTransaction();
 
                 SqlCmd.CommandText = sqlstr;
@@ -59,7 +57,8 @@ namespace JALVIVEX
             }
             catch
             {
-                mySqlTransaction.Rollback();
+                mySqlTransaction?.Rollback();
+                dbc.Close();
             }
             // The method returns the affected row count: 1 on success, or 0 when the insert failed
             // and was rolled back.
@@ -103,7 +102,7 @@ namespace JALVIVEX
             }
             catch
             {
-                mySqlTransaction.Rollback();
+                mySqlTransaction?.Rollback();
             }
             finally
             {

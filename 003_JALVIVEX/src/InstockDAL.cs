@@ -241,8 +241,8 @@ namespace JALVIVEX
 
 
         /// <summary>
-        /// Marks one order as complete by its order number. Any error is rolled back and not
-        /// reported to the caller.
+        /// Marks one order as complete by its order number. Any error is rolled back and passed on
+        /// to the caller.
         /// </summary>
         public void UpdateState(string instocknum)
         {
@@ -264,9 +264,8 @@ namespace JALVIVEX
             }
             catch
             {
-                // If an exception is thrown before the transaction is created, transaction is
-                // still null at this point.
-                transaction.Rollback();
+                transaction?.Rollback();
+                throw;
             }
             finally
             {
@@ -285,9 +284,9 @@ namespace JALVIVEX
             sqlcommand.Connection = dbc.GetConn();
             sqlcommand.CommandText = sqlstr;
             sqlcommand.Parameters.Add(Param("@instocknum", instocknum));
-            // Throws NullReferenceException when no order has that number, because ExecuteScalar
-            // then returns null. This method leaves the connection open.
-            return sqlcommand.ExecuteScalar().ToString();
+            // An order number with no row gives an empty string. This method leaves the connection
+            // open.
+            return Convert.ToString(sqlcommand.ExecuteScalar());
         }
 
         public string SelectBeizhuByNumber(string instockNumber)
@@ -433,7 +432,7 @@ namespace JALVIVEX
             }
             catch
             {
-                transaction.Rollback();
+                transaction?.Rollback();
             }
             finally
             {

@@ -221,6 +221,7 @@ namespace JALVIVEX
             {
 
             }
+            dbc.Close();
             return data;
         }
         /// <summary>
@@ -329,7 +330,7 @@ namespace JALVIVEX
             }
             catch
             {
-                myTrans.Rollback();
+                myTrans?.Rollback();
             }
             finally
             {
@@ -373,7 +374,18 @@ namespace JALVIVEX
             myTrans = dbc.CreateTransaction();
             // Commit or rollback is decided by the affected-row count. A zero count rolls back and
             // returns false.
-            var result = Convert.ToInt32(myCommand.ExecuteNonQuery());
+            int result;
+            try
+            {
+                result = Convert.ToInt32(myCommand.ExecuteNonQuery());
+            }
+            catch
+            {
+                myTrans.Rollback();
+                myCommand.Dispose();
+                dbc.Close();
+                throw;
+            }
             if (result > 0)
             {
                 myTrans.Commit();
@@ -517,7 +529,7 @@ namespace JALVIVEX
             }
             catch
             {
-                myTrans.Rollback();
+                myTrans?.Rollback();
             }
             finally
             {

@@ -52,7 +52,7 @@ namespace JALVIVEX
             }
             catch
             {
-                mySqlTransaction.Rollback();
+                mySqlTransaction?.Rollback();
             }
             finally
             {
@@ -96,7 +96,7 @@ namespace JALVIVEX
             }
             catch
             {
-                mySqlTransaction.Rollback();
+                mySqlTransaction?.Rollback();
             }
             finally
             {

@@ -62,22 +62,22 @@ namespace JALVIVEX
             MySqlCommand cmd;
             if (!string.IsNullOrEmpty(goodsnumber))
             {
-                sb.Append("AND A.move_goodsnumber='" + Escape(goodsnumber) + "' ");
+                sb.Append("AND A.move_goodsnumber LIKE '%" + Escape(goodsnumber) + "%' ");
 
             }
             if (!string.IsNullOrEmpty(srclocation))
             {
-                sb.Append("AND A.move_srclocation='" + Escape(srclocation) + "' ");
+                sb.Append("AND A.move_srclocation LIKE '%" + Escape(srclocation) + "%' ");
 
             }
             if (!string.IsNullOrEmpty(staff))
             {
-                sb.Append("AND A.move_staff='" + Escape(staff) + "' ");
+                sb.Append("AND A.move_staff LIKE '%" + Escape(staff) + "%' ");
 
             }
             if (!string.IsNullOrEmpty(movedate))
             {
-                sb.Append("AND A.move_date='" + Escape(movedate) + "' ");
+                sb.Append("AND A.move_date LIKE '%" + Escape(movedate) + "%' ");
 
             }
             cmd = new MySqlCommand();
@@ -116,7 +116,7 @@ namespace JALVIVEX
             catch
             {
                 //回滚事务
-                ts.Rollback();
+                ts?.Rollback();
             }
             finally
             {

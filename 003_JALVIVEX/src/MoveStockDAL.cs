@@ -43,7 +43,18 @@ namespace JALVIVEX
             // The transaction is begun after GetConn has opened the connection, because
             // BeginTransaction needs an open connection.
             tran = dc.CreateTransaction();
-            int rowAffected = cmd.ExecuteNonQuery();
+            int rowAffected;
+            try
+            {
+                rowAffected = cmd.ExecuteNonQuery();
+            }
+            catch
+            {
+                tran.Rollback();
+                cmd.Dispose();
+                dc.Close();
+                throw;
+            }
             if (rowAffected > 0)
             {
                 tran.Commit();
@@ -107,7 +118,18 @@ namespace JALVIVEX
             cmd.CommandText = strSql.ToString();
             cmd.Connection = dc.GetConn();
             tran = dc.CreateTransaction();
-            int rowAffected = cmd.ExecuteNonQuery();
+            int rowAffected;
+            try
+            {
+                rowAffected = cmd.ExecuteNonQuery();
+            }
+            catch
+            {
+                tran.Rollback();
+                cmd.Dispose();
+                dc.Close();
+                throw;
+            }
             if (rowAffected > 0)
             {
                 tran.Commit();
@@ -138,7 +160,18 @@ namespace JALVIVEX
             cmd.CommandText = sql.ToString();
             cmd.Connection = dc.GetConn();
             tran = dc.CreateTransaction();
-            int rowAffected = cmd.ExecuteNonQuery();
+            int rowAffected;
+            try
+            {
+                rowAffected = cmd.ExecuteNonQuery();
+            }
+            catch
+            {
+                tran.Rollback();
+                cmd.Dispose();
+                dc.Close();
+                throw;
+            }
             if (rowAffected > 0)
             {
                 tran.Commit();
@@ -267,7 +300,7 @@ namespace JALVIVEX
             }
             catch
             {
-                tran.Rollback();
+                tran?.Rollback();
             }
             finally
             {

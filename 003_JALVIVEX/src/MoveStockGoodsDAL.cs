@@ -84,7 +84,19 @@ namespace JALVIVEX
             myCommand.Parameters.AddWithValue("@movestock_goods_flag", ParamValue(model.Movestock_goods_flag));
             myCommand.Connection = dc.GetConn();
             myTrans = dc.CreateTransaction();
-            if (myCommand.ExecuteNonQuery() > 0)
+            int rows;
+            try
+            {
+                rows = myCommand.ExecuteNonQuery();
+            }
+            catch
+            {
+                myTrans.Rollback();
+                myCommand.Dispose();
+                dc.Close();
+                throw;
+            }
+            if (rows > 0)
             {
                 myTrans.Commit();
                 myCommand.Dispose();
@@ -110,18 +122,31 @@ namespace JALVIVEX
             MySqlTransaction myTrans = null;
             var sb = new StringBuilder();
             sb.Append("UPDATE tab_movestock_goods ");
-            sb.Append("SET fk_goodsnub=@fk_goodsnub,fk_srclocation_pk=@fk_srclocation_pk,fk_tarlocation_pk=@fk_tarlocation_pk,fk_goods_pk=@fk_goods_pk ");
+            sb.Append("SET fk_goodsnub=@fk_goodsnub,movestock_goods_count=@movestock_goods_count,fk_srclocation_pk=@fk_srclocation_pk,fk_tarlocation_pk=@fk_tarlocation_pk,fk_goods_pk=@fk_goods_pk ");
             sb.Append("WHERE movestock_goods_pk=@movestock_goods_pk");
             var myCommand = new MySqlCommand();
             myCommand.CommandText = sb.ToString();
             myCommand.Parameters.AddWithValue("@fk_goodsnub", ParamValue(model.Fk_goods_pk));
+            myCommand.Parameters.AddWithValue("@movestock_goods_count", ParamValue(model.Movestock_goods_nub));
             myCommand.Parameters.AddWithValue("@fk_srclocation_pk", ParamValue(model.Oldstock));
             myCommand.Parameters.AddWithValue("@fk_tarlocation_pk", ParamValue(model.Newstock));
             myCommand.Parameters.AddWithValue("@fk_goods_pk", ParamValue(model.Fk_goods_pk));
             myCommand.Parameters.AddWithValue("@movestock_goods_pk", ParamValue(model.Movestock_goods_pk));
             myCommand.Connection = dc.GetConn();
             myTrans = dc.CreateTransaction();
-            if (myCommand.ExecuteNonQuery() > 0)
+            int rows;
+            try
+            {
+                rows = myCommand.ExecuteNonQuery();
+            }
+            catch
+            {
+                myTrans.Rollback();
+                myCommand.Dispose();
+                dc.Close();
+                throw;
+            }
+            if (rows > 0)
             {
                 myTrans.Commit();
                 myCommand.Dispose();
@@ -312,7 +337,19 @@ namespace JALVIVEX
             myCommand.Connection = dc.GetConn();
             myTrans = dc.CreateTransaction();
             // Returns 1 when rows were deleted and 2 after a rollback when none matched.
-            if (myCommand.ExecuteNonQuery() > 0)
+            int rows;
+            try
+            {
+                rows = myCommand.ExecuteNonQuery();
+            }
+            catch
+            {
+                myTrans.Rollback();
+                myCommand.Dispose();
+                dc.Close();
+                throw;
+            }
+            if (rows > 0)
             {
                 myTrans.Commit();
                 myCommand.Dispose();
@@ -351,7 +388,8 @@ namespace JALVIVEX
             }
             catch
             {
-                myTrans.Rollback();
+                myTrans?.Rollback();
+                throw;
             }
             finally
             {
@@ -474,7 +512,7 @@ namespace JALVIVEX
             }
             catch
             {
-                myTrans.Rollback();
+                myTrans?.Rollback();
             }
             finally
             {

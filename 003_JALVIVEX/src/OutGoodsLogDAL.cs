@@ -45,10 +45,8 @@ namespace JALVIVEX
             }
             catch (Exception exception1)
             {
-                // If the failure comes before trans is assigned, trans is still null here and this
-                // line throws NullReferenceException. The exception is otherwise swallowed, and
-                // the method returns 0.
-                trans.Rollback();
+                // The exception is swallowed, and the method returns 0.
+                trans?.Rollback();
             }
             finally
             {
@@ -310,10 +308,7 @@ namespace JALVIVEX
                 bool flag = !string.IsNullOrEmpty(model.Enddate);
                 if (flag)
                 {
-                    // Here Enddate is compared against stock_date rendered as '%y-%m-%d' (a
-                    // two-digit year, e.g. "24-03-10"). The result therefore depends on Enddate
-                    // being supplied in that same form, because the comparison is between strings.
-                    strSql.Append(" AND date_format(stock_date,'%y-%m-%d')<='" + Esc(model.Enddate) + "'");
+                    strSql.Append(" AND date_format(stock_date,'%Y-%m-%d')<='" + Esc(model.Enddate) + "'");
                 }
                 flag = !string.IsNullOrEmpty(model.Huowumingcheng);
                 if (flag)
@@ -361,7 +356,7 @@ namespace JALVIVEX
                 bool flag = !string.IsNullOrEmpty(model.Enddate);
                 if (flag)
                 {
-                    strSql.Append(" AND date_format(stock_date,'%y-%m-%d')<='" + Esc(model.Enddate) + "'");
+                    strSql.Append(" AND date_format(stock_date,'%Y-%m-%d')<='" + Esc(model.Enddate) + "'");
                 }
                 flag = !string.IsNullOrEmpty(model.Huowumingcheng);
                 if (flag)

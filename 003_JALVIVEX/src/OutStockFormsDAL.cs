@@ -34,9 +34,7 @@ namespace JALVIVEX
                DataConnection.Escape(model.Outstock_remark) + "')";
                cmd = new MySqlCommand();
                cmd.Connection = dbc.GetConn();
-               // The transaction is begun before the command runs. If GetConn throws, tran and cmd
-               // are still null, and the catch and finally blocks then throw
-               // NullReferenceException.
+               // The transaction is begun before the command runs.
                tran = dbc.CreateTransaction();
                cmd.CommandText = sql;
                result = cmd.ExecuteNonQuery();
@@ -44,7 +42,7 @@ namespace JALVIVEX
             }
             catch
             {
-                tran.Rollback();
+                tran?.Rollback();
             }
             finally
             {
@@ -164,7 +162,7 @@ namespace JALVIVEX
             }
             catch
             {
-                tran.Rollback();
+                tran?.Rollback();
             }
             finally
             {
@@ -195,7 +193,7 @@ namespace JALVIVEX
             }
             catch
             {
-                tran.Rollback();
+                tran?.Rollback();
             }
             finally
             {
@@ -215,8 +213,7 @@ namespace JALVIVEX
  
         }
         /// <summary>
-        /// Returns the total instock_sdcount for the goods. SUM yields NULL when there are no rows,
-        /// and Convert.ToInt32 turns that DBNull into an exception rather than 0.
+        /// Returns the total instock_sdcount for the goods, 0 when it has no inbound rows.
         /// </summary>
         public int selectInStockCount(string goodsNumber)
         {
@@ -227,7 +224,7 @@ namespace JALVIVEX
             Object obj = cmd.ExecuteScalar();
             cmd.Dispose();
             dbc.Close();
-            return Convert.ToInt32(obj);
+            return obj == DBNull.Value ? 0 : Convert.ToInt32(obj);
         }
         public DataTable findLocationByNumber(string fk_goods_pk)
         {
@@ -290,7 +287,7 @@ namespace JALVIVEX
             }
             catch
             {
-                tran.Rollback();
+                tran?.Rollback();
             }
             finally
             {

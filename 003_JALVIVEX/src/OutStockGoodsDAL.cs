@@ -187,7 +187,7 @@ namespace JALVIVEX
             }
             catch
             {
-                transaction.Rollback();
+                transaction?.Rollback();
             }
             finally
             {
@@ -239,7 +239,7 @@ namespace JALVIVEX
             }
             catch
             {
-                transaction.Rollback();
+                transaction?.Rollback();
             }
             finally
             {
@@ -325,7 +325,7 @@ namespace JALVIVEX
             }
             catch
             {
-                transaction.Rollback();
+                transaction?.Rollback();
             }
             finally
             {
@@ -361,7 +361,7 @@ namespace JALVIVEX
             }
             catch
             { 
-            	 transaction.Rollback();
+            	 transaction?.Rollback();
             }
             finally
             {

@@ -33,7 +33,7 @@ namespace JALVIVEX
             }
             catch
             {
-                ts.Rollback();
+                ts?.Rollback();
             }
             cmd.Dispose();                                      //释放
             dbc.Close();         //关闭数据库
@@ -58,7 +58,7 @@ namespace JALVIVEX
           }
           catch
           {
-              ts.Rollback();
+              ts?.Rollback();
           }
           finally
           {
@@ -87,7 +87,7 @@ namespace JALVIVEX
           }
           catch
           {
-              ts.Rollback();
+              ts?.Rollback();
           }
           finally
           {
@@ -126,7 +126,7 @@ namespace JALVIVEX
           }
           catch
           {
-              ts.Rollback();
+              ts?.Rollback();
           }
           finally
           {

@@ -43,8 +43,6 @@ namespace JALVIVEX
             strSql.Append("SELECT *,(@rowNO := @rowNo+1) AS serialnumber FROM tab_ratesset,(select @rowNO :=0) b WHERE 1=1 ");
             if (!string.IsNullOrEmpty(model.Customer_pk))//判断对象不为空
             {
-                // This is a LIKE match, but GetDatacount matches exactly. The count can therefore
-                // differ from the rows this query returns.
                 strSql.Append("AND customer_pk like '%" + DataConnection.Escape(model.Customer_pk) + "%'"); //客户编号模糊查询
             }
             strSql.Append(" order by customer_pk");
@@ -63,7 +61,7 @@ namespace JALVIVEX
             strSql.Append("SELECT count(*) FROM tab_ratesset WHERE 1=1 ");
             if (!string.IsNullOrEmpty(model.Customer_pk))//判断对象不为空
             {
-                strSql.Append("AND customer_pk ='" + DataConnection.Escape(model.Customer_pk) + "'");//根据客户编号精确查询
+                strSql.Append("AND customer_pk like '%" + DataConnection.Escape(model.Customer_pk) + "%'");//客户编号模糊查询
             }
             MySqlCommand cmd = new MySqlCommand();//创建命令对象
             cmd.Connection = dbc.GetConn();//传进命令对象

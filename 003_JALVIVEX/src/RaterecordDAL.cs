@@ -78,10 +78,8 @@ namespace JALVIVEX
            }
            catch
            {
-               transaction.Rollback();
+               transaction?.Rollback();
            }
-           // These calls sit outside a finally block. If the transaction was never created, the
-           // Rollback call in the catch throws first, and these lines are skipped.
            sqlcommand.Dispose();
            dbc.Close();
            return Convert.ToInt32(result);
@@ -213,7 +211,7 @@ namespace JALVIVEX
            }
            catch
            {
-               transaction.Rollback();
+               transaction?.Rollback();
            }
            sqlcommand.Dispose();
            dbc.Close();

@@ -94,6 +94,10 @@ namespace JALVIVEX
             {
                 sb.Append("AND staff_number LIKE '%" + Escape(model.staff_number) + "%' ");
             }
+            if (!string.IsNullOrEmpty(model.staff_name))
+            {
+                sb.Append("AND staff_name LIKE '%" + Escape(model.staff_name) + "%' ");
+            }
             if (!string.IsNullOrEmpty(model.fk_group_pk))
             {
                 sb.Append("AND fk_group_pk LIKE '%" + Escape(model.fk_group_pk) + "%' ");
@@ -167,7 +171,7 @@ namespace JALVIVEX
             catch
             {
                 //回滚事务
-                ts.Rollback();
+                ts?.Rollback();
             }
             cmd.Dispose();
             dbc.Close();
@@ -190,7 +194,19 @@ namespace JALVIVEX
             cmd.Connection = dbc.GetConn();
             ts = dbc.CreateTransaction();
             cmd.CommandText = sql;
-            if (cmd.ExecuteNonQuery() > 0)
+            int rows;
+            try
+            {
+                rows = cmd.ExecuteNonQuery();
+            }
+            catch
+            {
+                ts.Rollback();
+                cmd.Dispose();
+                dbc.Close();
+                throw;
+            }
+            if (rows > 0)
             {
                 ts.Commit();
                 cmd.Dispose();

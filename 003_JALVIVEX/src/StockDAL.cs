@@ -122,7 +122,7 @@ namespace JALVIVEX
             }
             catch
             {
-                tr.Rollback();
+                tr?.Rollback();
             }
             command.Dispose();
             dbc.Close();
@@ -157,7 +157,7 @@ namespace JALVIVEX
             }
             catch
             {
-                tr.Rollback();
+                tr?.Rollback();
             }
             command.Dispose();
             dbc.Close();
@@ -203,7 +203,7 @@ namespace JALVIVEX
             }
             catch
             {
-                tr.Rollback();
+                tr?.Rollback();
             }
             command.Dispose();
             dbc.Close();
@@ -378,7 +378,7 @@ namespace JALVIVEX
             }
             catch
             {
-                tr.Rollback();
+                tr?.Rollback();
             }
             cmd.Dispose();
             dbc.Close();
@@ -430,7 +430,7 @@ namespace JALVIVEX
             }
             catch
             {
-                tr.Rollback();
+                tr?.Rollback();
             }
             command.Dispose();
             dbc.Close();
@@ -698,7 +698,7 @@ namespace JALVIVEX
             }
             catch
             {
-                tr.Rollback();
+                tr?.Rollback();
             }
             cmd.Dispose();
             dbc.Close();
@@ -719,10 +719,9 @@ namespace JALVIVEX
             cmd.CommandText = sql;
             object o = cmd.ExecuteScalar();
             dbc.Close();
-            // There is no catch here. When no row matches, SUM returns DBNull and Convert.ToInt32
-            // throws InvalidCastException to the caller. Unlike SelectStockcountBygoods, this sum
-            // counts rows of every status.
-            return Convert.ToInt32(o);
+            // No matching row gives DBNull, which counts as 0. Unlike SelectStockcountBygoods,
+            // this sum counts rows of every status.
+            return o == DBNull.Value ? 0 : Convert.ToInt32(o);
         }
 
         /// <summary>
@@ -742,8 +741,7 @@ namespace JALVIVEX
                 sql.Append("select g.goods_spec,g.per_unit,g.goods_tray,g.batch_number,g.goods_unit,sum(outgoods_count) as dayinstockcount  from tab_outstockgood_log olog left join tab_goods g on olog.outgoods_name=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where 1=1");
                 if (!string.IsNullOrEmpty(begintime))
                 {
-                    // This condition depends on begintime being non-empty, but only the shifted
-                    // end date is compared. begintime itself never enters the SQL.
+                    sql.Append(" AND outgoods_date>='" + String.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(begintime)) + "'");
                     sql.Append(" AND outgoods_date<='" + endtimeone + "'");
                 }
                 if (!string.IsNullOrEmpty(customer_name))
@@ -787,6 +785,7 @@ namespace JALVIVEX
                 sql.Append("select g.goods_spec,g.per_unit,g.goods_tray,g.batch_number,g.goods_unit,sum(outgoods_count) as dayoutstockcount from tab_outstockgood_log olog left join tab_goods g on olog.outgoods_name=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where 1=1");
                 if (!string.IsNullOrEmpty(begintime))
                 {
+                    sql.Append(" AND outgoods_date>='" + String.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(begintime)) + "'");
                     sql.Append(" AND outgoods_date<='" + endtimeone + "'");
                 }
                 if (!string.IsNullOrEmpty(customer_name))
@@ -854,7 +853,7 @@ namespace JALVIVEX
             }
             catch
             {
-                tr.Rollback();
+                tr?.Rollback();
             }
             cmd.Dispose();
             dbc.Close();
@@ -890,7 +889,7 @@ namespace JALVIVEX
             }
             catch
             {
-                tr.Rollback();
+                tr?.Rollback();
             }
 
             dbc.Close();
@@ -925,7 +924,7 @@ namespace JALVIVEX
             }
             catch
             {
-                tr.Rollback();
+                tr?.Rollback();
             }
             cmd.Dispose();
             dbc.Close();

@@ -57,8 +57,8 @@ namespace JALVIVEX
         }
 
         /// <summary>
-        /// Returns 1 when a row is inserted and 2 otherwise. An exception leaves the transaction
-        /// open and propagates.
+        /// Returns 1 when a row is inserted and 2 otherwise. An exception rolls the transaction
+        /// back and propagates.
         /// </summary>
         public int AddStorage()
         {
@@ -78,7 +78,19 @@ namespace JALVIVEX
             command.Parameters.AddWithValue("@storage_usablearea", this.model.Storagemodel_Usableaera);
             command.Parameters.AddWithValue("@storage_type", this.model.Storagemodel_Type ?? "");
             tran = this.dc.CreateTransaction();
-            if (command.ExecuteNonQuery() > 0)
+            int rows;
+            try
+            {
+                rows = command.ExecuteNonQuery();
+            }
+            catch
+            {
+                tran.Rollback();
+                command.Dispose();
+                this.dc.Close();
+                throw;
+            }
+            if (rows > 0)
             {
                 tran.Commit();
                 command.Dispose();
@@ -113,7 +125,19 @@ namespace JALVIVEX
             command.Parameters.AddWithValue("@storage_id", this.model.Storagemodel_Id ?? "");
             command.Parameters.AddWithValue("@id", this.model.Id);
             tran = this.dc.CreateTransaction();
-            if (command.ExecuteNonQuery() > 0)
+            int rows;
+            try
+            {
+                rows = command.ExecuteNonQuery();
+            }
+            catch
+            {
+                tran.Rollback();
+                command.Dispose();
+                this.dc.Close();
+                throw;
+            }
+            if (rows > 0)
             {
                 tran.Commit();
                 command.Dispose();
@@ -160,7 +184,19 @@ namespace JALVIVEX
                 Connection = this.dc.GetConn()
             };
             tran = this.dc.CreateTransaction();
-            if (command.ExecuteNonQuery() > 0)
+            int rows;
+            try
+            {
+                rows = command.ExecuteNonQuery();
+            }
+            catch
+            {
+                tran.Rollback();
+                command.Dispose();
+                this.dc.Close();
+                throw;
+            }
+            if (rows > 0)
             {
                 tran.Commit();
                 command.Dispose();
@@ -211,6 +247,7 @@ namespace JALVIVEX
             }
             command.Dispose();
             reader.Close();
+            this.dc.Close();
             return list;
         }
 

@@ -50,7 +50,8 @@ namespace JALVIVEX
             }
             catch
             {
-                mySqlTransaction.Rollback();
+                mySqlTransaction?.Rollback();
+                dbc.Close();
             }
             return Convert.ToInt32(num);
         }
@@ -152,7 +153,8 @@ namespace JALVIVEX
             }
             catch
             {
-                mySqlTransaction.Rollback();
+                mySqlTransaction?.Rollback();
+                dbc.Close();
             }
             return Convert.ToInt32(num);
         }
@@ -187,7 +189,8 @@ namespace JALVIVEX
             }
             catch
             {
-                mySqlTransaction.Rollback();
+                mySqlTransaction?.Rollback();
+                dbc.Close();
             }
             return Convert.ToInt32(num);
         }

@@ -105,6 +105,8 @@ namespace Warehouse.Tests
             staff.model = new StaffModel { staff_number = "S" + t };
             Assert.Equal(1, staff.SelectPage());
             Assert.Single(staff.Select(1, 10).Rows);
+            staff.model = new StaffModel { staff_name = "No" + t };
+            Assert.Empty(staff.Select(1, 10).Rows);
             Assert.Equal(1, staff.Update(new StaffModel { staff_number = "S" + t, staff_password = "pw2" }));
             Assert.Equal("Li" + t, staff.SelectLogin(new StaffModel { staff_number = "S" + t, staff_password = "pw2" }));
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using JALVIVEX;
 using MySql.Data.MySqlClient;
 using Xunit;
@@ -45,6 +46,21 @@ namespace Warehouse.Tests
             long id = cmd.LastInsertedId;
             dc.Close();
             return id;
+        }
+
+        /// <summary>The data layer object's own connection.</summary>
+        public static DataConnection Conn(object dal)
+        {
+            return (DataConnection)dal.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(f => f.FieldType == typeof(DataConnection)).GetValue(dal);
+        }
+
+        /// <summary>Points the data layer object at a port where no server listens.</summary>
+        public static T Unreachable<T>(T dal)
+        {
+            MySqlConnection conn = Conn(dal).conn;
+            conn.ConnectionString = new MySqlConnectionStringBuilder(conn.ConnectionString) { Port = 1 }.ConnectionString;
+            return dal;
         }
 
         public static List<DataRow> Rows(DataTable table)

@@ -27,6 +27,7 @@ namespace Warehouse.Tests
             Assert.Equal(1, bll.Update(new InstockModel { instock_pk = order["instock_pk"].ToString(), instock_number = num, fk_customer_pk = "Cus" + t, fk_staff_pk = "T" + t, instock_date = today, Instock_remark = "r2" }));
             Assert.Equal("r2", bll.Select(new InstockModel { fk_staff_pk = "T" + t }, 1, 10).Rows[0]["instock_bz"]);
             Assert.Equal("Cus" + t, bll.SelectCustomerbyInstocknum(num));
+            Assert.Equal("", bll.SelectCustomerbyInstocknum("No" + t));
             Assert.Contains(Db.Rows(bll.findCustomer()), r => r[0].ToString() == "Cus" + t);
             Assert.Equal(num, bll.findInstockNumberByCustomer("Cus" + t).Rows[0]["instock_number"]);
             Assert.Contains(Db.Rows(bll.SelectInstocknumber()), r => r[0].ToString() == num);
@@ -37,6 +38,7 @@ namespace Warehouse.Tests
             Assert.True(lines.Insert(new InstockgoodsModel { fk_instock_pk = num, fk_goods_pk = g, instock_goods_flag = "待入库", instock_ydcount = "10", instock_sdcount = "10", instock_parent = "1", instock_goods_spec = "s", instock_goods_date = today }));
             var byOrder = new InstockgoodsModel { fk_instock_pk = num };
             Assert.Equal(new[] { 2, 15, 0 }, lines.GetDataCount(byOrder, 0));
+            Assert.Equal(ConnectionState.Closed, Db.Conn(lines).conn.State);
             DataTable page = lines.Select(byOrder, 0, 1, 10);
             Assert.Equal(new[] { g, "H" + t }, Db.Rows(page).Select(r => r["fk_goods_pk"].ToString()));
             Assert.Equal(2, lines.Select(num, 0).Rows.Count);
@@ -70,6 +72,7 @@ namespace Warehouse.Tests
             var bll = new StockBLL();
             Assert.Equal(100, bll.SelectStockcountBygoods(g));
             Assert.Equal(100, dal.selectStocksurplus(g));
+            Assert.Equal(0, dal.selectStocksurplus("No" + t));
             Assert.Equal("25-02", bll.selectMaxByMoth(g).Rows[0]["mymouth"]);
             Assert.Equal(new[] { 50, 20 }, Db.Rows(bll.selectbymothAndGoodsNumber(g, "25-02")).Select(r => Db.Int(r["loaction_surplus"])));
             Assert.Equal(2, dal.FindGooodsnumberBylocation(l2).Rows.Count);
@@ -121,6 +124,7 @@ namespace Warehouse.Tests
             Assert.Equal("keep dry", forms.findoutstockNumberByCustomer("C" + t).Rows[0]["outstock_remark"]);
             Assert.Equal("keep dry", new InstockBLL().SelectBeizhuByNumber(num));
             Assert.True(forms.findBytime("2025-04-01") >= 1);
+            Assert.Equal(0, forms.selectInStockCount("No" + t));
 
             var stock = new StockDAL();
             stock.Insert(new StockModel { Fk_goods_pk = g, Fk_location_pk = "L1", Stock_date = "2025-01-10", Fk_staff_pk = "S", Stock_flag = "已入库", Location_count = "5" });
@@ -180,6 +184,7 @@ namespace Warehouse.Tests
             var moves = new MoveDAL();
             Assert.Equal(1, moves.Insert(g, "6", src, tar, "S" + t, "2025-05-01"));
             Assert.Equal(1, moves.GetDataCount(g, src, "S" + t, "2025-05-01"));
+            Assert.Equal(1, moves.GetDataCount(t, "", "", "2025-05"));
             Assert.Equal(6, Db.Int(moves.Select(g, src, "", "", 1, 10).Rows[0]["move_goodscount"]));
             Assert.Single(moves.FindGooodsnumberBylocation(tar, src).Rows);
 
@@ -203,8 +208,9 @@ namespace Warehouse.Tests
             Assert.Equal(6, Db.Int(lines.Select(byGoods, 1, 10).Rows[0]["movestock_goods_count"]));
             Assert.Equal(g, lines.SelectGoods2(num).Rows[0]["fk_goodsnub"]);
             Assert.Single(lines.SelectGoods3(num, 1, 10).Rows);
-            lines.model = new MoveStockGoods { Movestock_goods_pk = lines.Select(byGoods, 1, 10).Rows[0]["movestock_goods_pk"].ToString(), Fk_goods_pk = g, Movestock_goods_nub = "6", Oldstock = src, Newstock = tar };
+            lines.model = new MoveStockGoods { Movestock_goods_pk = lines.Select(byGoods, 1, 10).Rows[0]["movestock_goods_pk"].ToString(), Fk_goods_pk = g, Movestock_goods_nub = "4", Oldstock = src, Newstock = tar };
             Assert.Equal(1, lines.UpdateGoods());
+            Assert.Equal(4, Db.Int(lines.Select(byGoods, 1, 10).Rows[0]["movestock_goods_count"]));
             lines.model = new MoveStockGoods { Fk_goods_pk = g };
             Assert.Single(lines.SelectGoods(num).Rows);
             Assert.Single(lines.Goodsflag(num, "未移库").Rows);

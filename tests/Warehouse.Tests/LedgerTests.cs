@@ -49,8 +49,8 @@ namespace Warehouse.Tests
             var stock = new StockDAL();
             stock.Insert(new StockModel { Fk_goods_pk = g, Fk_location_pk = "L1", Stock_date = "2025-03-01", Stock_flag = "已入库", Location_count = "10" });
             stock.Insert(new StockModel { Fk_goods_pk = g, Fk_location_pk = "L2", Stock_date = "2025-03-05", Stock_flag = "已出库", Location_count = "6" });
-            Assert.Equal(10, dal.findbeginDatecount(new OutGoodsLogModel { Kehumingcheng = cus, Enddate = "25-12-31" }));
-            Assert.Equal(6, dal.findbegoutDatecount(new OutGoodsLogModel { Kehumingcheng = cus, Enddate = "25-12-31" }));
+            Assert.Equal(10, dal.findbeginDatecount(new OutGoodsLogModel { Kehumingcheng = cus, Enddate = "2025-12-31" }));
+            Assert.Equal(6, dal.findbegoutDatecount(new OutGoodsLogModel { Kehumingcheng = cus, Enddate = "2025-12-31" }));
 
             Assert.Equal(g, dal.selectDataByForm(order, "出库").Rows[0]["outgoods_name"]);
             Assert.Equal(2, dal.selectBygoodnumByoutfromNumber("RK" + t, g).Rows.Count);
@@ -60,6 +60,8 @@ namespace Warehouse.Tests
             Log(bll, g, "1", "2025-03-31 10:00:00", order, "L1", "出库");
             Assert.Equal(16, Db.Int(stock.selectInstockCount("2025-03-01", "2025-03-31", cus).Rows[0]["dayinstockcount"]));
             Assert.Equal(5, Db.Int(stock.selectOutStock("2025-03-01", "2025-03-31", cus).Rows[0]["dayoutstockcount"]));
+            Assert.Equal(6, Db.Int(stock.selectInstockCount("2025-03-02", "2025-03-31", cus).Rows[0]["dayinstockcount"]));
+            Assert.Equal(1, Db.Int(stock.selectOutStock("2025-03-07", "2025-03-31", cus).Rows[0]["dayoutstockcount"]));
         }
 
         [Fact]
@@ -78,6 +80,7 @@ namespace Warehouse.Tests
             }
             Assert.Equal(2, rates.saveOrUpdate(set));
             Assert.Equal(2, rates.GetDatacount(new RateSetModel { Customer_pk = cus }));
+            Assert.Equal(2, rates.GetDatacount(new RateSetModel { Customer_pk = t }));
             DataTable saved = rates.SelectByCoustomer(cus);
             saved.Rows[0]["rate_price"] = "2";
             Assert.Equal(1, rates.saveOrUpdate(saved));

@@ -2,6 +2,7 @@ using System.Data;
 using System.Linq;
 using JALVIVEX;
 using LORRIRIA;
+using MySql.Data.MySqlClient;
 using VelvaTro;
 using Xunit;
 
@@ -82,10 +83,26 @@ namespace Warehouse.Tests
         }
 
         [Fact]
+        public void WritesAnswerTheirFailureWhenTheServerCannotBeReached()
+        {
+            Assert.Equal(0, Db.Unreachable(new CheckStockDAL()).Insert(new CheckStockModel()));
+            var customers = Db.Unreachable(new CustomerDAL());
+            Assert.Equal(0, customers.Insert());
+            Assert.Equal(0, customers.Change());
+            Assert.Equal(0, customers.Delete());
+            Assert.Equal(0, Db.Unreachable(new InstockDAL()).instock(new StockModel(), new OutGoodsLogModel(), new InstockgoodsModel(), "R"));
+            Assert.Throws<MySqlException>(() => Db.Unreachable(new InstockDAL()).UpdateState("R"));
+            Assert.Equal(0, Db.Unreachable(new OutGoodsLogDAL()).Insert(new OutGoodsLogModel()));
+            Assert.Equal(0, Db.Unreachable(new UnRateDAL()).Insert(new UnRateModel()));
+            Assert.Throws<MySqlException>(() => Db.Unreachable(new MoveStockGoodsDAL()).Delete2("M"));
+        }
+
+        [Fact]
         public void AFailedInstockRollsBackTheRowsItAlreadyWrote()
         {
             string t = Db.Tag(), g = "G" + t;
             var lines = new InstockgoodsDAL();
+            Assert.ThrowsAny<MySqlException>(() => lines.Insert(new InstockgoodsModel { fk_instock_pk = "R" + t, fk_goods_pk = g, instock_ydcount = "four" }));
             lines.Insert(new InstockgoodsModel { fk_instock_pk = "R" + t, fk_goods_pk = g, instock_goods_flag = "待入库", instock_ydcount = "4", instock_sdcount = "4", instock_parent = "1" });
             string linePk = lines.Select("R" + t, 1).Rows[0]["instock_goods_pk"].ToString();
             var stock = new StockModel { Fk_goods_pk = g, Fk_location_pk = "L" + t, Stock_date = "2025-02-01", Stock_flag = "已入库", Location_count = "4" };
