@@ -851,20 +851,17 @@ namespace WexInstaller.Plugins
 
         private bool ProcessSecuritySettings()
         {
+            MySqlCommand cmd = new MySqlCommand();
             try
             {
                 base.ReportStatus(ConfigurationEventType.Info,
                     Resources.ServerConfigEventSecuritySettingsInfo,
                     CurrentPercent(0));
 
-                MySqlCommand cmd = new MySqlCommand();
-
                 string connStr = String.Format("server=localhost;user id=root;port={0};database=mysql;", Template.Port);
                 if (!string.IsNullOrEmpty(ExistingRootPassword))
                 {
-                    // The password is added to the connection string without quoting. A password
-                    // containing ';' or '=' would change how the string is parsed.
-                    connStr += String.Format("password={0}", ExistingRootPassword);
+                    connStr = new MySqlConnectionStringBuilder(connStr) { Password = ExistingRootPassword }.ConnectionString;
                 }
                 cmd.Connection = new MySqlConnection(connStr);
                 cmd.Connection.Open();
@@ -892,6 +889,7 @@ namespace WexInstaller.Plugins
             }
             catch (MySqlException e)
             {
+                cmd.Connection.Close();
                 base.ReportError(string.Format(Resources.ServerConfigEventSecuritySettingsError, e.Message));
                 processedSecuritySettings = false;
             }
@@ -1000,14 +998,14 @@ namespace WexInstaller.Plugins
             bool ret = true;
             if (NewServerUsers.Count > 0)
             {
+                MySqlCommand cmd = new MySqlCommand();
                 try
                 {
                     base.ReportStatus(ConfigurationEventType.Info,
                     Resources.ServerConfigEventAddNewUsersInfo,
                     CurrentPercent(0));
 
-                    MySqlCommand cmd = new MySqlCommand();
-                    string connStr = string.Format("server=localhost;user id=root;port={0};database=mysql;password={1}", Template.Port, RootPassword);
+                    string connStr = new MySqlConnectionStringBuilder(string.Format("server=localhost;user id=root;port={0};database=mysql", Template.Port)) { Password = RootPassword }.ConnectionString;
                     cmd.Connection = new MySqlConnection(connStr);
                     cmd.Connection.Open();
                     RolesDefined.ServerVersion = ServerVersion;
@@ -1030,6 +1028,7 @@ namespace WexInstaller.Plugins
                 }
                 catch (MySqlException e)
                 {
+                    cmd.Connection.Close();
                     base.ReportStatus(ConfigurationEventType.Info,
                         string.Format(Resources.ServerConfigEventAddNewUsersError, e.Message), 100);
                     ret = false;

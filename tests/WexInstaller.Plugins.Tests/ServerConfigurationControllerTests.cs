@@ -178,6 +178,15 @@ namespace WexInstaller.Plugins.Tests
             Assert.Equal(Resources.ServerConfigEventAddNewUsersSuccess, events.Last().Message);
             Assert.Equal(events.Select(e => e.Percent).OrderBy(p => p), events.Select(e => e.Percent));
             Assert.Equal(94, events.Last().Percent);
+
+            // Run again with a root password holding ';': both logins pass it to the server whole.
+            Program.Query(port, "ALTER USER root@localhost IDENTIFIED BY 'Root;pw1'");
+            c = Controller(product, "port=" + port, "servicename=WexNew", "DBAdmin;Password;admin;localhost;Secret1!");
+            c.ExistingRootPassword = c.RootPassword = "Root;pw1";
+            events.Clear();
+            Program.Configure(c);
+            Assert.Contains(events, e => e.Message.StartsWith("The root password could not be set: View"));
+            Assert.Contains("GRANT ALL PRIVILEGES ON *.* TO `admin`@`localhost`", Program.Query(port, "SHOW GRANTS", "admin", "Secret1!"));
         }
 
         [Fact]
