@@ -185,6 +185,9 @@ namespace ScrollPagerTool.Tests
         Assert.Equal(100, p.ColorBandTool.Start);
         Assert.NotSame(subEditor, subPage.Controls.OfType<SubChartEditor>().Single());
       }
+      p.DivisionRatio = 12;
+      using (ScrollPagerEditor ed = new ScrollPagerEditor(p))
+        Assert.Equal(12m, Find<NumericUpDown>(ed, "udDivision").Value);
     }
 
     [Fact]

@@ -458,6 +458,9 @@ namespace Steema.TeeChart.Tools
         ColorBandTool.Color = Utils.FromArgb(100, Series.Color);
         ColorBandTool.ResizeEnd = true;
         ColorBandTool.ResizeStart = true;
+        // A second setup (new series or chart) must not attach the handlers twice.
+        ColorBandTool.StartLine.DragLine -= ColorLine_DragLine;
+        ColorBandTool.EndLine.DragLine -= ColorLine_DragLine;
         ColorBandTool.StartLine.DragLine += ColorLine_DragLine;
         ColorBandTool.EndLine.DragLine += ColorLine_DragLine;
         Chart.Axes.Bottom.SetMinMax(ColorBandTool.Start, ColorBandTool.End);
@@ -472,8 +475,10 @@ namespace Steema.TeeChart.Tools
       if (Series != null)
       {
         Series destSeries = Series.Clone() as Series;
-        // The clone is detached from the main chart before it joins the subchart's series.
+        // The clone is detached from the main chart and replaces any earlier clone in the
+        // subchart's series, so it stays the first series that the pointers draw.
         destSeries.Chart = null;
+        SubChartTChart.Series.Clear();
         SubChartTChart.Series.Add(destSeries);
       }
     }

@@ -224,7 +224,8 @@ namespace Steema.TeeChart.Editors.Tools
       AddOtherEditors();
       // This runs after the editors are inserted. Setting Value raises ValueChanged, which writes
       // the ratio back; the setter ignores an unchanged value. The spinner allows 0 to 10 in steps
-      // of 0.5, so a ratio above 10 cannot be shown here.
+      // of 0.5; a larger ratio raises its maximum, so that the ratio can be shown here.
+      udDivision.Maximum=Math.Max(udDivision.Maximum,(decimal)tool.DivisionRatio);
       udDivision.Value=(decimal)tool.DivisionRatio;
     }
 
