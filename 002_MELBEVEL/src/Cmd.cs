@@ -14,7 +14,8 @@ namespace MELBEVEL
         /// </summary>
         /// <param name="workingDirectory">工作目录</param>
         /// <param name="command">命令行</param>
-        public static void StartCmd(string workingDirectory, string command)
+        /// <returns>命令的退出码，0 为成功</returns>
+        public static int StartCmd(string workingDirectory, string command)
         {
             ProcessStartInfo info = new ProcessStartInfo();
             if (Environment.OSVersion.Platform == PlatformID.Win32NT)
@@ -33,6 +34,7 @@ namespace MELBEVEL
             using (Process p = Process.Start(info))
             {
                 p.WaitForExit();
+                return p.ExitCode;
             }
         }
     }

@@ -63,9 +63,12 @@ namespace MELBEVEL
                 String strCmd = bak.ToString();
                 String filePath = @"C:/Program Files/MySQL/MySQL Server 5.6/bin/";
                 // The command runs from the MySQL 5.6 bin folder, so mysqldump must exist there.
-                Cmd.StartCmd(filePath, strCmd);
-                // This message shows once StartCmd returns; nothing here reads the command's exit
-                // status.
+                // A non-zero exit code means the dump failed: that is reported and no record is saved.
+                if (Cmd.StartCmd(filePath, strCmd) != 0)
+                {
+                    MessageBox.Show("数据库备份失败！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 MessageBox.Show("数据库已成功备份到 " + path + " 文件中", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 //保存到数据库
                 model.FileName = sfd.FileName.Substring(filenames.LastIndexOf(@"\") + 1);
@@ -112,8 +115,7 @@ namespace MELBEVEL
                 DialogResult r = MessageBox.Show("您是否真的想覆盖以前的数据库吗？那么以前的数据库数据将丢失！！！", "警告", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
                 if (r == DialogResult.Yes)
                 {
-                    Cmd.StartCmd(arg2, newFolder);
-                    MessageBox.Show("数据库还原成功！");
+                    MessageBox.Show(Cmd.StartCmd(arg2, newFolder) == 0 ? "数据库还原成功！" : "数据库还原失败！");
                 }
             }
         }

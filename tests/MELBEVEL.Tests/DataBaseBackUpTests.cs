@@ -58,6 +58,27 @@ namespace MELBEVEL.Tests
         }
 
         [Fact]
+        public void AFailedDumpOrRestoreIsReportedAndNotRecorded()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Ui.Tag() + ".sql");
+            string search = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", "/nonexistent");
+            try
+            {
+                using (Form form = Open())
+                {
+                    Assert.Equal("数据库备份失败！", Ui.Drive(() => Ui.Click(form.Controls[0], "btn_backup"), path, "OK", "OK")[1]);
+                    Assert.Equal("数据库还原失败！", Ui.Drive(() => Ui.Click(form.Controls[0], "btn_huanyuan"), path, "Yes", "OK")[1]);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", search);
+            }
+            Assert.Empty(Ui.Query("SELECT * FROM tab_databasebackup WHERE filepath=@p0", path).Rows);
+        }
+
+        [Fact]
         public void RecordsAreSearchedPagedAndReset()
         {
             string tag = Ui.Tag();

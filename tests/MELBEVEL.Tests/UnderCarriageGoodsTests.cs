@@ -66,16 +66,16 @@ namespace MELBEVEL.Tests
                 var messages = Ui.Drive(() => grid.Rows[0].Cells["outstock_count"].Value = 1000, "OK");
                 Assert.StartsWith("输入的出库数量大于库存", messages[0]);
                 Assert.Equal(0, Convert.ToInt32(grid.Rows[0].Cells["outstock_count"].Value));
-                grid.Rows[0].Cells["outstock_count"].Value = 5;
+                grid.Rows[0].Cells["outstock_count"].Value = 15;
 
-                string[] strategies = { "人工选择", "先进先出", "后进先出", "按月" };
+                string[] strategies = { "先进先出", "人工选择", "后进先出", "按月" };
                 for (int i = 0; i < 4; i++) grid.Rows[i].Cells["outstock_strategy"].Value = strategies[i];
                 grid.CurrentCell = grid.Rows[1].Cells["goods_name"];
                 Ui.Click(form, "btn_outSocksave");
 
                 var rows = Ui.Query("SELECT * FROM tab_outstrategy WHERE fk_outstock_number=@p0 ORDER BY outstrategy_pk", tag).Rows.Cast<DataRow>()
                     .Select(r => string.Join(" ", Row(r, "outstrategy_name", "fk_storage_pk", "goods_count"))).ToArray();
-                Assert.Equal(new[] { "人工选择  5", "先进先出 L1 10", "先进先出 L2 5", "后进先出 L3 12", "后进先出 L2 3", "按月 L3 5" }, rows);
+                Assert.Equal(new[] { "先进先出 L1 10", "先进先出 L2 5", "人工选择  15", "后进先出 L3 12", "后进先出 L2 3", "按月 L3 5" }, rows);
                 var saved = Ui.Query("SELECT outstock_strategy, outstock_count FROM tab_outstock_goods WHERE fk_outstock_pk=@p0 ORDER BY outsock_goods_pk", tag);
                 Assert.Equal(strategies, saved.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
 

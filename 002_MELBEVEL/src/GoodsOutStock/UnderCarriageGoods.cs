@@ -207,6 +207,9 @@ namespace MELBEVEL.GoodsOutStock
                     //选择人工选择
                     if (dgv_outStockGood.Rows[i].Cells["outstock_strategy"].Value.ToString() == "人工选择")
                     {
+                        // A fresh model, so no stock id, location, surplus or date of an earlier
+                        // line is kept.
+                        stmodel = new OutstrategyModel();
                         stmodel.Fk_outstock_number = outStockNumber;
                         stmodel.Fk_goods_number = dgv_outStockGood.Rows[i].Cells["fk_goods_pk"].Value.ToString();
                         stmodel.Goods_count = dgv_outStockGood.Rows[i].Cells["outstock_count"].Value.ToString();
