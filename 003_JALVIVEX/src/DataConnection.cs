@@ -83,6 +83,23 @@ namespace JALVIVEX
             conn.Close();
         }
         /// <summary>
+        /// 在事务中执行命令；失败时回滚事务、释放命令、关闭连接，再抛出异常
+        /// </summary>
+        public int ExecuteNonQuery(MySqlCommand cmd, MySqlTransaction tran)
+        {
+            try
+            {
+                return cmd.ExecuteNonQuery();
+            }
+            catch
+            {
+                tran.Rollback();
+                cmd.Dispose();
+                Close();
+                throw;
+            }
+        }
+        /// <summary>
         /// 转义SQL字符串中的值
         /// </summary>
         /// <param name="value"></param>

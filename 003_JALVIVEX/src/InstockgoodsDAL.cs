@@ -374,18 +374,7 @@ namespace JALVIVEX
             myTrans = dbc.CreateTransaction();
             // Commit or rollback is decided by the affected-row count. A zero count rolls back and
             // returns false.
-            int result;
-            try
-            {
-                result = Convert.ToInt32(myCommand.ExecuteNonQuery());
-            }
-            catch
-            {
-                myTrans.Rollback();
-                myCommand.Dispose();
-                dbc.Close();
-                throw;
-            }
+            var result = Convert.ToInt32(dbc.ExecuteNonQuery(myCommand, myTrans));
             if (result > 0)
             {
                 myTrans.Commit();

@@ -43,18 +43,7 @@ namespace JALVIVEX
             // The transaction is begun after GetConn has opened the connection, because
             // BeginTransaction needs an open connection.
             tran = dc.CreateTransaction();
-            int rowAffected;
-            try
-            {
-                rowAffected = cmd.ExecuteNonQuery();
-            }
-            catch
-            {
-                tran.Rollback();
-                cmd.Dispose();
-                dc.Close();
-                throw;
-            }
+            int rowAffected = dc.ExecuteNonQuery(cmd, tran);
             if (rowAffected > 0)
             {
                 tran.Commit();
@@ -118,18 +107,7 @@ namespace JALVIVEX
             cmd.CommandText = strSql.ToString();
             cmd.Connection = dc.GetConn();
             tran = dc.CreateTransaction();
-            int rowAffected;
-            try
-            {
-                rowAffected = cmd.ExecuteNonQuery();
-            }
-            catch
-            {
-                tran.Rollback();
-                cmd.Dispose();
-                dc.Close();
-                throw;
-            }
+            int rowAffected = dc.ExecuteNonQuery(cmd, tran);
             if (rowAffected > 0)
             {
                 tran.Commit();
@@ -160,18 +138,7 @@ namespace JALVIVEX
             cmd.CommandText = sql.ToString();
             cmd.Connection = dc.GetConn();
             tran = dc.CreateTransaction();
-            int rowAffected;
-            try
-            {
-                rowAffected = cmd.ExecuteNonQuery();
-            }
-            catch
-            {
-                tran.Rollback();
-                cmd.Dispose();
-                dc.Close();
-                throw;
-            }
+            int rowAffected = dc.ExecuteNonQuery(cmd, tran);
             if (rowAffected > 0)
             {
                 tran.Commit();

@@ -84,19 +84,7 @@ namespace JALVIVEX
             myCommand.Parameters.AddWithValue("@movestock_goods_flag", ParamValue(model.Movestock_goods_flag));
             myCommand.Connection = dc.GetConn();
             myTrans = dc.CreateTransaction();
-            int rows;
-            try
-            {
-                rows = myCommand.ExecuteNonQuery();
-            }
-            catch
-            {
-                myTrans.Rollback();
-                myCommand.Dispose();
-                dc.Close();
-                throw;
-            }
-            if (rows > 0)
+            if (dc.ExecuteNonQuery(myCommand, myTrans) > 0)
             {
                 myTrans.Commit();
                 myCommand.Dispose();
@@ -134,19 +122,7 @@ namespace JALVIVEX
             myCommand.Parameters.AddWithValue("@movestock_goods_pk", ParamValue(model.Movestock_goods_pk));
             myCommand.Connection = dc.GetConn();
             myTrans = dc.CreateTransaction();
-            int rows;
-            try
-            {
-                rows = myCommand.ExecuteNonQuery();
-            }
-            catch
-            {
-                myTrans.Rollback();
-                myCommand.Dispose();
-                dc.Close();
-                throw;
-            }
-            if (rows > 0)
+            if (dc.ExecuteNonQuery(myCommand, myTrans) > 0)
             {
                 myTrans.Commit();
                 myCommand.Dispose();
@@ -337,19 +313,7 @@ namespace JALVIVEX
             myCommand.Connection = dc.GetConn();
             myTrans = dc.CreateTransaction();
             // Returns 1 when rows were deleted and 2 after a rollback when none matched.
-            int rows;
-            try
-            {
-                rows = myCommand.ExecuteNonQuery();
-            }
-            catch
-            {
-                myTrans.Rollback();
-                myCommand.Dispose();
-                dc.Close();
-                throw;
-            }
-            if (rows > 0)
+            if (dc.ExecuteNonQuery(myCommand, myTrans) > 0)
             {
                 myTrans.Commit();
                 myCommand.Dispose();

@@ -194,19 +194,7 @@ namespace JALVIVEX
             cmd.Connection = dbc.GetConn();
             ts = dbc.CreateTransaction();
             cmd.CommandText = sql;
-            int rows;
-            try
-            {
-                rows = cmd.ExecuteNonQuery();
-            }
-            catch
-            {
-                ts.Rollback();
-                cmd.Dispose();
-                dbc.Close();
-                throw;
-            }
-            if (rows > 0)
+            if (dbc.ExecuteNonQuery(cmd, ts) > 0)
             {
                 ts.Commit();
                 cmd.Dispose();

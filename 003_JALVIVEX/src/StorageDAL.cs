@@ -78,19 +78,7 @@ namespace JALVIVEX
             command.Parameters.AddWithValue("@storage_usablearea", this.model.Storagemodel_Usableaera);
             command.Parameters.AddWithValue("@storage_type", this.model.Storagemodel_Type ?? "");
             tran = this.dc.CreateTransaction();
-            int rows;
-            try
-            {
-                rows = command.ExecuteNonQuery();
-            }
-            catch
-            {
-                tran.Rollback();
-                command.Dispose();
-                this.dc.Close();
-                throw;
-            }
-            if (rows > 0)
+            if (this.dc.ExecuteNonQuery(command, tran) > 0)
             {
                 tran.Commit();
                 command.Dispose();
@@ -125,19 +113,7 @@ namespace JALVIVEX
             command.Parameters.AddWithValue("@storage_id", this.model.Storagemodel_Id ?? "");
             command.Parameters.AddWithValue("@id", this.model.Id);
             tran = this.dc.CreateTransaction();
-            int rows;
-            try
-            {
-                rows = command.ExecuteNonQuery();
-            }
-            catch
-            {
-                tran.Rollback();
-                command.Dispose();
-                this.dc.Close();
-                throw;
-            }
-            if (rows > 0)
+            if (this.dc.ExecuteNonQuery(command, tran) > 0)
             {
                 tran.Commit();
                 command.Dispose();
@@ -184,19 +160,7 @@ namespace JALVIVEX
                 Connection = this.dc.GetConn()
             };
             tran = this.dc.CreateTransaction();
-            int rows;
-            try
-            {
-                rows = command.ExecuteNonQuery();
-            }
-            catch
-            {
-                tran.Rollback();
-                command.Dispose();
-                this.dc.Close();
-                throw;
-            }
-            if (rows > 0)
+            if (this.dc.ExecuteNonQuery(command, tran) > 0)
             {
                 tran.Commit();
                 command.Dispose();
