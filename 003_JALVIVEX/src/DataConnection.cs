@@ -66,7 +66,8 @@ namespace JALVIVEX
             }
             catch
             {
-                return null;
+                this.Close();
+                throw;
             }
 
         }

@@ -121,8 +121,8 @@ namespace JALVIVEX
         /// <summary>
         /// Returns three values: [0] is the number of matching lines, [1] is the sum of
         /// instock_sdcount for lines still 待入库, and [2] is the same sum for lines 已入库. The filters
-        /// repeat those of the paged Select so the totals describe the same list. If an exception
-        /// occurs, the entries not yet filled stay 0.
+        /// repeat those of the paged Select so the totals describe the same list. An exception is
+        /// passed on after the connection is closed.
         /// </summary>
         public int[] GetDataCount(InstockgoodsModel model, int parent)
         {
@@ -151,8 +151,6 @@ namespace JALVIVEX
                 myCommand.Parameters.AddWithValue("@fk_goods_pk", ParamValue(model.fk_goods_pk));
                 myCommand.Connection = dbc.GetConn();
                 myCommand.CommandText = sql.ToString();
-                // The count comes first, so a failure in a later query still leaves the count in
-                // data[0].
                 data[0] = Convert.ToInt32(myCommand.ExecuteScalar());
 
                 StringBuilder sql1 = new StringBuilder("SELECT " +
@@ -219,7 +217,8 @@ namespace JALVIVEX
             }
             catch
             {
-
+                dbc.Close();
+                throw;
             }
             dbc.Close();
             return data;

@@ -88,7 +88,7 @@ namespace JALVIVEX
             if (pagesize != 999)
             {
                 // pageindex is one-based. A pageindex of 0 gives a negative offset, which MySQL
-                // rejects, and Table then returns null.
+                // rejects, and Table passes the error on.
                 strSql.Append("LIMIT " + (pageindex - 1) * pagesize + "," + pagesize);
             }
             return dc.Table(strSql.ToString());

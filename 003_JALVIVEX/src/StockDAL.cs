@@ -759,9 +759,8 @@ namespace JALVIVEX
             }
             catch
             {
-                // Any failure returns null rather than an empty table, so callers must check for
-                // null.
-                return null;
+                dbc.Close();
+                throw;
             }
 
         }
@@ -802,8 +801,8 @@ namespace JALVIVEX
             }
             catch
             {
-                // Any failure returns null rather than an empty table.
-                return null;
+                dbc.Close();
+                throw;
             }
 
         }

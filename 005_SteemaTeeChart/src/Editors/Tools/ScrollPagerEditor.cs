@@ -235,11 +235,13 @@ namespace Steema.TeeChart.Editors.Tools
       // if needed.
       if (tool.SubChartTool != null)
       {
+        subChart?.Dispose();
         subChart=new SubChartEditor(tool.SubChartTool);
         EditorUtils.InsertForm(subChart,tpSubChart);
       }
       if (tool.ColorBandTool != null)
       {
+        colorBand?.Dispose();
         colorBand=new ColorBandEditor(tool.ColorBandTool);
         EditorUtils.InsertForm(colorBand,tpColorBandTool);
       }
@@ -276,7 +278,7 @@ namespace Steema.TeeChart.Editors.Tools
     {
       base.CBSeries_SelectedIndexChanged(sender, e);
       // The page editors are built again after the series changes, because the tool sets itself up
-      // again for the new series.
+      // again for the new series; AddOtherEditors disposes the ones they replace.
       AddOtherEditors();
 
     }
