@@ -215,12 +215,10 @@ namespace JALVIVEX
                     data[2] = Convert.ToInt32(obj1);
                 }
             }
-            catch
+            finally
             {
                 dbc.Close();
-                throw;
             }
-            dbc.Close();
             return data;
         }
         /// <summary>
