@@ -70,7 +70,7 @@ namespace WexInstaller.Plugins.Tests
             return page.Controls.Find("pageNumberLabel", true)[0].Text;
         }
 
-        // Job 1: console options and users as the installer's command line hands them over.
+        // Console options and users as the installer's command line hands them over.
         [Fact]
         public void ConsoleOptionsSetValuesAndAddUsers()
         {
@@ -118,7 +118,7 @@ namespace WexInstaller.Plugins.Tests
             Assert.Equal(2, c.NewServerUsers.Count);
         }
 
-        // Job 2: Initialize from the installed product.
+        // Initialize from the installed product.
         [Fact]
         public void InitializeReadsTheInstalledProduct()
         {
@@ -149,7 +149,7 @@ namespace WexInstaller.Plugins.Tests
             Assert.Contains("MySQL Server 5.5", c.DataDir);
         }
 
-        // Job 3: a new configuration, run as the installer runs it.
+        // A new configuration, run as the installer runs it.
         [Fact]
         public void NewConfigurationStartsAConfiguredServer()
         {
@@ -211,7 +211,7 @@ namespace WexInstaller.Plugins.Tests
             Assert.Equal(ServiceControllerStatus.Stopped, scm.GetServiceStatus("WexNoServer"));
         }
 
-        // Job 4: upgrade reconfiguration and the actions around an upgrade and a removal.
+        // Upgrade reconfiguration and the actions around an upgrade and a removal.
         [Fact]
         public void UpgradeReconfiguresTheExistingServiceAndRemovalStopsIt()
         {
@@ -255,7 +255,7 @@ namespace WexInstaller.Plugins.Tests
             Assert.Equal("", File.ReadAllText(root + "firewall.rules"));
         }
 
-        // Job 5: wizard pages, their labels, the optional Logs page and abort.
+        // Wizard pages, their labels, the optional Logs page and abort.
         [Fact]
         public void PagesLabelsTheOptionalLogsPageAndAbort()
         {
