@@ -243,7 +243,7 @@ namespace WexInstaller.Plugins
             {
                 if (Owner.Installed)
                 {
-                    Logger.LogInformation(string.Format("Product configuration controller found {0} installed.", ((ProductElement)Owner).Name));
+                    Logger.LogInformation(string.Format("Product configuration controller found {0} installed.", Owner.Name));
 
                     installLocation = Owner.GetInstalledProductRegistryKey("Location");
                     dataDirectory = Owner.GetInstalledProductRegistryKey("DataLocation");
@@ -1303,7 +1303,7 @@ namespace WexInstaller.Plugins
                         // Showing the Logs page also turns on the slow query log, and hiding it
                         // turns the log off.
                         EnableSlowQueryLog = show;
-                        MakeUIChangeRequest(new ProductConfigurationUIChangeArgs((UserControl)new ServerConfigAdvanceOptionsPanel(this)), show);
+                        MakeUIChangeRequest(new ProductConfigurationUIChangeArgs(new ServerConfigAdvanceOptionsPanel(this)), show);
                         break;
                 default:
                         break;
