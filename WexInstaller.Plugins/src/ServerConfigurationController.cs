@@ -253,8 +253,7 @@ namespace WexInstaller.Plugins
                         // The flag saved in the registry is only trusted before installation.
                         // After installation, foundDataDir keeps whatever this controller already
                         // holds.
-                        string id = Owner.GetInstalledProductRegistryKey("FoundExistingDataDir");
-                        foundDataDir = id == "1";
+                        foundDataDir = Owner.GetInstalledProductRegistryKey("FoundExistingDataDir") == "1";
                     }
 
                     string version = Owner.GetInstalledProductRegistryKey("Version");
@@ -949,7 +948,7 @@ namespace WexInstaller.Plugins
                                 // value runs to the next quote or to the end of the arguments.
                                 if (c == '"')
                                 {
-                                    sIndexValue = (sIndex) + 1;
+                                    sIndexValue = sIndex + 1;
                                 }
                                 int eIndex = arguments.IndexOf("\"", sIndexValue);
                                 if (eIndex == -1)
