@@ -571,7 +571,7 @@ namespace WexInstaller.Plugins
             {
                 // No matching role leaves UserRole null, and the user is still added. A null
                 // RolesDefined, after a failed LoadRoles, throws here.
-                Role r = RolesDefined.Roles.Find(name => { return name.ID.ToLower() == userArray[0].ToLower(); });
+                Role r = RolesDefined.Roles.Find(role => { return role.ID.ToLower() == userArray[0].ToLower(); });
                 ServerAuthType t;
                 if (Enum.TryParse<ServerAuthType>(userArray[1], true, out t))
                 {
@@ -1176,8 +1176,8 @@ namespace WexInstaller.Plugins
             // The "add" suffix for each pass: the legacy firewall syntax names the opening after
             // the service, with quotes stripped so the argument stays well formed. The advfirewall
             // syntax adds an inbound allow instead.
-            string[] arrWin2003Args2 = { String.Format(" name=\"{0}\" mode=ENABLE scope=ALL", (serviceName ?? String.Empty).Replace("\"", String.Empty)), 
-                                         " dir=in action=allow" };
+            string[] arrWin2003AddArgs = { String.Format(" name=\"{0}\" mode=ENABLE scope=ALL", (serviceName ?? String.Empty).Replace("\"", String.Empty)), 
+                                           " dir=in action=allow" };
             // There are at most two passes. Pass 0 uses the legacy "netsh firewall" form, and pass
             // 1 runs only if that returns a nonzero exit code.
             do
@@ -1193,7 +1193,7 @@ namespace WexInstaller.Plugins
 
                 if (action == "add")
                 {
-                    netsh.StartInfo.Arguments += arrWin2003Args2[iPass];
+                    netsh.StartInfo.Arguments += arrWin2003AddArgs[iPass];
                 }
 
                 Logger.LogInformation(String.Format(Resources.ServerConfigEventFirewallSettingNetshCmd, netsh.StartInfo.Arguments));
@@ -1309,14 +1309,14 @@ namespace WexInstaller.Plugins
             };
         }
 
-        public string GetPageNumberLabel(InstallerPanel Panel, OptionalPage? ao = null)
+        public string GetPageNumberLabel(InstallerPanel panel, OptionalPage? optionalPage = null)
         {
             int step = 1;
-            if (!ao.HasValue)
+            if (!optionalPage.HasValue)
             {
                 foreach (UserControl p in Pages)
                 {
-                    if (Panel == p)
+                    if (panel == p)
                     {
                         return string.Format("{0} / {1}", step, TotalVisiblePages);
                     }
@@ -1327,7 +1327,7 @@ namespace WexInstaller.Plugins
             {
                 foreach (OptionalPage o in OptionalPages)
                 {
-                    if (ao == o)
+                    if (optionalPage == o)
                     {
                         // Optional pages are numbered after the fixed pages in the order they were
                         // added. For example, with 3 fixed pages and 2 optional ones, the second
