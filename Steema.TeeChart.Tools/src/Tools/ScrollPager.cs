@@ -474,7 +474,7 @@ namespace Steema.TeeChart.Tools
     {
       if (Series != null)
       {
-        Series destSeries = Series.Clone() as Series;
+        Series destSeries = Series.Clone();
         // The clone is detached from the main chart and replaces any earlier clone in the
         // subchart's series, so it stays the first series that the pointers draw.
         destSeries.Chart = null;
@@ -494,13 +494,13 @@ namespace Steema.TeeChart.Tools
         Chart.Legend.Visible = false;
         SubChartTChart.Aspect.View3D = false;
         
-        SubChartTool.Charts[0].Width = (int)Chart.Parent.GetControl().Width;
+        SubChartTool.Charts[0].Width = Chart.Parent.GetControl().Width;
         // The subchart height is the parent height divided by DivisionRatio, and the subchart sits
         // at the bottom. For example, 600 / 3 gives a height of 200 and a Top of 400.
         SubChartTool.Charts[0].Height =
           Utils.Round(Chart.Parent.GetControl().Height / DivisionRatio);
         SubChartTool.Charts[0].Left = 0;
-        SubChartTool.Charts[0].Top = (int)Chart.Parent.GetControl().Height -
+        SubChartTool.Charts[0].Top = Chart.Parent.GetControl().Height -
           SubChartTool.Charts[0].Height ;
         
         Chart.CustomChartRect = true;
