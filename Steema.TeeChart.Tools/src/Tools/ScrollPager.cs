@@ -413,14 +413,14 @@ namespace Steema.TeeChart.Tools
     /// </summary>
     /// <param name="x">The x value</param>
     /// <param name="y">The y value</param>
-    /// <param name="point">the series point</param>
+    /// <param name="pointer">the series point</param>
     /// <param name="start">if it is the start line or not</param>
-    private void HighLightSeriesPointer(int x, int y, SeriesPointer point,
+    private void HighLightSeriesPointer(int x, int y, SeriesPointer pointer,
         bool start)
     {
-      if (SeriesPointerClick(x, y, point, start))
+      if (SeriesPointerClick(x, y, pointer, start))
       {
-        point.Pen.Color = pointHLColor;
+        pointer.Pen.Color = pointHLColor;
       }
       else
       {
@@ -428,13 +428,13 @@ namespace Steema.TeeChart.Tools
         // restored when the mouse leaves. Both pointers share this one value.
         if (!Steema.TeeChart.Drawing.Utils.ColorIsEmpty(oldColor))
         {
-          point.Pen.Color = oldColor;
+          pointer.Pen.Color = oldColor;
         }
         else
         {
-          if (point.Pen.Color != pointHLColor)
+          if (pointer.Pen.Color != pointHLColor)
           {
-            oldColor = point.Pen.Color;
+            oldColor = pointer.Pen.Color;
           }
         }
       }
@@ -526,19 +526,19 @@ namespace Steema.TeeChart.Tools
     /// </summary>
     /// <param name="x">The x position.</param>
     /// <param name="y">The y position.</param>
-    /// <param name="point">The SeriesPointer object.</param>
+    /// <param name="pointer">The SeriesPointer object.</param>
     /// <param name="start">A value indicating whether it's the the start 
     /// pointer or not.</param>
     /// <returns>True if the SeriesPointer is clicked.</returns>
-    private bool SeriesPointerClick(int x, int y, SeriesPointer point, bool start)
+    private bool SeriesPointerClick(int x, int y, SeriesPointer pointer, bool start)
     {
       int xPos = ColorBandTool.Axis.CalcPosValue(start ? ColorBandTool.Start : ColorBandTool.End);
       int yPos = SubChartTChart.Axes.Bottom.Position;
 
       // The hit test is a box of HorizSize by VertSize pixels around the band edge, placed on the
       // subchart's bottom axis line.
-      return (Math.Abs(xPos - x) < point.HorizSize &&
-      Math.Abs(yPos - y) < point.VertSize);
+      return (Math.Abs(xPos - x) < pointer.HorizSize &&
+      Math.Abs(yPos - y) < pointer.VertSize);
     }
     #endregion
 
