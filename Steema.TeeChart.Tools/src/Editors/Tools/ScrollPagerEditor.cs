@@ -19,8 +19,8 @@ namespace Steema.TeeChart.Editors.Tools
     private System.ComponentModel.IContainer components;
 
     private Steema.TeeChart.Tools.ScrollPager tool;
-    private SubChartEditor subChart;
-    private ColorBandEditor colorBand;
+    private SubChartEditor subChartEditor;
+    private ColorBandEditor colorBandEditor;
 
     protected override void Dispose(bool disposing)
     {
@@ -235,15 +235,15 @@ namespace Steema.TeeChart.Editors.Tools
       // if needed.
       if (tool.SubChartTool != null)
       {
-        subChart?.Dispose();
-        subChart=new SubChartEditor(tool.SubChartTool);
-        EditorUtils.InsertForm(subChart,tpSubChart);
+        subChartEditor?.Dispose();
+        subChartEditor=new SubChartEditor(tool.SubChartTool);
+        EditorUtils.InsertForm(subChartEditor,tpSubChart);
       }
       if (tool.ColorBandTool != null)
       {
-        colorBand?.Dispose();
-        colorBand=new ColorBandEditor(tool.ColorBandTool);
-        EditorUtils.InsertForm(colorBand,tpColorBandTool);
+        colorBandEditor?.Dispose();
+        colorBandEditor=new ColorBandEditor(tool.ColorBandTool);
+        EditorUtils.InsertForm(colorBandEditor,tpColorBandTool);
       }
     }
 
