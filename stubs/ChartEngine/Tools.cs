@@ -176,9 +176,9 @@ namespace Steema.TeeChart.Tools
     private Rectangle BandRect()
     {
       Rectangle r = Chart.ChartRect;
-      int a = Axis.CalcPosValue(start), b = Axis.CalcPosValue(end);
-      return Axis.Horizontal ? Rectangle.FromLTRB(Math.Min(a, b), r.Top, Math.Max(a, b), r.Bottom)
-        : Rectangle.FromLTRB(r.Left, Math.Min(a, b), r.Right, Math.Max(a, b));
+      int startPos = Axis.CalcPosValue(start), endPos = Axis.CalcPosValue(end);
+      return Axis.Horizontal ? Rectangle.FromLTRB(Math.Min(startPos, endPos), r.Top, Math.Max(startPos, endPos), r.Bottom)
+        : Rectangle.FromLTRB(r.Left, Math.Min(startPos, endPos), r.Right, Math.Max(startPos, endPos));
     }
 
     public bool Clicked(int x, int y)
