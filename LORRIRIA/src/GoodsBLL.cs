@@ -36,9 +36,9 @@ namespace LORRIRIA
             return _goodsdal.Select(model, pageindex, pagesize);
         }
 
-        public DataTable SelectGoods(string a)
+        public DataTable SelectGoods(string goodsNumber)
         {
-            return _goodsdal.SelectGoods(a);
+            return _goodsdal.SelectGoods(goodsNumber);
         }
         /// <summary>
         /// 每页传入返回的数据条数
