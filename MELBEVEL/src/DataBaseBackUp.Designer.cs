@@ -245,7 +245,7 @@ namespace MELBEVEL
             this.btn_firstpage.Size = new System.Drawing.Size(82, 24);
             this.btn_firstpage.TabIndex = 57;
             this.btn_firstpage.UseVisualStyleBackColor = false;
-            this.btn_firstpage.Click += new System.EventHandler(this.btn_firstpage_Click_1);
+            this.btn_firstpage.Click += new System.EventHandler(this.btn_firstpage_Click);
             this.btn_firstpage.MouseDown += new System.Windows.Forms.MouseEventHandler(this.btn_firstpage_MouseDown);
             this.btn_firstpage.MouseUp += new System.Windows.Forms.MouseEventHandler(this.btn_firstpage_MouseUp);
             // 
@@ -269,7 +269,7 @@ namespace MELBEVEL
             this.btn_prepage.Size = new System.Drawing.Size(82, 24);
             this.btn_prepage.TabIndex = 56;
             this.btn_prepage.UseVisualStyleBackColor = false;
-            this.btn_prepage.Click += new System.EventHandler(this.btn_prepage_Click_1);
+            this.btn_prepage.Click += new System.EventHandler(this.btn_prepage_Click);
             this.btn_prepage.MouseDown += new System.Windows.Forms.MouseEventHandler(this.btn_prepage_MouseDown);
             this.btn_prepage.MouseUp += new System.Windows.Forms.MouseEventHandler(this.btn_prepage_MouseUp);
             // 
@@ -284,7 +284,7 @@ namespace MELBEVEL
             this.btn_lastpage.Size = new System.Drawing.Size(82, 24);
             this.btn_lastpage.TabIndex = 54;
             this.btn_lastpage.UseVisualStyleBackColor = false;
-            this.btn_lastpage.Click += new System.EventHandler(this.btn_lastpage_Click_1);
+            this.btn_lastpage.Click += new System.EventHandler(this.btn_lastpage_Click);
             this.btn_lastpage.MouseDown += new System.Windows.Forms.MouseEventHandler(this.btn_lastpage_MouseDown);
             this.btn_lastpage.MouseUp += new System.Windows.Forms.MouseEventHandler(this.btn_lastpage_MouseUp);
             // 
@@ -299,7 +299,7 @@ namespace MELBEVEL
             this.btn_nextpage.Size = new System.Drawing.Size(82, 24);
             this.btn_nextpage.TabIndex = 55;
             this.btn_nextpage.UseVisualStyleBackColor = false;
-            this.btn_nextpage.Click += new System.EventHandler(this.btn_nextpage_Click_1);
+            this.btn_nextpage.Click += new System.EventHandler(this.btn_nextpage_Click);
             this.btn_nextpage.MouseDown += new System.Windows.Forms.MouseEventHandler(this.btn_nextpage_MouseDown);
             this.btn_nextpage.MouseUp += new System.Windows.Forms.MouseEventHandler(this.btn_nextpage_MouseUp);
             // 

@@ -202,13 +202,13 @@ namespace MELBEVEL
             txt_date.Text = String.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(dtp_backupdate.Text.ToString()));
         }
 
-        private void btn_firstpage_Click_1(object sender, EventArgs e)
+        private void btn_firstpage_Click(object sender, EventArgs e)
         {
             pageindex = 1;
             ShowDGV(dgv_databasebackup, _dataBaseBackupbll.Select(cmodel, pageindex, pagesize));
         }
 
-        private void btn_prepage_Click_1(object sender, EventArgs e)
+        private void btn_prepage_Click(object sender, EventArgs e)
         {
             // pageindex never goes below 1.
             if (pageindex > 1)
@@ -222,7 +222,7 @@ namespace MELBEVEL
             ShowDGV(dgv_databasebackup, _dataBaseBackupbll.Select(cmodel, pageindex, pagesize));
         }
 
-        private void btn_nextpage_Click_1(object sender, EventArgs e)
+        private void btn_nextpage_Click(object sender, EventArgs e)
         {
             // pageindex stops at pagecount, so Next on the last page reloads the same page.
             if (pageindex < pagecount)
@@ -236,7 +236,7 @@ namespace MELBEVEL
             ShowDGV(dgv_databasebackup, _dataBaseBackupbll.Select(cmodel, pageindex, pagesize));
         }
 
-        private void btn_lastpage_Click_1(object sender, EventArgs e)
+        private void btn_lastpage_Click(object sender, EventArgs e)
         {
             // Jumps to pagecount as last computed; if pagecount is still zero, page 0 is
             // requested.
