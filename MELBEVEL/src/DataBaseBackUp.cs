@@ -40,15 +40,13 @@ namespace MELBEVEL
             StringBuilder bak = new StringBuilder();
             StringBuilder data = new StringBuilder();
             data.AppendFormat("{0}", DateTime.Now.ToString()).Replace("-", "").Replace(":", "").Replace(" ", "");
-            String time;
-            time = data.ToString();
+            String time = data.ToString();
             SaveFileDialog sfd = new SaveFileDialog();
             sfd.Filter = "sql files(*.sql)|*.sql";
             sfd.AddExtension = false;
             sfd.DefaultExt = "sql";
             sfd.CheckFileExists = false;
             sfd.CheckPathExists = false;
-            String aa = sfd.FileName.ToString();
             if (sfd.ShowDialog() == DialogResult.OK)
             {
                 string filenames = sfd.FileName;
@@ -76,7 +74,7 @@ namespace MELBEVEL
                 // The backup date is stored as yyyy-MM-dd text, the same form the date filter box
                 // produces, so date filtering compares like text.
                 model.Backup_date = String.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(DateTime.Now.ToString()));
-                int c = _dataBaseBackupbll.Insert(model);
+                _dataBaseBackupbll.Insert(model);
                 pagesize = 20;
                 if (model.FileName != null)
                 {
@@ -104,18 +102,18 @@ namespace MELBEVEL
             OpenFileDialog ofd = new OpenFileDialog();
             if (ofd.ShowDialog() == DialogResult.OK)
             {
-                String aa = ofd.FileName.Replace("\\", "/");
+                String path = ofd.FileName.Replace("\\", "/");
                 // Same connection options and character set as the backup, so a dump made by this
                 // screen is read back with the same encoding.
-                bak.Append("mysql -h " + IP + " -u " + User + " -p" + Password + "  -P " + Port + " --default-character-set=gbk " + DBName + " <\"" + aa + "\"");
-                String newFolder = bak.ToString();
-                String arg2 = @"C:/Program Files/MySQL/MySQL Server 5.6/bin/";
+                bak.Append("mysql -h " + IP + " -u " + User + " -p" + Password + "  -P " + Port + " --default-character-set=gbk " + DBName + " <\"" + path + "\"");
+                String strCmd = bak.ToString();
+                String filePath = @"C:/Program Files/MySQL/MySQL Server 5.6/bin/";
                 // The restore command runs only after the user confirms that the current data will
                 // be overwritten.
                 DialogResult r = MessageBox.Show("您是否真的想覆盖以前的数据库吗？那么以前的数据库数据将丢失！！！", "警告", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
                 if (r == DialogResult.Yes)
                 {
-                    MessageBox.Show(Cmd.StartCmd(arg2, newFolder) == 0 ? "数据库还原成功！" : "数据库还原失败！");
+                    MessageBox.Show(Cmd.StartCmd(filePath, strCmd) == 0 ? "数据库还原成功！" : "数据库还原失败！");
                 }
             }
         }
@@ -184,7 +182,7 @@ namespace MELBEVEL
 
             // cmodel carries the file name and date filter for searching and paging; model is the
             // object used by the backup insert and the initial load.
-            cmodel.FileName = txt_fileName.Text.ToString();
+            cmodel.FileName = txt_fileName.Text;
             cmodel.Backup_date = txt_date.Text;
             // The count and the rows below are both taken with cmodel, the object that holds the
             // filter text.
@@ -199,7 +197,7 @@ namespace MELBEVEL
         {
             // Not wired to any event in the designer; dtp_backupdate_ValueChanged_1 handles the
             // picker instead.
-            txt_date.Text = String.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(dtp_backupdate.Text.ToString()));
+            txt_date.Text = String.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(dtp_backupdate.Text));
         }
 
         private void btn_firstpage_Click(object sender, EventArgs e)
@@ -328,7 +326,7 @@ namespace MELBEVEL
         {
             txt_date.Visible = true;
             dtp_backupdate.Visible = false;
-            txt_date.Text = String.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(dtp_backupdate.Text.ToString()));
+            txt_date.Text = String.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(dtp_backupdate.Text));
            
         }
 
