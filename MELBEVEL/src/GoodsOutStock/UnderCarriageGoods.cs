@@ -234,7 +234,7 @@ namespace MELBEVEL.GoodsOutStock
                             stmodel.Goods_count = dgv_outStockGood.Rows[i].Cells["outstock_count"].Value.ToString();
                             stmodel.Outstrategy_name = dgv_outStockGood.Rows[i].Cells["outstock_strategy"].Value.ToString();
                             stmodel.Outstrategy_state = dgv_outStockGood.Rows[i].Cells["outstock_goods_flag"].Value.ToString();
-                            int a = 0;
+                            int surplusTotal = 0;
                             // Splits the line's amount over the chosen locations. Every location
                             // except the last gives its whole surplus, and the last gives only
                             // what is still missing. Example: need 25 from surpluses 10, 8, 12
@@ -249,12 +249,12 @@ namespace MELBEVEL.GoodsOutStock
                                 else
                                 {
                                     stmodel.Goods_count = SelectTb.Rows[j]["loaction_surplus"].ToString();
-                                    a += Convert.ToInt32(SelectTb.Rows[j]["loaction_surplus"].ToString());
+                                    surplusTotal += Convert.ToInt32(SelectTb.Rows[j]["loaction_surplus"].ToString());
                                     if (j == SelectTb.Rows.Count - 1)
                                     {
-                                        // a already includes this row's surplus, so it is added
+                                        // surplusTotal already includes this row's surplus, so it is added
                                         // back to get the remainder.
-                                        stmodel.Goods_count = Convert.ToString(outstockgoodcount - a + Convert.ToInt32(SelectTb.Rows[j]["loaction_surplus"].ToString()));
+                                        stmodel.Goods_count = Convert.ToString(outstockgoodcount - surplusTotal + Convert.ToInt32(SelectTb.Rows[j]["loaction_surplus"].ToString()));
                                     }
                                 }
                                 // Each iteration overwrites the shared stmodel before Insert, so
@@ -285,7 +285,7 @@ namespace MELBEVEL.GoodsOutStock
                             stmodel.Goods_count = dgv_outStockGood.Rows[i].Cells["outstock_count"].Value.ToString();
                             stmodel.Outstrategy_name = dgv_outStockGood.Rows[i].Cells["outstock_strategy"].Value.ToString();
                             stmodel.Outstrategy_state = dgv_outStockGood.Rows[i].Cells["outstock_goods_flag"].Value.ToString();
-                            int a = 0;
+                            int surplusTotal = 0;
                             for (int j = 0; j < SelectTb.Rows.Count; j++)
                             {
                                 if (SelectTb.Rows.Count == 1)
@@ -295,10 +295,10 @@ namespace MELBEVEL.GoodsOutStock
                                 else
                                 {
                                     stmodel.Goods_count = SelectTb.Rows[j]["loaction_surplus"].ToString();
-                                    a += Convert.ToInt32(SelectTb.Rows[j]["loaction_surplus"].ToString());
+                                    surplusTotal += Convert.ToInt32(SelectTb.Rows[j]["loaction_surplus"].ToString());
                                     if (j == SelectTb.Rows.Count - 1)
                                     {
-                                        stmodel.Goods_count = Convert.ToString(outstockgoodcount - a + Convert.ToInt32(SelectTb.Rows[j]["loaction_surplus"].ToString()));
+                                        stmodel.Goods_count = Convert.ToString(outstockgoodcount - surplusTotal + Convert.ToInt32(SelectTb.Rows[j]["loaction_surplus"].ToString()));
                                     }
                                 }
                                 stmodel.Loaction_surplus = Convert.ToInt32(SelectTb.Rows[j]["loaction_surplus"].ToString());
@@ -329,7 +329,7 @@ namespace MELBEVEL.GoodsOutStock
                             stmodel.Outstrategy_name = dgv_outStockGood.Rows[i].Cells["outstock_strategy"].Value.ToString();
                             stmodel.Outstrategy_state = dgv_outStockGood.Rows[i].Cells["outstock_goods_flag"].Value.ToString();
                             int savestrategy;
-                            int a = 0;
+                            int surplusTotal = 0;
                             for (int j = 0; j < SelectTb.Rows.Count; j++)
                             {
                                 if (SelectTb.Rows.Count == 1)
@@ -339,10 +339,10 @@ namespace MELBEVEL.GoodsOutStock
                                 else
                                 {
                                     stmodel.Goods_count = SelectTb.Rows[j]["loaction_surplus"].ToString();
-                                    a += Convert.ToInt32(SelectTb.Rows[j]["loaction_surplus"].ToString());
+                                    surplusTotal += Convert.ToInt32(SelectTb.Rows[j]["loaction_surplus"].ToString());
                                     if (j == SelectTb.Rows.Count - 1)
                                     {
-                                        stmodel.Goods_count = Convert.ToString(outstockgoodcount - a + Convert.ToInt32(SelectTb.Rows[j]["loaction_surplus"].ToString()));
+                                        stmodel.Goods_count = Convert.ToString(outstockgoodcount - surplusTotal + Convert.ToInt32(SelectTb.Rows[j]["loaction_surplus"].ToString()));
                                     }
                                 }
                                 stmodel.Loaction_surplus = Convert.ToInt32(SelectTb.Rows[j]["loaction_surplus"].ToString());
@@ -378,23 +378,23 @@ namespace MELBEVEL.GoodsOutStock
             // together hold too little, every row is counted. If the amount is zero or less, none
             // are, and an empty table is returned. Example: need 25 with surpluses 10, 8, 12 gives
             // 25-10=15, then 15-8=7, then 7-12=-5, so 3 rows.
-            int myflag = 0;
+            int rowCount = 0;
             /* 按顺序统计满足出库数量所需的库存记录条数  */
             for (int i = 0; i < outGoodsTb.Rows.Count; i++)
             {
                 while (stockgoodCount > 0)
                 {
-                    myflag++;
+                    rowCount++;
                     stockgoodCount -= Convert.ToInt32(outGoodsTb.Rows[i]["loaction_surplus"]);
                     break;
                 }
 
             }
 
-            // Clone copies only the columns. The first myflag rows are then copied in, so the
+            // Clone copies only the columns. The first rowCount rows are then copied in, so the
             // result keeps the caller's order (first-in-first-out, last-in-first-out or by month).
             DataTable dtSample = outGoodsTb.Clone();
-            for (int i = 0; i < myflag; i++)
+            for (int i = 0; i < rowCount; i++)
             {
                 DataRow workRow = dtSample.NewRow();
                 workRow.ItemArray = outGoodsTb.Rows[i].ItemArray;
@@ -476,7 +476,7 @@ namespace MELBEVEL.GoodsOutStock
         {
             try
             {
-                StockCarriageWindow my1 = new StockCarriageWindow();
+                StockCarriageWindow stockWindow = new StockCarriageWindow();
                 for (int i = 0; i < dgv_outStockGood.Rows.Count; i++)
                 {
                     // Only the row whose location button cell is selected opens the picking
@@ -492,11 +492,11 @@ namespace MELBEVEL.GoodsOutStock
                         StockCarriageWindow.outstock_goods_pk = Convert.ToInt32(dgv_outStockGood.Rows[i].Cells["outsock_goods_pk"].Value);
                         StockCarriageWindow.outstock_goods_flag = Convert.ToString(dgv_outStockGood.Rows[i].Cells["outstock_goods_flag"].Value);
                         StockCarriageWindow.mybegincount = Convert.ToInt32(dgv_outStockGood.Rows[i].Cells["outstock_count"].Value);
-                        my1.ShowDialog();
+                        stockWindow.ShowDialog();
                     }
                     // After an OK result the grid is reloaded, and the row that was worked on is
                     // selected and scrolled back into view.
-                    if (my1.DialogResult == DialogResult.OK)
+                    if (stockWindow.DialogResult == DialogResult.OK)
                     {
                         redirectLoad();
                         dgv_outStockGood.Rows[index].Selected = true;
@@ -650,17 +650,17 @@ namespace MELBEVEL.GoodsOutStock
             try
             {
                 // The order is marked complete only when every grid row has shipped count equal to
-                // ordered count, compared as text. surplus reaches Rows.Count only on the last
+                // ordered count, compared as text. shippedRows reaches Rows.Count only on the last
                 // matching row, so one unequal row keeps the order open. An empty grid never marks
                 // it.
                 int totalRow = this.dgv_outStockGood.Rows.Count;
-                int surplus = 0;
+                int shippedRows = 0;
                 for (int i = 0; i < dgv_outStockGood.Rows.Count; i++)
                 {
                     if (this.dgv_outStockGood.Rows[i].Cells["goods_outcount"].Value.ToString() == this.dgv_outStockGood.Rows[i].Cells["outstock_count"].Value.ToString())
                     {
-                        surplus++;
-                        if (surplus == this.dgv_outStockGood.Rows.Count)
+                        shippedRows++;
+                        if (shippedRows == this.dgv_outStockGood.Rows.Count)
                         {
                             // DialogResult OK tells the opening form the order became complete.
                             this._osfbll.updateOutStockFromNumber(outStockNumber);
@@ -712,14 +712,14 @@ namespace MELBEVEL.GoodsOutStock
                 if (e.ColumnIndex == 4)
                 {
                     string goodsNumber = dgv_outStockGood.Rows[e.RowIndex].Cells["fk_goods_pk"].Value.ToString();
-                    int myGoods = _stockBll.SelectStockcountBygoods(goodsNumber);
+                    int stockCount = _stockBll.SelectStockcountBygoods(goodsNumber);
                     DataGridViewCell dgvcell = dgv_outStockGood.Rows[e.RowIndex].Cells[4];
-                    if (myGoods < Convert.ToInt32(dgvcell.Value))
+                    if (stockCount < Convert.ToInt32(dgvcell.Value))
                     {
-                        MessageBox.Show("输入的出库数量大于库存，请从新输入！！！最多能输入" + myGoods);
+                        MessageBox.Show("输入的出库数量大于库存，请从新输入！！！最多能输入" + stockCount);
                         dgvcell.Value = 0;
                     }
-                    if(myGoods == 0)
+                    if(stockCount == 0)
                     {
                         MessageBox.Show("库存中不存在该货物");
                     }
