@@ -193,7 +193,7 @@ namespace MELBEVEL.GoodsOutStock
         private void btn_outSocksave_Click(object sender, EventArgs e)
         {
             /******* 策略表  *******/
-            int deletemyStrategy = _outstrategyBll.Delete(outStockNumber);
+            _outstrategyBll.Delete(outStockNumber);
             if (true)
             {
                 for (int i = 0; i < dgv_outStockGood.Rows.Count; i++)
@@ -215,13 +215,12 @@ namespace MELBEVEL.GoodsOutStock
                         stmodel.Goods_count = dgv_outStockGood.Rows[i].Cells["outstock_count"].Value.ToString();
                         stmodel.Outstrategy_name = dgv_outStockGood.Rows[i].Cells["outstock_strategy"].Value.ToString();
                         stmodel.Outstrategy_state = dgv_outStockGood.Rows[i].Cells["outstock_goods_flag"].Value.ToString();
-                        int savestrategy = _outstrategyBll.Insert(stmodel);
+                        _outstrategyBll.Insert(stmodel);
                     }
                     //选择先进先出
                     if (dgv_outStockGood.Rows[i].Cells["outstock_strategy"].Value.ToString() == "先进先出")
                     {
                         #region 先进先出
-                        int savestrategy;
                         int outstockgoodcount = Convert.ToInt32(dgv_outStockGood.Rows[i].Cells["outstock_count"].Value);
                         DataTable outTableOrderbyXIXO = _osbll.findBystrategyXIXO(dgv_outStockGood.Rows[i].Cells["fk_goods_pk"].Value.ToString());
                         DataTable SelectTb = this.myStrategy(outTableOrderbyXIXO, outstockgoodcount);
@@ -264,7 +263,7 @@ namespace MELBEVEL.GoodsOutStock
                                 stmodel.Stock_pk = Convert.ToInt32(SelectTb.Rows[j]["stock_pk"].ToString());
                                 stmodel.Fk_storage_pk = SelectTb.Rows[j]["fk_location_pk"].ToString();
                                 stmodel.Fk_instock_date = SelectTb.Rows[j]["stock_date"].ToString();
-                                savestrategy = _outstrategyBll.Insert(stmodel);
+                                _outstrategyBll.Insert(stmodel);
                             }
                         }
                         #endregion
@@ -274,7 +273,6 @@ namespace MELBEVEL.GoodsOutStock
                     if (dgv_outStockGood.Rows[i].Cells["outstock_strategy"].Value.ToString() == "后进先出")
                     {
                         #region 后进先出
-                        int savestrategy;
                         int outstockgoodcount = Convert.ToInt32(dgv_outStockGood.Rows[i].Cells["outstock_count"].Value);
                         DataTable dtBystrategyHIXO = _osbll.findBystrategyHIXO(dgv_outStockGood.Rows[i].Cells["fk_goods_pk"].Value.ToString());
                         DataTable SelectTb = this.myStrategy(dtBystrategyHIXO, outstockgoodcount);
@@ -305,7 +303,7 @@ namespace MELBEVEL.GoodsOutStock
                                 stmodel.Stock_pk = Convert.ToInt32(SelectTb.Rows[j]["stock_pk"].ToString());
                                 stmodel.Fk_storage_pk = SelectTb.Rows[j]["fk_location_pk"].ToString();
                                 stmodel.Fk_instock_date = SelectTb.Rows[j]["stock_date"].ToString();
-                                savestrategy = _outstrategyBll.Insert(stmodel);
+                                _outstrategyBll.Insert(stmodel);
                             }
                         }
                         #endregion
@@ -328,7 +326,6 @@ namespace MELBEVEL.GoodsOutStock
                             stmodel.Goods_count = dgv_outStockGood.Rows[i].Cells["outstock_count"].Value.ToString();
                             stmodel.Outstrategy_name = dgv_outStockGood.Rows[i].Cells["outstock_strategy"].Value.ToString();
                             stmodel.Outstrategy_state = dgv_outStockGood.Rows[i].Cells["outstock_goods_flag"].Value.ToString();
-                            int savestrategy;
                             int surplusTotal = 0;
                             for (int j = 0; j < SelectTb.Rows.Count; j++)
                             {
@@ -349,7 +346,7 @@ namespace MELBEVEL.GoodsOutStock
                                 stmodel.Stock_pk = Convert.ToInt32(SelectTb.Rows[j]["stock_pk"].ToString());
                                 stmodel.Fk_storage_pk = SelectTb.Rows[j]["fk_location_pk"].ToString();
                                 stmodel.Fk_instock_date = SelectTb.Rows[j]["stock_date"].ToString();
-                                savestrategy = _outstrategyBll.Insert(stmodel);
+                                _outstrategyBll.Insert(stmodel);
                             }
 
                         }
@@ -653,7 +650,6 @@ namespace MELBEVEL.GoodsOutStock
                 // ordered count, compared as text. shippedRows reaches Rows.Count only on the last
                 // matching row, so one unequal row keeps the order open. An empty grid never marks
                 // it.
-                int totalRow = this.dgv_outStockGood.Rows.Count;
                 int shippedRows = 0;
                 for (int i = 0; i < dgv_outStockGood.Rows.Count; i++)
                 {
