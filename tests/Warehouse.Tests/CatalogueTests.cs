@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Warehouse.Tests
 {
-    /// <summary>Jobs 1-4: goods, customers, staff with groups and privileges, storage locations.</summary>
+    /// <summary>Goods, customers, staff with groups and privileges, storage locations.</summary>
     [Collection("warehouse")]
     public class CatalogueTests
     {

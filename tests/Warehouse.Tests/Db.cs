@@ -10,7 +10,7 @@ using Xunit;
 namespace Warehouse.Tests
 {
     /// <summary>
-    /// The warehouse job tests share one database and some queries count across all rows, so
+    /// The warehouse tests share one database and some queries count across all rows, so
     /// they run one after another.
     /// </summary>
     [CollectionDefinition("warehouse")]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Warehouse.Tests
 {
-    /// <summary>Jobs 5-8: inbound orders, stock, outbound orders with strategies, stock moves.</summary>
+    /// <summary>Inbound orders, stock, outbound orders with strategies, stock moves.</summary>
     [Collection("warehouse")]
     public class InventoryTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Warehouse.Tests
 {
-    /// <summary>Jobs 9-12: goods in/out log, billing, space usage and stock checks, site pictures.</summary>
+    /// <summary>Goods in/out log, billing, space usage and stock checks, site pictures.</summary>
     [Collection("warehouse")]
     public class LedgerTests
     {

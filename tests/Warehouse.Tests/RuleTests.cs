@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Warehouse.Tests
 {
-    /// <summary>The rules the jobs rest on: paging, skipped filters, quoting, rollback.</summary>
+    /// <summary>The rules the data layer rests on: paging, skipped filters, quoting, rollback.</summary>
     [Collection("warehouse")]
     public class RuleTests
     {
