@@ -90,41 +90,34 @@ namespace JALVIVEX
             StringBuilder strSql = new StringBuilder();
             // "where 1=1" lets every optional filter be appended uniformly with " AND ...".
             strSql.Append("select olog.*,g.goods_name,c.customer_name,goods_number from tab_outstockgood_log olog left join tab_goods g on olog.outgoods_name=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where 1=1");
-            bool flag = !string.IsNullOrEmpty(model.Enddate);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Enddate))
             {
                 strSql.Append(" AND outgoods_date <='" + Esc(model.Enddate) + "'");
             }
-            flag = !string.IsNullOrEmpty(model.Begindate);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Begindate))
             {
                 strSql.Append(" AND outgoods_date>='" + Esc(model.Begindate) + "'");
             }
-            flag = !string.IsNullOrEmpty(model.Huowumingcheng);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Huowumingcheng))
             {
                 strSql.Append(" AND goods_name  LIKE '%" + Esc(model.Huowumingcheng) + "%'");
             }
-            flag = !string.IsNullOrEmpty(model.Kehumingcheng);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Kehumingcheng))
             {
                 strSql.Append(" AND customer_name  LIKE '%" + Esc(model.Kehumingcheng) + "%'");
             }
-            flag = !string.IsNullOrEmpty(model.Outgoods_name);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Outgoods_name))
             {
                 // Outgoods_name holds a goods number and is matched as a substring against
                 // goods_number.
                 strSql.Append(" AND goods_number  LIKE '%" + Esc(model.Outgoods_name) + "%'");
             }
-            flag = !string.IsNullOrEmpty(model.Stock_state);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Stock_state))
             {
                 // The literal "所有" means no state filter. Any other non-empty value is matched as
                 // a substring. The same rule is repeated in SelectDataCount and selectExcelImport,
                 // so the counts and exports agree with the listing.
-                flag = model.Stock_state == "所有";
-                if (flag)
+                if (model.Stock_state == "所有")
                 {
                     strSql.Append(" ");
                 }
@@ -145,36 +138,29 @@ namespace JALVIVEX
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select count(*) from tab_outstockgood_log olog left join tab_goods g on olog.outgoods_name=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where 1=1");
-            bool flag = !string.IsNullOrEmpty(model.Enddate);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Enddate))
             {
                 strSql.Append(" AND outgoods_date <='" + Esc(model.Enddate) + "'");
             }
-            flag = !string.IsNullOrEmpty(model.Begindate);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Begindate))
             {
                 strSql.Append(" AND outgoods_date>='" + Esc(model.Begindate) + "'");
             }
-            flag = !string.IsNullOrEmpty(model.Huowumingcheng);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Huowumingcheng))
             {
                 strSql.Append(" AND goods_name  LIKE '%" + Esc(model.Huowumingcheng) + "%'");
             }
-            flag = !string.IsNullOrEmpty(model.Kehumingcheng);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Kehumingcheng))
             {
                 strSql.Append(" AND customer_name  LIKE '%" + Esc(model.Kehumingcheng) + "%'");
             }
-            flag = !string.IsNullOrEmpty(model.Outgoods_name);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Outgoods_name))
             {
                 strSql.Append(" AND goods_number  LIKE '%" + Esc(model.Outgoods_name) + "%'");
             }
-            flag = !string.IsNullOrEmpty(model.Stock_state);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Stock_state))
             {
-                flag = model.Stock_state == "所有";
-                if (flag)
+                if (model.Stock_state == "所有")
                 {
                     strSql.Append(" ");
                 }
@@ -201,28 +187,23 @@ namespace JALVIVEX
             {
                 StringBuilder strSql = new StringBuilder();
                 strSql.Append("select sum(outgoods_count)  from tab_outstockgood_log olog left join tab_goods g on olog.outgoods_name=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where 1=1");
-                bool flag = !string.IsNullOrEmpty(model.Enddate);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Enddate))
                 {
                     strSql.Append(" AND outgoods_date <='" + Esc(model.Enddate) + "'");
                 }
-                flag = !string.IsNullOrEmpty(model.Begindate);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Begindate))
                 {
                     strSql.Append(" AND outgoods_date>='" + Esc(model.Begindate) + "'");
                 }
-                flag = !string.IsNullOrEmpty(model.Huowumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Huowumingcheng))
                 {
                     strSql.Append(" AND goods_name  LIKE '%" + Esc(model.Huowumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Kehumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Kehumingcheng))
                 {
                     strSql.Append(" AND customer_name  LIKE '%" + Esc(model.Kehumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Outgoods_name);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Outgoods_name))
                 {
                     strSql.Append(" AND goods_number  LIKE '%" + Esc(model.Outgoods_name) + "%'");
                 }
@@ -255,28 +236,23 @@ namespace JALVIVEX
             {
                 StringBuilder strSql = new StringBuilder();
                 strSql.Append("select sum(outgoods_count)  from tab_outstockgood_log olog left join tab_goods g on olog.outgoods_name=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where 1=1");
-                bool flag = !string.IsNullOrEmpty(model.Enddate);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Enddate))
                 {
                     strSql.Append(" AND outgoods_date <='" + Esc(model.Enddate) + "'");
                 }
-                flag = !string.IsNullOrEmpty(model.Begindate);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Begindate))
                 {
                     strSql.Append(" AND outgoods_date>='" + Esc(model.Begindate) + "'");
                 }
-                flag = !string.IsNullOrEmpty(model.Huowumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Huowumingcheng))
                 {
                     strSql.Append(" AND goods_name  LIKE '%" + Esc(model.Huowumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Kehumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Kehumingcheng))
                 {
                     strSql.Append(" AND customer_name  LIKE '%" + Esc(model.Kehumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Outgoods_name);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Outgoods_name))
                 {
                     strSql.Append(" AND goods_number  LIKE '%" + Esc(model.Outgoods_name) + "%'");
                 }
@@ -305,26 +281,22 @@ namespace JALVIVEX
                 // Sums the loaction_count column of tab_stock, not the log table. The goods join
                 // here uses fk_goods_pk against goods_number.
                 strSql.Append("select sum(loaction_count)  from tab_stock olog left join tab_goods g on olog.fk_goods_pk=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where 1=1");
-                bool flag = !string.IsNullOrEmpty(model.Enddate);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Enddate))
                 {
                     strSql.Append(" AND date_format(stock_date,'%Y-%m-%d')<='" + Esc(model.Enddate) + "'");
                 }
-                flag = !string.IsNullOrEmpty(model.Huowumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Huowumingcheng))
                 {
                     // In the balance methods, Huowumingcheng filters on the location key
                     // fk_location_pk, not on goods_name as it does in the listing and count
                     // methods.
                     strSql.Append(" AND fk_location_pk  LIKE '%" + Esc(model.Huowumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Kehumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Kehumingcheng))
                 {
                     strSql.Append(" AND customer_name  LIKE '%" + Esc(model.Kehumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Outgoods_name);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Outgoods_name))
                 {
                     strSql.Append(" AND goods_number  LIKE '%" + Esc(model.Outgoods_name) + "%'");
                 }
@@ -353,23 +325,19 @@ namespace JALVIVEX
             {
                 StringBuilder strSql = new StringBuilder();
                 strSql.Append("select sum(loaction_count)  from tab_stock olog left join tab_goods g on olog.fk_goods_pk=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where 1=1");
-                bool flag = !string.IsNullOrEmpty(model.Enddate);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Enddate))
                 {
                     strSql.Append(" AND date_format(stock_date,'%Y-%m-%d')<='" + Esc(model.Enddate) + "'");
                 }
-                flag = !string.IsNullOrEmpty(model.Huowumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Huowumingcheng))
                 {
                     strSql.Append(" AND fk_location_pk  LIKE '%" + Esc(model.Huowumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Kehumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Kehumingcheng))
                 {
                     strSql.Append(" AND customer_name  LIKE '%" + Esc(model.Kehumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Outgoods_name);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Outgoods_name))
                 {
                     strSql.Append(" AND goods_number  LIKE '%" + Esc(model.Outgoods_name) + "%'");
                 }
@@ -396,23 +364,19 @@ namespace JALVIVEX
             {
                 StringBuilder strSql = new StringBuilder();
                 strSql.Append("select sum(outgoods_count)  from tab_outstockgood_log olog left join tab_goods g on olog.outgoods_name=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where 1=1");
-                bool flag = !string.IsNullOrEmpty(model.Enddate);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Enddate))
                 {
                     strSql.Append(" AND outgoods_date<='" + Esc(model.Enddate) + "'");
                 }
-                flag = !string.IsNullOrEmpty(model.Huowumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Huowumingcheng))
                 {
                     strSql.Append(" AND fk_location_pk  LIKE '%" + Esc(model.Huowumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Kehumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Kehumingcheng))
                 {
                     strSql.Append(" AND customer_name  LIKE '%" + Esc(model.Kehumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Outgoods_name);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Outgoods_name))
                 {
                     strSql.Append(" AND goods_number  LIKE '%" + Esc(model.Outgoods_name) + "%'");
                 }
@@ -441,23 +405,19 @@ namespace JALVIVEX
             {
                 StringBuilder strSql = new StringBuilder();
                 strSql.Append("select sum(outgoods_count)  from tab_outstockgood_log olog left join tab_goods g on olog.outgoods_name=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where 1=1");
-                bool flag = !string.IsNullOrEmpty(model.Enddate);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Enddate))
                 {
                     strSql.Append(" AND outgoods_date<='" + Esc(model.Enddate) + "'");
                 }
-                flag = !string.IsNullOrEmpty(model.Huowumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Huowumingcheng))
                 {
                     strSql.Append(" AND fk_location_pk  LIKE '%" + Esc(model.Huowumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Kehumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Kehumingcheng))
                 {
                     strSql.Append(" AND customer_name  LIKE '%" + Esc(model.Kehumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Outgoods_name);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Outgoods_name))
                 {
                     strSql.Append(" AND goods_number  LIKE '%" + Esc(model.Outgoods_name) + "%'");
                 }
@@ -483,36 +443,29 @@ namespace JALVIVEX
             // The column aliases become the export headings, so renaming them changes the exported
             // file.
             strSql.Append("select c.customer_name as 客户名称,olog.outstock_number 需求单号,g.goods_name as 货物名称,g.goods_number as 货物编号,olog.outgoods_count as 数量,olog.outgoods_date as 时间,olog.fk_location_pk as 库位号,olog.stock_state as 状态  from tab_outstockgood_log olog left join tab_goods g on olog.outgoods_name=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where 1=1");
-            bool flag = !string.IsNullOrEmpty(model.Enddate);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Enddate))
             {
                 strSql.Append(" AND outgoods_date <='" + Esc(model.Enddate) + "'");
             }
-            flag = !string.IsNullOrEmpty(model.Begindate);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Begindate))
             {
                 strSql.Append(" AND outgoods_date>='" + Esc(model.Begindate) + "'");
             }
-            flag = !string.IsNullOrEmpty(model.Huowumingcheng);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Huowumingcheng))
             {
                 strSql.Append(" AND goods_name  LIKE '%" + Esc(model.Huowumingcheng) + "%'");
             }
-            flag = !string.IsNullOrEmpty(model.Kehumingcheng);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Kehumingcheng))
             {
                 strSql.Append(" AND customer_name  LIKE '%" + Esc(model.Kehumingcheng) + "%'");
             }
-            flag = !string.IsNullOrEmpty(model.Outgoods_name);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Outgoods_name))
             {
                 strSql.Append(" AND goods_number  LIKE '%" + Esc(model.Outgoods_name) + "%'");
             }
-            flag = !string.IsNullOrEmpty(model.Stock_state);
-            if (flag)
+            if (!string.IsNullOrEmpty(model.Stock_state))
             {
-                flag = model.Stock_state == "所有";
-                if (flag)
+                if (model.Stock_state == "所有")
                 {
                     strSql.Append(" ");
                 }
@@ -534,8 +487,7 @@ namespace JALVIVEX
             {
                 StringBuilder strSql = new StringBuilder();
                 strSql.Append("select sum(outgoods_count) from  tab_outstockgood_log tosg left join tab_goods tg on tg.goods_number=tosg.outgoods_name left join tab_customer tc on tc.customer_number=tg.fk_customer_number where 1=1");
-                bool flag = !string.IsNullOrEmpty(model.Begindate);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Begindate))
                 {
                     // Shifts the bound back one day, so the sum covers only rows strictly before
                     // Begindate (the balance as the period opens). Example: Begindate "2024-03-10"
@@ -547,18 +499,15 @@ namespace JALVIVEX
                     // DateTime and not from raw input, so it is appended without Esc.
                     strSql.Append(" AND date_format( tosg.outgoods_date,'%Y-%m-%d')<='" + beginDate + "'");
                 }
-                flag = !string.IsNullOrEmpty(model.Huowumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Huowumingcheng))
                 {
                     strSql.Append(" AND tosg.fk_location_pk  LIKE '%" + Esc(model.Huowumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Kehumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Kehumingcheng))
                 {
                     strSql.Append(" AND tc.customer_name  LIKE '%" + Esc(model.Kehumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Outgoods_name);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Outgoods_name))
                 {
                     // This version matches on the log's own outgoods_name and not on the joined
                     // goods_number, so records whose goods have no tab_goods row can still match.
@@ -587,26 +536,22 @@ namespace JALVIVEX
             {
                 StringBuilder strSql = new StringBuilder();
                 strSql.Append("select sum(outgoods_count) from  tab_outstockgood_log tosg left join tab_goods tg on tg.goods_number=tosg.outgoods_name left join tab_customer tc on tc.customer_number=tg.fk_customer_number where 1=1");
-                bool flag = !string.IsNullOrEmpty(model.Begindate);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Begindate))
                 {
                     // Same one-day shift as the inbound version: only outbound rows dated before
                     // Begindate count toward the opening balance.
                     string beginDate = string.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(model.Begindate).AddDays(-1.0));
                     strSql.Append(" AND date_format( tosg.outgoods_date,'%Y-%m-%d')<='" + beginDate + "'");
                 }
-                flag = !string.IsNullOrEmpty(model.Huowumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Huowumingcheng))
                 {
                     strSql.Append(" AND tosg.fk_location_pk  LIKE '%" + Esc(model.Huowumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Kehumingcheng);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Kehumingcheng))
                 {
                     strSql.Append(" AND tc.customer_name  LIKE '%" + Esc(model.Kehumingcheng) + "%'");
                 }
-                flag = !string.IsNullOrEmpty(model.Outgoods_name);
-                if (flag)
+                if (!string.IsNullOrEmpty(model.Outgoods_name))
                 {
                     strSql.Append(" AND tosg.outgoods_name  LIKE '%" + Esc(model.Outgoods_name) + "%'");
                 }
