@@ -26,7 +26,7 @@ namespace JALVIVEX
 
         public int Insert(OutGoodsLogModel model)
         {
-            int num = 0;
+            int count = 0;
             MySqlCommand sqlcom = null;
             MySqlTransaction trans = null;
             try
@@ -40,10 +40,10 @@ namespace JALVIVEX
                 // covers this command depends on DataConnection using the same connection.
                 trans = this.dbc.CreateTransaction();
                 sqlcom.CommandText = sql;
-                num = sqlcom.ExecuteNonQuery();
+                count = sqlcom.ExecuteNonQuery();
                 trans.Commit();
             }
-            catch (Exception exception1)
+            catch
             {
                 // The exception is swallowed, and the method returns 0.
                 trans?.Rollback();
@@ -55,7 +55,7 @@ namespace JALVIVEX
                 this.dbc.Close();
             }
             // The return value is the number of affected rows: 1 on success, 0 on failure.
-            return Convert.ToInt32(num);
+            return count;
         }
 
         public DataTable selectoutGoods(string customerName, string beginTime, string endTime, string goods_name)
@@ -66,15 +66,15 @@ namespace JALVIVEX
                 // Only state "出库" rows are counted, one row per day. outgoods_date is compared as
                 // text, so beginTime and endTime need the same format as the stored values.
                 // Customer and goods names match exactly, not as a LIKE search.
-                sql = string.Concat(new string[] { "select str_to_date(outgoods_date,'%Y - %m - %d') as outgoods_date ,sum(outgoods_count) as outgoods_count  from tab_outstockgood_log s left join tab_goods g on s.outgoods_name=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where stock_state='出库' and outgoods_date>='", Esc(beginTime), "' and outgoods_date<='", Esc(endTime), "' and c.customer_name='", Esc(customerName), "' and goods_name='", Esc(goods_name), "' group by date_format(outgoods_date,'%y-%m-%d')" });
+                sql = "select str_to_date(outgoods_date,'%Y - %m - %d') as outgoods_date ,sum(outgoods_count) as outgoods_count  from tab_outstockgood_log s left join tab_goods g on s.outgoods_name=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where stock_state='出库' and outgoods_date>='" + Esc(beginTime) + "' and outgoods_date<='" + Esc(endTime) + "' and c.customer_name='" + Esc(customerName) + "' and goods_name='" + Esc(goods_name) + "' group by date_format(outgoods_date,'%y-%m-%d')";
             }
             else
             {
                 // Same as above without the goods filter, so all of the customer's goods are
                 // summed per day.
-                sql = string.Concat(new string[] { "select str_to_date(outgoods_date,'%Y - %m - %d') as outgoods_date ,sum(outgoods_count) as outgoods_count  from tab_outstockgood_log s left join tab_goods g on s.outgoods_name=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where stock_state='出库' and outgoods_date>='", Esc(beginTime), "' and outgoods_date<='", Esc(endTime), "' and c.customer_name='", Esc(customerName), "' group by date_format(outgoods_date,'%y-%m-%d')" });
+                sql = "select str_to_date(outgoods_date,'%Y - %m - %d') as outgoods_date ,sum(outgoods_count) as outgoods_count  from tab_outstockgood_log s left join tab_goods g on s.outgoods_name=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where stock_state='出库' and outgoods_date>='" + Esc(beginTime) + "' and outgoods_date<='" + Esc(endTime) + "' and c.customer_name='" + Esc(customerName) + "' group by date_format(outgoods_date,'%y-%m-%d')";
             }
-            return this.dbc.Table(sql.ToString());
+            return this.dbc.Table(sql);
         }
 
         public DataTable selectBygoodnumByoutfromNumber(string outstock_number, string outgoods_name)
@@ -82,7 +82,7 @@ namespace JALVIVEX
             // Exact match on both the order number and the goods number. The result can be empty
             // or hold duplicate rows.
             string sql = "select * from tab_outstockgood_log where outstock_number='" + Esc(outstock_number) + "' and outgoods_name='" + Esc(outgoods_name) + "'";
-            return this.dbc.Table(sql.ToString());
+            return this.dbc.Table(sql);
         }
 
         public DataTable select(OutGoodsLogModel model, int pageindex, int pagesize)
@@ -174,10 +174,10 @@ namespace JALVIVEX
             comm.CommandText = strSql.ToString();
             // count(*) always returns one row. This method has no catch, so a database error
             // propagates to the caller, unlike the sum methods.
-            object Object = comm.ExecuteScalar();
+            object count = comm.ExecuteScalar();
             comm.Dispose();
             this.dbc.Close();
-            return Convert.ToInt32(Object);
+            return Convert.ToInt32(count);
         }
 
         public int findINcount(OutGoodsLogModel model)
@@ -214,13 +214,13 @@ namespace JALVIVEX
                 MySqlCommand comm = new MySqlCommand();
                 comm.Connection = this.dbc.GetConn();
                 comm.CommandText = strSql.ToString();
-                object Object = comm.ExecuteScalar();
+                object sum = comm.ExecuteScalar();
                 comm.Dispose();
                 this.dbc.Close();
                 // SUM over zero matching rows returns DBNull, and Convert.ToInt32 throws on it, so
                 // the catch also turns an empty result into 0. A database or connection error
                 // likewise reads as 0 rather than raising.
-                result = Convert.ToInt32(Object);
+                result = Convert.ToInt32(sum);
             }
             catch
             {
@@ -260,10 +260,10 @@ namespace JALVIVEX
                 MySqlCommand comm = new MySqlCommand();
                 comm.Connection = this.dbc.GetConn();
                 comm.CommandText = strSql.ToString();
-                object Object = comm.ExecuteScalar();
+                object sum = comm.ExecuteScalar();
                 comm.Dispose();
                 this.dbc.Close();
-                result = Convert.ToInt32(Object);
+                result = Convert.ToInt32(sum);
             }
             catch
             {
@@ -306,10 +306,10 @@ namespace JALVIVEX
                 MySqlCommand comm = new MySqlCommand();
                 comm.Connection = this.dbc.GetConn();
                 comm.CommandText = strSql.ToString();
-                object Object = comm.ExecuteScalar();
+                object sum = comm.ExecuteScalar();
                 comm.Dispose();
                 this.dbc.Close();
-                result = Convert.ToInt32(Object);
+                result = Convert.ToInt32(sum);
             }
             catch
             {
@@ -345,10 +345,10 @@ namespace JALVIVEX
                 MySqlCommand comm = new MySqlCommand();
                 comm.Connection = this.dbc.GetConn();
                 comm.CommandText = strSql.ToString();
-                object Object = comm.ExecuteScalar();
+                object sum = comm.ExecuteScalar();
                 comm.Dispose();
                 this.dbc.Close();
-                result = Convert.ToInt32(Object);
+                result = Convert.ToInt32(sum);
             }
             catch
             {
@@ -386,10 +386,10 @@ namespace JALVIVEX
                 MySqlCommand comm = new MySqlCommand();
                 comm.Connection = this.dbc.GetConn();
                 comm.CommandText = strSql.ToString();
-                object Object = comm.ExecuteScalar();
+                object sum = comm.ExecuteScalar();
                 comm.Dispose();
                 this.dbc.Close();
-                result = Convert.ToInt32(Object);
+                result = Convert.ToInt32(sum);
             }
             catch
             {
@@ -425,10 +425,10 @@ namespace JALVIVEX
                 MySqlCommand comm = new MySqlCommand();
                 comm.Connection = this.dbc.GetConn();
                 comm.CommandText = strSql.ToString();
-                object Object = comm.ExecuteScalar();
+                object sum = comm.ExecuteScalar();
                 comm.Dispose();
                 this.dbc.Close();
-                result = Convert.ToInt32(Object);
+                result = Convert.ToInt32(sum);
             }
             catch
             {
@@ -493,7 +493,7 @@ namespace JALVIVEX
                     // Begindate (the balance as the period opens). Example: Begindate "2024-03-10"
                     // gives "<= '2024-03-09'". A Begindate that DateTime cannot parse throws, and
                     // the catch then returns 0.
-                    string beginDate = string.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(model.Begindate).AddDays(-1.0));
+                    string beginDate = string.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(model.Begindate).AddDays(-1));
                     // The column is reformatted as yyyy-MM-dd so that the day-level comparison
                     // with beginDate drops any time part. beginDate is built from a parsed
                     // DateTime and not from raw input, so it is appended without Esc.
@@ -517,10 +517,10 @@ namespace JALVIVEX
                 MySqlCommand comm = new MySqlCommand();
                 comm.Connection = this.dbc.GetConn();
                 comm.CommandText = strSql.ToString();
-                object Object = comm.ExecuteScalar();
+                object sum = comm.ExecuteScalar();
                 comm.Dispose();
                 this.dbc.Close();
-                result = Convert.ToInt32(Object);
+                result = Convert.ToInt32(sum);
             }
             catch
             {
@@ -540,7 +540,7 @@ namespace JALVIVEX
                 {
                     // Same one-day shift as the inbound version: only outbound rows dated before
                     // Begindate count toward the opening balance.
-                    string beginDate = string.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(model.Begindate).AddDays(-1.0));
+                    string beginDate = string.Format("{0:yyyy-MM-dd}", Convert.ToDateTime(model.Begindate).AddDays(-1));
                     strSql.Append(" AND date_format( tosg.outgoods_date,'%Y-%m-%d')<='" + beginDate + "'");
                 }
                 if (!string.IsNullOrEmpty(model.Huowumingcheng))
@@ -559,10 +559,10 @@ namespace JALVIVEX
                 MySqlCommand comm = new MySqlCommand();
                 comm.Connection = this.dbc.GetConn();
                 comm.CommandText = strSql.ToString();
-                object Object = comm.ExecuteScalar();
+                object sum = comm.ExecuteScalar();
                 comm.Dispose();
                 this.dbc.Close();
-                result = Convert.ToInt32(Object);
+                result = Convert.ToInt32(sum);
             }
             catch
             {
@@ -575,8 +575,8 @@ namespace JALVIVEX
         {
             // Exact match on the order number and the state. The left join keeps log rows with no
             // goods entry, and for those goods_name is null.
-            string sql = string.Concat(new string[] { "select outgoods_name,outgoods_count,outgoods_date,goods_name,fk_location_pk from tab_outstockgood_log ol left join tab_goods g on g.goods_number=ol.outgoods_name   where outstock_number='", Esc(number), "' and stock_state='", Esc(state), "'" });
-            return this.dbc.Table(sql.ToString());
+            string sql = "select outgoods_name,outgoods_count,outgoods_date,goods_name,fk_location_pk from tab_outstockgood_log ol left join tab_goods g on g.goods_number=ol.outgoods_name   where outstock_number='" + Esc(number) + "' and stock_state='" + Esc(state) + "'";
+            return this.dbc.Table(sql);
         }
     }
 }
