@@ -480,7 +480,7 @@ namespace JALVIVEX
             return this.dbc.Table(strSql.ToString());
         }
 
-        public int findEndDatecount1(OutGoodsLogModel model)
+        public int findBeforeBeginDatecount(OutGoodsLogModel model)
         {
             int result;
             try
@@ -529,7 +529,7 @@ namespace JALVIVEX
             return result;
         }
 
-        public int findEndoutDatecount1(OutGoodsLogModel model)
+        public int findBeforeBeginoutDatecount(OutGoodsLogModel model)
         {
             int result;
             try

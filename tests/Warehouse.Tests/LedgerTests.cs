@@ -43,8 +43,8 @@ namespace Warehouse.Tests
             Assert.Equal(4, dal.findOutcount(byCustomer));
             Assert.Equal(15, dal.findEndDatecount(new OutGoodsLogModel { Kehumingcheng = cus, Enddate = "2025-03-31" }));
             Assert.Equal(4, dal.findEndoutDatecount(new OutGoodsLogModel { Kehumingcheng = cus, Enddate = "2025-03-31" }));
-            Assert.Equal(10, dal.findEndDatecount1(new OutGoodsLogModel { Kehumingcheng = cus, Begindate = "2025-03-05" }));
-            Assert.Equal(4, dal.findEndoutDatecount1(new OutGoodsLogModel { Kehumingcheng = cus, Begindate = "2025-03-07" }));
+            Assert.Equal(10, dal.findBeforeBeginDatecount(new OutGoodsLogModel { Kehumingcheng = cus, Begindate = "2025-03-05" }));
+            Assert.Equal(4, dal.findBeforeBeginoutDatecount(new OutGoodsLogModel { Kehumingcheng = cus, Begindate = "2025-03-07" }));
 
             var stock = new StockDAL();
             stock.Insert(new StockModel { Fk_goods_pk = g, Fk_location_pk = "L1", Stock_date = "2025-03-01", Stock_flag = "已入库", Location_count = "10" });
