@@ -48,7 +48,7 @@ namespace JALVIVEX
                 dbc.Close();
             }
             // Returns 0 when the insert fails and was rolled back.
-            return Convert.ToInt32(id);//返回受影响的行数
+            return id;//返回受影响的行数
 
         }
 

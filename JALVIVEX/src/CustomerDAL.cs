@@ -285,7 +285,7 @@ namespace JALVIVEX
                 tran?.Rollback();
                 this.dbc.Close();
             }
-            return Convert.ToInt32(num);
+            return num;
         }
 
         /// <summary>
@@ -315,7 +315,7 @@ namespace JALVIVEX
                 tran?.Rollback();
                 this.dbc.Close();
             }
-            return Convert.ToInt32(num);
+            return num;
         }
 
         public DataTable selectName()
@@ -452,7 +452,7 @@ namespace JALVIVEX
             int num = command.ExecuteNonQuery();
             this.dbc.Close();
             // Returns the rows affected. 0 means no customer has that key.
-            return Convert.ToInt32(num);
+            return num;
         }
     }
 }

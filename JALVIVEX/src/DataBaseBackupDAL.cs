@@ -53,7 +53,7 @@ namespace JALVIVEX
                 ts?.Rollback();
                 dbc.Close();
             }
-            return Convert.ToInt32(count);
+            return count;
         }
      
         /// <summary>

@@ -154,7 +154,7 @@ namespace JALVIVEX
                 mySqlTransaction?.Rollback();
                 dbc.Close();
             }
-            return Convert.ToInt32(num);
+            return num;
         }
         /// <summary>
         /// 编辑
@@ -185,7 +185,7 @@ namespace JALVIVEX
                 mySqlTransaction?.Rollback();
                 dbc.Close();
             }
-            return Convert.ToInt32(num);
+            return num;
         }
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace JALVIVEX
                 mySqlTransaction?.Rollback();
                 dbc.Close();
             }
-            return Convert.ToInt32(num);
+            return num;
         }
         #endregion
         /// <summary>

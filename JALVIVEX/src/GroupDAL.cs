@@ -42,7 +42,7 @@ namespace JALVIVEX
                 tsn?.Rollback();
                 dbc.Close();
             }
-            return Convert.ToInt32(i);
+            return i;
         }
 
         /** 删除组 */
@@ -70,7 +70,7 @@ namespace JALVIVEX
                 tsn?.Rollback();
                 dbc.Close();
             }
-            return Convert.ToInt32(i);
+            return i;
         }
 
 
@@ -101,7 +101,7 @@ namespace JALVIVEX
                 tsn?.Rollback();
                 dbc.Close();
             }
-            return Convert.ToInt32(i);
+            return i;
         }
         /** 查询组 */
         public DataTable SelectAllGroup()

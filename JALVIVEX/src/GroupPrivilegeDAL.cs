@@ -62,7 +62,7 @@ namespace JALVIVEX
             }
             // The method returns the affected row count: 1 on success, or 0 when the insert failed
             // and was rolled back.
-            return Convert.ToInt32(num);
+            return num;
         }
         /// <summary>
         /// 查询权限
@@ -111,7 +111,7 @@ namespace JALVIVEX
                 SqlCmd.Dispose();
                 dbc.Close();
             }
-            return Convert.ToInt32(num);
+            return num;
         }
 
     }

@@ -327,7 +327,7 @@ namespace JALVIVEX
             sqlcommand.Parameters.Add(Param("@instock_date", model.instock_date));
             sqlcommand.Parameters.Add(Param("@instock_bz", model.Instock_remark));
             int result = sqlcommand.ExecuteNonQuery();
-            return Convert.ToInt32(result);
+            return result;
             
 
         }
@@ -352,7 +352,7 @@ namespace JALVIVEX
             sqlcommand.Parameters.Add(Param("@instock_pk", model.instock_pk));
             int result = sqlcommand.ExecuteNonQuery();
             dbc.Close();
-            return Convert.ToInt32(result);
+            return result;
         }
 
         /// <summary>
@@ -440,7 +440,7 @@ namespace JALVIVEX
                 dbc.Close();
             }
 
-            return Convert.ToInt32(result);
+            return result;
         }
 
         private DataConnection dbc;

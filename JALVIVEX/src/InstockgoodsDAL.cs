@@ -293,7 +293,7 @@ namespace JALVIVEX
         {
             // The result starts at 0, so an exception returns 0, the same as when no row had the
             // given key.
-            object result = 0;
+            int result = 0;
             MySqlCommand myCommand = null;
             MySqlTransaction myTrans = null;
             try
@@ -334,7 +334,7 @@ namespace JALVIVEX
                 myCommand.Dispose();
                 dbc.Close();
             }
-            return Convert.ToInt32(result);
+            return result;
         }
 
 
@@ -371,7 +371,7 @@ namespace JALVIVEX
             myTrans = dbc.CreateTransaction();
             // Commit or rollback is decided by the affected-row count. A zero count rolls back and
             // returns false.
-            var result = Convert.ToInt32(dbc.ExecuteNonQuery(myCommand, myTrans));
+            var result = dbc.ExecuteNonQuery(myCommand, myTrans);
             if (result > 0)
             {
                 myTrans.Commit();
@@ -401,7 +401,7 @@ namespace JALVIVEX
             myCommand.Connection = dbc.GetConn();
             myTrans = dbc.CreateTransaction();
             myCommand.CommandText = sql;
-            var result = Convert.ToInt32(myCommand.ExecuteNonQuery());
+            var result = myCommand.ExecuteNonQuery();
             if (result > 0)
             {
                 myTrans.Commit();
@@ -435,7 +435,7 @@ namespace JALVIVEX
             myCommand.Connection = dbc.GetConn();
             myTrans = dbc.CreateTransaction();
             myCommand.CommandText = sql;
-            var result = Convert.ToInt32(myCommand.ExecuteNonQuery());
+            var result = myCommand.ExecuteNonQuery();
             if (result > 0)
             {
                 myTrans.Commit();

@@ -60,7 +60,7 @@ namespace JALVIVEX
                 SqlCmd.Dispose();
                 dbc.Close();
             }
-            return Convert.ToInt32(num);
+            return num;
         }
         /// <summary>
         /// 查询图标
@@ -104,7 +104,7 @@ namespace JALVIVEX
                 SqlCmd.Dispose();
                 dbc.Close();
             }
-            return Convert.ToInt32(num);
+            return num;
         }
 
         /// <summary>

@@ -274,7 +274,7 @@ namespace JALVIVEX
                 cmd.Dispose();
                 dc.Close();
             }
-            return Convert.ToInt32(result);
+            return result;
         }
 
         /// <summary>

@@ -451,7 +451,7 @@ namespace JALVIVEX
 
         public int UpdateState(string srclocation, string goodsnum, string tarlocation, string movegoodscount)
         {
-            object result = 0;
+            int result = 0;
             MySqlCommand myCommand = null;
             MySqlTransaction myTrans = null;
             try
@@ -483,7 +483,7 @@ namespace JALVIVEX
                 myCommand.Dispose();
                 dc.Close();
             }
-            return Convert.ToInt32(result);
+            return result;
         }
     }
 }

@@ -50,7 +50,7 @@ namespace JALVIVEX
                 dbc.Close();
             }
 
-            return Convert.ToInt32(result);
+            return result;
         }
         /// <summary>
         /// 出库单查询
@@ -169,7 +169,7 @@ namespace JALVIVEX
                 cmd.Dispose();
                 dbc.Close();
             }
-            return Convert.ToInt32(result);
+            return result;
         }
         /// <summary>
         /// Deletes one order by Outstock_pk and returns the number of affected rows, or 0 on
@@ -201,7 +201,7 @@ namespace JALVIVEX
                 dbc.Close();
             }
 
-            return Convert.ToInt32(result);
+            return result;
         }
         public DataTable selectInGoodsByCustomer(string fk_customer_pk)
         {
@@ -295,7 +295,7 @@ namespace JALVIVEX
                 dbc.Close();
             }
 
-            return Convert.ToInt32(result);
+            return result;
         }
         public DataTable findoutstockNumberByCustomer(string fk_customer_pk)
         {

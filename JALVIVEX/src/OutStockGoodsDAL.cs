@@ -194,7 +194,7 @@ namespace JALVIVEX
                 sqlcommand.Dispose();
                 dbc.Close();
             }
-            return Convert.ToInt32(result);
+            return result;
         }
 
 
@@ -229,7 +229,7 @@ namespace JALVIVEX
             MySqlTransaction transaction = null;
             try
             {
-                string sqlstr = "UPDATE tab_outstock_goods SET  outstock_goods_flag='已出库', outstock_date='" + String.Format("{0:yyyy-MM-dd HH:mm:ss}", Convert.ToDateTime(DateTime.Now)) + "' where outsock_goods_pk=" + "'" + outstock_pk + "'";
+                string sqlstr = "UPDATE tab_outstock_goods SET  outstock_goods_flag='已出库', outstock_date='" + String.Format("{0:yyyy-MM-dd HH:mm:ss}", DateTime.Now) + "' where outsock_goods_pk=" + "'" + outstock_pk + "'";
                 sqlcommand = new MySqlCommand();
                 sqlcommand.Connection = dbc.GetConn();
                 transaction = dbc.CreateTransaction();
@@ -246,7 +246,7 @@ namespace JALVIVEX
                 sqlcommand.Dispose();
                 dbc.Close();
             }
-            return Convert.ToInt32(result);
+            return result;
         }
 
 
@@ -264,7 +264,7 @@ namespace JALVIVEX
             int count=Convert.ToInt32(sqlcommand.ExecuteScalar());
             sqlcommand.Dispose();
             dbc.Close();
-            return Convert.ToInt32(count);
+            return count;
         }
 
         /// <summary>
@@ -282,7 +282,7 @@ namespace JALVIVEX
             int count = Convert.ToInt32(sqlcommand.ExecuteScalar());
             sqlcommand.Dispose();
             dbc.Close();
-            return Convert.ToInt32(count);
+            return count;
         }
 
 
@@ -332,7 +332,7 @@ namespace JALVIVEX
                 sqlcommand.Dispose();
                 dbc.Close();
             }
-            return Convert.ToInt32(result);
+            return result;
 
         }
 
@@ -369,7 +369,7 @@ namespace JALVIVEX
                 dbc.Close();
             }
 
-            return Convert.ToInt32(result);
+            return result;
         }
 
 

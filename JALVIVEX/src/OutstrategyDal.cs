@@ -37,7 +37,7 @@ namespace JALVIVEX
             }
             cmd.Dispose();                                      //释放
             dbc.Close();         //关闭数据库
-            return Convert.ToInt32(count);     //返回受影响的数据行
+            return count;     //返回受影响的数据行
         }
 
       //根据出库单号删除指定记录（主体）
@@ -66,7 +66,7 @@ namespace JALVIVEX
               dbc.Close();
           }
 
-          return Convert.ToInt32(count);
+          return count;
       }///方法结束
 
       //根据出库单号删除指定记录（明细）
@@ -95,7 +95,7 @@ namespace JALVIVEX
               dbc.Close();
           }
 
-          return Convert.ToInt32(count);
+          return count;
       }///方法结束
 
       //根据出库单号检出库区
@@ -134,7 +134,7 @@ namespace JALVIVEX
               dbc.Close();
           }
 
-          return Convert.ToInt32(count); 
+          return count; 
       }//方法结束
 
     }//类结束

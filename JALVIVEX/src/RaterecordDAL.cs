@@ -82,7 +82,7 @@ namespace JALVIVEX
            }
            sqlcommand.Dispose();
            dbc.Close();
-           return Convert.ToInt32(result);
+           return result;
        }
 
 
@@ -215,7 +215,7 @@ namespace JALVIVEX
            }
            sqlcommand.Dispose();
            dbc.Close();
-           return Convert.ToInt32(result);
+           return result;
        }
 
        public DataTable selectRecord(string customerName, string mydate)

@@ -175,7 +175,7 @@ namespace JALVIVEX
             }
             cmd.Dispose();
             dbc.Close();
-            return Convert.ToInt32(count);
+            return count;
         }
 
 

@@ -126,7 +126,7 @@ namespace JALVIVEX
             }
             command.Dispose();
             dbc.Close();
-            return Convert.ToInt32(result);
+            return result;
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace JALVIVEX
             }
             command.Dispose();
             dbc.Close();
-            return Convert.ToInt32(result);
+            return result;
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace JALVIVEX
             }
             command.Dispose();
             dbc.Close();
-            return Convert.ToInt32(result);
+            return result;
 
         }
 
@@ -382,7 +382,7 @@ namespace JALVIVEX
             }
             cmd.Dispose();
             dbc.Close();
-            return Convert.ToInt32(result);
+            return result;
         }
 
 
@@ -434,7 +434,7 @@ namespace JALVIVEX
             }
             command.Dispose();
             dbc.Close();
-            return Convert.ToInt32(result);
+            return result;
         }
 
 
@@ -702,7 +702,7 @@ namespace JALVIVEX
             }
             cmd.Dispose();
             dbc.Close();
-            return Convert.ToInt32(result);
+            return result;
         }
 
 
@@ -856,7 +856,7 @@ namespace JALVIVEX
             }
             cmd.Dispose();
             dbc.Close();
-            return Convert.ToInt32(result);
+            return result;
         }
 
         /// <summary>
@@ -892,7 +892,7 @@ namespace JALVIVEX
             }
 
             dbc.Close();
-            return Convert.ToInt32(result);
+            return result;
         }
         /// <summary>
         /// 移库中修改库存数量
@@ -927,7 +927,7 @@ namespace JALVIVEX
             }
             cmd.Dispose();
             dbc.Close();
-            return Convert.ToInt32(result);
+            return result;
         }
     }
 }

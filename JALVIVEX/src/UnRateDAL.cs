@@ -53,7 +53,7 @@ namespace JALVIVEX
                 mySqlTransaction?.Rollback();
                 dbc.Close();
             }
-            return Convert.ToInt32(num);
+            return num;
         }
         /// <summary>
         /// 分页查找
@@ -156,7 +156,7 @@ namespace JALVIVEX
                 mySqlTransaction?.Rollback();
                 dbc.Close();
             }
-            return Convert.ToInt32(num);
+            return num;
         }
         /// <summary>
         /// 编辑
@@ -192,7 +192,7 @@ namespace JALVIVEX
                 mySqlTransaction?.Rollback();
                 dbc.Close();
             }
-            return Convert.ToInt32(num);
+            return num;
         }
         /// <summary>
         /// 通过客户名和月份查询
