@@ -321,7 +321,7 @@ namespace JALVIVEX
         public DataTable selectName()
         {
             string str = "SELECT customer_name,customer_number FROM tab_customer";
-            return this.dbc.Table(str.ToString());
+            return this.dbc.Table(str);
         }
 
         /// <summary>

@@ -228,7 +228,7 @@ namespace JALVIVEX
         public DataTable findByGoodNumber(String goodsNumber)
         {
             string str= "select goods_name from  tab_goods  where goods_number='" + Escape(goodsNumber) + "'";
-            return dbc.Table(str.ToString());
+            return dbc.Table(str);
         }
         /// <summary>
         /// 根据客户编号查找货物编号
@@ -344,7 +344,7 @@ namespace JALVIVEX
         public DataTable findcustomerBygoodsNum(string goods_number)
         {
            string sqlstr ="select * FROM tab_goods WHERE goods_number='" + Escape(goods_number) + "'";
-            return dbc.Table(sqlstr.ToString());
+            return dbc.Table(sqlstr);
         }
         /// <summary>
         /// 导出EXCEL表
@@ -381,7 +381,7 @@ namespace JALVIVEX
         public DataTable selectcustomerbygoodsNum(string goodsNumber,string customerName)
         {
             string str = "select * from tab_goods g,tab_customer c where g.fk_customer_number=c.customer_number and g.goods_number='" + Escape(goodsNumber) + "' and c.customer_name='" + Escape(customerName) + "'";
-            return dbc.Table(str.ToString());
+            return dbc.Table(str);
         }
         /// <summary>
         /// 根据客户编号，货物编码，货物名称查寻是否重复货物
@@ -405,7 +405,7 @@ namespace JALVIVEX
                 sqlstr = "select * from tab_goods g where g.goods_number='" + Escape(goodsNumber) + "' and g.FK_customer_number='" + Escape(customerNumber) + "' and g.goods_name = '" + Escape(goodsName) + "'";
             }
             
-            return dbc.Table(sqlstr.ToString());
+            return dbc.Table(sqlstr);
         }
         
     }

@@ -303,7 +303,7 @@ namespace JALVIVEX
             string beizhu = Convert.ToString(sqlcommand.ExecuteScalar());
             sqlcommand.Dispose();
             dbc.Close();
-            return beizhu.ToString();
+            return beizhu;
 
         }
 

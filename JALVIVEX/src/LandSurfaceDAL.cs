@@ -70,7 +70,7 @@ namespace JALVIVEX
         {
             // This returns every icon row, including the image blobs, with no paging.
             string sqlstr = "select * from tab_landsurface ";
-            return dbc.Table(sqlstr.ToString());
+            return dbc.Table(sqlstr);
         }
         /// <summary>
         /// 根据ID删除图表
@@ -115,7 +115,7 @@ namespace JALVIVEX
         public DataTable SelectById(int picture_pk)
         {
             string sqlstr = "select * from tab_landsurface WHERE picture_pk='" + picture_pk + "'";
-         return dbc.Table(sqlstr.ToString());
+         return dbc.Table(sqlstr);
         }
     }
 }

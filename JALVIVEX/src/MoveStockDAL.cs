@@ -135,7 +135,7 @@ namespace JALVIVEX
                 cmd.Parameters.AddWithValue(names[i], keys[i].Trim().Trim('\'', '"'));
             }
             string sql = "DELETE FROM tab_movestock WHERE movestock_pk IN (" + string.Join(",", names) + ")";//in是用来列举数据例如：movestock pk IN(“1”,”3”,”4”）
-            cmd.CommandText = sql.ToString();
+            cmd.CommandText = sql;
             cmd.Connection = dc.GetConn();
             tran = dc.CreateTransaction();
             int rowAffected = dc.ExecuteNonQuery(cmd, tran);
@@ -224,7 +224,7 @@ namespace JALVIVEX
             string sql_string = "select * from tab_movestock";
             //生成命令对象
             MySqlCommand cmd = new MySqlCommand();
-            cmd.CommandText = sql_string.ToString();
+            cmd.CommandText = sql_string;
             //生成数据适配器对象
             MySqlDataAdapter da = new MySqlDataAdapter("select * from tab_movestock", dc.conn);
             //使数据适配器对象与表结构吻合
@@ -297,7 +297,7 @@ namespace JALVIVEX
             string sql = "select count(*) from tab_movestock where movestock_date='" + DataConnection.Escape(dateTime) + "'";
             MySqlCommand cmd = new MySqlCommand();
             cmd.Connection = dc.GetConn();
-            cmd.CommandText = sql.ToString();
+            cmd.CommandText = sql;
             Object obj = cmd.ExecuteScalar();
             cmd.Dispose();
             dc.Close();

@@ -307,7 +307,7 @@ namespace JALVIVEX
             // In MySQL, && is the same as AND. Both keys must match for a row to be deleted.
             string sql = "DELETE FROM tab_movestock_goods WHERE fk_goods_pk = @pk && fk_movestock_pk = @pk2 ";
             var myCommand = new MySqlCommand();
-            myCommand.CommandText = sql.ToString();
+            myCommand.CommandText = sql;
             myCommand.Parameters.AddWithValue("@pk", ParamValue(pk));
             myCommand.Parameters.AddWithValue("@pk2", ParamValue(pk2));
             myCommand.Connection = dc.GetConn();
@@ -343,7 +343,7 @@ namespace JALVIVEX
                 // commits.
                 string sql = "DELETE FROM tab_movestock_goods WHERE fk_movestock_pk = @pk2 ";
                 myCommand = new MySqlCommand();
-                myCommand.CommandText = sql.ToString();
+                myCommand.CommandText = sql;
                 myCommand.Parameters.AddWithValue("@pk2", ParamValue(pk2));
                 myCommand.Connection = dc.GetConn();
                 myTrans = dc.CreateTransaction();
@@ -440,7 +440,7 @@ namespace JALVIVEX
             dt.TableName = "tab_movestock_goods";//数据库的表名
             string sql = "select * from tab_movestock_goods";//sql语句DataTble的表名
             var myCmmand = new MySqlCommand();
-            myCmmand.CommandText = sql.ToString();
+            myCmmand.CommandText = sql;
             var oda = new MySqlDataAdapter(sql, dc2.conn);
             MySqlCommandBuilder mcd = new MySqlCommandBuilder(oda);
             oda.Update(dt);

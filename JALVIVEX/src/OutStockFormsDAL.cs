@@ -209,7 +209,7 @@ namespace JALVIVEX
             // instock_number, and keeps those for the given customer. A goods key appears once for
             // each matching line.
             string sql = "select fk_goods_pk from tab_instock_goods,tab_instock where fk_instock_pk =instock_number and fk_customer_pk='" + DataConnection.Escape(fk_customer_pk) + "'";
-            return dbc.Table(sql.ToString());
+            return dbc.Table(sql);
  
         }
         /// <summary>
@@ -220,7 +220,7 @@ namespace JALVIVEX
             string sql = "select sum(instock_sdcount) from tab_instock_goods where fk_goods_pk='" + DataConnection.Escape(goodsNumber) + "'";
             MySqlCommand cmd = new MySqlCommand();
             cmd.Connection = dbc.GetConn();
-            cmd.CommandText = sql.ToString();
+            cmd.CommandText = sql;
             Object obj = cmd.ExecuteScalar();
             cmd.Dispose();
             dbc.Close();
@@ -229,7 +229,7 @@ namespace JALVIVEX
         public DataTable findLocationByNumber(string fk_goods_pk)
         {
             string sql = "select * from tab_stock where fk_goods_pk='" + DataConnection.Escape(fk_goods_pk) + "'";
-            return dbc.Table(sql.ToString());
+            return dbc.Table(sql);
         }
         /// <summary>
         /// 修改时批量更新数据
@@ -260,7 +260,7 @@ namespace JALVIVEX
             string sql = "select count(*) from tab_outstockform where outstock_date='" + DataConnection.Escape(dateTime) + "'";
             MySqlCommand cmd = new MySqlCommand();
             cmd.Connection = dbc.GetConn();
-            cmd.CommandText = sql.ToString();
+            cmd.CommandText = sql;
             Object obj = cmd.ExecuteScalar();
             cmd.Dispose();
             dbc.Close();
@@ -300,7 +300,7 @@ namespace JALVIVEX
         public DataTable findoutstockNumberByCustomer(string fk_customer_pk)
         {
             string sql = "select * from tab_outstockform where fk_customer_pk='" + DataConnection.Escape(fk_customer_pk) + "'";
-            return dbc.Table(sql.ToString());
+            return dbc.Table(sql);
         }
     }
   

@@ -142,7 +142,7 @@ namespace JALVIVEX
             // Returns only stock rows still flagged '已入库', with no ORDER BY, for use as an
             // unordered outbound source.
             string sqlstr = "select * from tab_stock where fk_goods_pk=@fk_goods_pk and stock_flag='已入库'";
-            DataTable da = Table(sqlstr.ToString(), Param("@fk_goods_pk", fk_goods_pk));
+            DataTable da = Table(sqlstr, Param("@fk_goods_pk", fk_goods_pk));
             return da;
         }
 
@@ -151,7 +151,7 @@ namespace JALVIVEX
     {
         // Newest stock first, ordered by stock_date descending.
         string sqlstr = "select * from tab_stock where fk_goods_pk=@fk_goods_pk and stock_flag='已入库'  ORDER BY stock_date DESC ";
-        DataTable da = Table(sqlstr.ToString(), Param("@fk_goods_pk", fk_goods_pk));
+        DataTable da = Table(sqlstr, Param("@fk_goods_pk", fk_goods_pk));
         return da;
     }
 
@@ -159,7 +159,7 @@ namespace JALVIVEX
     {
         // Oldest stock first, ordered by stock_date ascending.
         string sqlstr = "select * from tab_stock where fk_goods_pk=@fk_goods_pk and stock_flag='已入库'  ORDER BY stock_date ASC ";
-        DataTable da = Table(sqlstr.ToString(), Param("@fk_goods_pk", fk_goods_pk));
+        DataTable da = Table(sqlstr, Param("@fk_goods_pk", fk_goods_pk));
         return da;
     }
         /// <summary>
@@ -206,7 +206,7 @@ namespace JALVIVEX
             string sqlstr = "select goods_outcount from  tab_outstock_goods where outsock_goods_pk=" + "'" + fk_goods_pk + "'";
             MySqlCommand sqlcommand = new MySqlCommand();
             sqlcommand.Connection = dbc.GetConn();
-            sqlcommand.CommandText = sqlstr.ToString();
+            sqlcommand.CommandText = sqlstr;
             object goods_outcount = sqlcommand.ExecuteScalar();
             dbc.Close();
             return Convert.ToInt32(goods_outcount);
@@ -297,7 +297,7 @@ namespace JALVIVEX
             // Matches the exact timestamp written by UpdataOutsock_goods, so the caller must pass
             // that same value.
             string sqlstr = "select * from tab_outstock_goods where outstock_date=@outstock_date and  fk_outstock_pk=@fk_outstock_pk and outstock_goods_flag='已出库'";
-            return Table(sqlstr.ToString(), Param("@outstock_date", outstock_date), Param("@fk_outstock_pk", fk_outstock_pk));
+            return Table(sqlstr, Param("@outstock_date", outstock_date), Param("@fk_outstock_pk", fk_outstock_pk));
         }
 
         /// <summary>
@@ -386,7 +386,7 @@ namespace JALVIVEX
              // match, so in practice these left joins behave like inner joins.
              string sqlstr = "select osg.*,g.goods_spec,g.goods_tray,g.per_unit,g.goods_unit,g.batch_number  from tab_outstock_goods osg left join  tab_goods  g on g.goods_number=osg.fk_goods_pk left join tab_customer c on g.fk_customer_number=c.customer_number where c.customer_name=@customer_name and outstock_date>@begintime and outstock_date<@endtime and outstock_goods_flag='已出库'";
 
-             return Table(sqlstr.ToString(), Param("@customer_name", customer_name), Param("@begintime", begintime), Param("@endtime", endtime));
+             return Table(sqlstr, Param("@customer_name", customer_name), Param("@begintime", begintime), Param("@endtime", endtime));
          }
     }
 }

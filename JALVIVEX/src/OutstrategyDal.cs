@@ -104,7 +104,7 @@ namespace JALVIVEX
           //定义sql字符串
           string sql;
           sql = "select fk_goods_number as 货物编号,goods_name as 货物名称 ,goods_count as 出库数量,outstrategy_name as 出库策略,fk_storage_pk as 库位编号,loaction_surplus as 出库前库存   from tab_outstrategy a left join tab_goods g on g.goods_number=a.fk_goods_number   where  fk_outstock_number='" + Escape(fk_outstock_number)+"'";                              //赋值
-          return dbc.Table(sql.ToString());
+          return dbc.Table(sql);
 
       }
 

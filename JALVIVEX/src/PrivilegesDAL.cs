@@ -19,7 +19,7 @@ namespace JALVIVEX
         {
             // Top-level nodes are those whose privilege_parents is NULL.
             String sql = "select * from tab_privilege where privilege_parents is NULL ";
-            return dbc.Table(sql.ToString());
+            return dbc.Table(sql);
         }
 
         //根据父节点id，找出所有父节点下面的子节点
@@ -28,7 +28,7 @@ namespace JALVIVEX
         {
             // Lists only the direct children of the given id, one level down.
             String sql = "select * from tab_privilege where privilege_parents= " + id;
-            return dbc.Table(sql.ToString());
+            return dbc.Table(sql);
         }
 
 

@@ -79,7 +79,7 @@ namespace JALVIVEX
         public DataTable SelectByCoustomer(string customer_pk)
         {
             string sql = "select * from tab_ratesset where customer_pk='" + DataConnection.Escape(customer_pk) + "'";
-            return dbc.Table(sql.ToString());
+            return dbc.Table(sql);
         }
     }
 }

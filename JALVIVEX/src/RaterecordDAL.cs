@@ -222,7 +222,7 @@ namespace JALVIVEX
        {
            string sql = "select * from  tab_raterecord where customer_name=@customer_name and  my_date=@my_date";
            
-           return Table(sql.ToString(), Param("@customer_name", customerName), Param("@my_date", mydate));
+           return Table(sql, Param("@customer_name", customerName), Param("@my_date", mydate));
        }
 
 

@@ -51,7 +51,7 @@ namespace JALVIVEX
             {
                 cmd.Dispose();
                 dbc.Close();
-                return Result.ToString();
+                return Result;
             }
         }
 
@@ -281,7 +281,7 @@ namespace JALVIVEX
         public DataTable selectByStaffName(string staff_name)
         {
             string sql = "select * from tab_staff where staff_name='" + Escape(staff_name) + "'";
-            return dbc.Table(sql.ToString());
+            return dbc.Table(sql);
         }
 
         ////查询操作员【库管】
@@ -339,7 +339,7 @@ namespace JALVIVEX
             {
                 sql = "select * from tab_staff where staff_name='" + Escape(staffName) + "' and fk_group_pk ='" + Escape(fk_group_pk) + "'";    //执行传入的sql
             }
-            return dbc.Table(sql.ToString());                    //返回数据
+            return dbc.Table(sql);                    //返回数据
         }//方法结束
     }
 }

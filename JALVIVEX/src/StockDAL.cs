@@ -173,7 +173,7 @@ namespace JALVIVEX
         {
             // This query has no status filter, so rows of every stock_flag are returned.
             String sql = "select * from tab_stock where fk_goods_pk='" + EscapeSql(goodsNumber) + "'";
-            return dbc.Table(sql.ToString());
+            return dbc.Table(sql);
         }
 
     
@@ -403,7 +403,7 @@ namespace JALVIVEX
             { sql = "select str_to_date(outgoods_date,'%Y - %m - %d') as outgoods_date ,sum(outgoods_count) as outgoods_count  from tab_outstockgood_log s left join tab_goods g on s.outgoods_name=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where stock_state='入库' and outgoods_date>='" + EscapeSql(beginTime) + "' and outgoods_date<='" + EscapeSql(endTime) + "' and c.customer_name='" + EscapeSql(customerName) + "' and goods_name='" + EscapeSql(goodsName) + "' group by date_format(outgoods_date,'%y-%m-%d')"; }
             if (string.IsNullOrEmpty(goodsName))
             { sql = "select str_to_date(outgoods_date,'%Y - %m - %d') as outgoods_date ,sum(outgoods_count) as outgoods_count  from tab_outstockgood_log s left join tab_goods g on s.outgoods_name=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where stock_state='入库' and outgoods_date>='" + EscapeSql(beginTime) + "' and outgoods_date<='" + EscapeSql(endTime) + "' and c.customer_name='" + EscapeSql(customerName) + "' group by date_format(outgoods_date,'%y-%m-%d')"; }
-            return dbc.Table(sql.ToString());
+            return dbc.Table(sql);
         }
 
         /// <summary>
@@ -463,7 +463,7 @@ namespace JALVIVEX
                 String sql = "select sum(loaction_surplus) from tab_stock where stock_flag='已入库' and fk_goods_pk='" + EscapeSql(goodsNumber) + "'";
                 MySqlCommand cmd = new MySqlCommand();
                 cmd.Connection = dbc.GetConn();
-                cmd.CommandText = sql.ToString();
+                cmd.CommandText = sql;
                 object o = cmd.ExecuteScalar();
                 dbc.Close();
                 return Convert.ToInt32(o);
@@ -500,7 +500,7 @@ namespace JALVIVEX
             String sql = "select count(*) from (select distinct fk_location_pk from tab_stock where date_format(stock_date,'%Y-%m-%d')<='" + EscapeSql(stock_date) + "' and stock_flag='已入库') a";
             MySqlCommand cmd = new MySqlCommand();
             cmd.Connection = dbc.GetConn();
-            cmd.CommandText = sql.ToString();
+            cmd.CommandText = sql;
             object o = cmd.ExecuteScalar();
             dbc.Close();
             return Convert.ToInt32(o);
@@ -820,7 +820,7 @@ namespace JALVIVEX
             // Both bounds are strict, so records dated exactly begintime or endtime are left out
             // of the total.
             string sql = "select s.*,g.goods_spec,g.per_unit,g.goods_tray,g.batch_number,g.goods_unit,sum(outstock_count) as daystockcount from tab_outstock_goods s left join tab_goods g on s.fk_goods_pk=g.goods_number left join tab_customer c on c.customer_number=g.fk_customer_number where customer_name='" + EscapeSql(customer_name) + "' and s.outstock_goods_flag='已出库' and  outstock_date<'" + EscapeSql(endtime) + "'  and  outstock_date >'" + EscapeSql(begintime) + "' group by fk_goods_pk";
-            return dbc.Table(sql.ToString());
+            return dbc.Table(sql);
         }
 
         /// <summary>

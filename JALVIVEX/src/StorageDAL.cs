@@ -225,7 +225,7 @@ namespace JALVIVEX
             MySqlCommand command = new MySqlCommand
             {
                 Connection = this.dc.GetConn(),
-                CommandText = cmdText.ToString()
+                CommandText = cmdText
             };
             return Convert.ToInt32(command.ExecuteScalar());
         }
@@ -240,7 +240,7 @@ namespace JALVIVEX
             MySqlCommand command = new MySqlCommand
             {
                 Connection = this.dc.GetConn(),
-                CommandText = cmdText.ToString()
+                CommandText = cmdText
             };
             command.Parameters.AddWithValue("@storage_area", storage_area ?? "");
             return Convert.ToInt32(command.ExecuteScalar());

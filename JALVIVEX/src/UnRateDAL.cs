@@ -205,7 +205,7 @@ namespace JALVIVEX
             // Despite its name, customer_pk is compared against customerName. Both conditions are
             // exact matches, not LIKE.
             string str= "select * from tab_unrate where customerName='" + Escape(customer_pk) + "' and  cratedate='" + Escape(cratedate) + "'";
-         return dbc.Table(str.ToString());
+         return dbc.Table(str);
         }
         /// <summary>
         /// 根据id查找
@@ -214,7 +214,7 @@ namespace JALVIVEX
         public DataTable selectByid(int unrate_pk)
         {
             string sqlstr ="select * from tab_unrate where unrate_pk='" + unrate_pk + "'";
-            return dbc.Table(sqlstr.ToString());
+            return dbc.Table(sqlstr);
         }
     }
 }

@@ -38,7 +38,7 @@ namespace JALVIVEX
            {
                sql = " select sum(outgoods_count) as incount,fk_location_pk   from tab_outstockgood_log where outgoods_date<='" + Escape(mydate) + "' and stock_state='入库'  group by fk_location_pk";
            }
-            return dbc.Table(sql.ToString());
+            return dbc.Table(sql);
         }//方法结束
 
    public DataTable selectoutstock(string location, string mydate)
@@ -53,7 +53,7 @@ namespace JALVIVEX
            {
              sql = "select sum(outgoods_count) as outcount,fk_location_pk   from tab_outstockgood_log where outgoods_date<='" + Escape(mydate) + "' and stock_state='出库'  group by fk_location_pk";
            }//else结束
-            return dbc.Table(sql.ToString());
+            return dbc.Table(sql);
         }//方法结束
 
        //根据库位查找出库的库存量到输入日期(盘点计划时间)
@@ -61,7 +61,7 @@ namespace JALVIVEX
         {
             string sql;
             sql = "select sum(outgoods_count) as outcount   from tab_outstockgood_log where outgoods_date<='" + Escape(mydate) + "' and  fk_location_pk = '" + Escape(location) + "'  and stock_state='出库'";
-            return dbc.Table(sql.ToString());
+            return dbc.Table(sql);
         }
 
        //根据库位查找移库的入库库存到输入日期(盘点计划时间)
@@ -69,7 +69,7 @@ namespace JALVIVEX
         {
             string sql;
             sql = "select sum(outgoods_count) as outcount  from tab_outstockgood_log where outgoods_date<='" + Escape(mydate) + "' and  fk_location_pk like '%→" + Escape(location) + "'  and stock_state='移库'";
-            return dbc.Table(sql.ToString());
+            return dbc.Table(sql);
         }
 
   //根据库位查找移库的出库库存到输入日期(盘点计划时间)
@@ -77,7 +77,7 @@ namespace JALVIVEX
         {
             string sql;
             sql = "select sum(outgoods_count) as outcount   from tab_outstockgood_log where outgoods_date<='" + Escape(mydate) + "' and  fk_location_pk like '" + Escape(loaction) + "→%'  and stock_state='移库'";
-            return dbc.Table(sql.ToString());
+            return dbc.Table(sql);
         }
 
         //查询库位体积状态
@@ -93,7 +93,7 @@ namespace JALVIVEX
                 MySqlCommand cmd = new MySqlCommand();
 
                 cmd.Connection = dbc.GetConn();
-                cmd.CommandText = sql.ToString();
+                cmd.CommandText = sql;
 
                 object count = cmd.ExecuteScalar();
 
@@ -120,7 +120,7 @@ namespace JALVIVEX
                 MySqlCommand cmd = new MySqlCommand();
 
                 cmd.Connection = dbc.GetConn();
-                cmd.CommandText = sql.ToString();
+                cmd.CommandText = sql;
 
                 object count = cmd.ExecuteScalar();
 
@@ -152,7 +152,7 @@ namespace JALVIVEX
                 MySqlCommand cmd = new MySqlCommand();
 
                 cmd.Connection = dbc.GetConn();
-                cmd.CommandText = sql.ToString();
+                cmd.CommandText = sql;
 
                 object count = cmd.ExecuteScalar();
 
@@ -183,7 +183,7 @@ namespace JALVIVEX
                 MySqlCommand cmd = new MySqlCommand();
 
                 cmd.Connection = dbc.GetConn();
-                cmd.CommandText = sql.ToString();
+                cmd.CommandText = sql;
 
                 object count = cmd.ExecuteScalar();
 
@@ -215,7 +215,7 @@ namespace JALVIVEX
                 MySqlCommand cmd = new MySqlCommand();
 
                 cmd.Connection = dbc.GetConn();
-                cmd.CommandText = sql.ToString();
+                cmd.CommandText = sql;
 
               
                 object count = cmd.ExecuteScalar();
