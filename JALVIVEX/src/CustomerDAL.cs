@@ -330,7 +330,6 @@ namespace JALVIVEX
         /// </summary>
         public List<string> SelectByList(string cname)
         {
-            MySqlDataReader reader;
             List<string> list = new List<string>();
             string cmdText = "select  distinct customer_name from  tab_customer";
             if (!string.IsNullOrEmpty(cname))
@@ -340,8 +339,10 @@ namespace JALVIVEX
             MySqlCommand command = new MySqlCommand(cmdText, this.dbc.GetConn());
             // The parameter is always added. The unfiltered query simply ignores it.
             command.Parameters.AddWithValue("@cname", cname + "%");
-            for (reader = command.ExecuteReader(); reader.Read(); list.Add(reader[0].ToString()))
+            MySqlDataReader reader = command.ExecuteReader();
+            while (reader.Read())
             {
+                list.Add(reader[0].ToString());
             }
             this.dbc.conn.Close();
             return list;

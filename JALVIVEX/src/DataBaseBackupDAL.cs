@@ -43,7 +43,7 @@ namespace JALVIVEX
                 MySqlCommand cmd = new MySqlCommand();
                 cmd.Connection = dbc.GetConn();
                 ts = dbc.CreateTransaction();
-                cmd.CommandText = sql; ;
+                cmd.CommandText = sql;
                 count = cmd.ExecuteNonQuery();
                 ts.Commit();
                 dbc.Close();

@@ -100,9 +100,7 @@ namespace JALVIVEX
             // instock_number then breaks ties, newest first.
             sqlstr.Append("ORDER BY  instock_flag DESC, instock_number DESC LIMIT " + (pageindex - 1) * pagesize + "," + pagesize + "");
 
-            DataTable da = Table(sqlstr.ToString(), parameters.ToArray());
-
-            return da;
+            return Table(sqlstr.ToString(), parameters.ToArray());
 
         }
 
@@ -155,8 +153,7 @@ namespace JALVIVEX
         public DataTable SelectInstocknumber()
         {
             string sqlstr = "SELECT instock_number FROM tab_instock";
-            DataTable da = dbc.Table(sqlstr);
-            return da;
+            return dbc.Table(sqlstr);
         }
 
         /// <summary>
@@ -326,8 +323,7 @@ namespace JALVIVEX
             sqlcommand.Parameters.Add(Param("@fk_staff_pk", model.fk_staff_pk));
             sqlcommand.Parameters.Add(Param("@instock_date", model.instock_date));
             sqlcommand.Parameters.Add(Param("@instock_bz", model.Instock_remark));
-            int result = sqlcommand.ExecuteNonQuery();
-            return result;
+            return sqlcommand.ExecuteNonQuery();
             
 
         }

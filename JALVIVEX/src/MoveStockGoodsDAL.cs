@@ -326,7 +326,7 @@ namespace JALVIVEX
                 myCommand.Dispose();
                 dc.Close();
                 return 2;
-            };
+            }
         }
         /// <summary>
         /// 删除指定移库商品

@@ -77,8 +77,7 @@ namespace JALVIVEX
             // the next. pageindex starts at 1.
             sqlstr.Append("" + " LIMIT " + (pageindex - 1) * pagesize + "," + pagesize + "");
 
-            DataTable da = Table(sqlstr.ToString(), parameters.ToArray());
-            return da;
+            return Table(sqlstr.ToString(), parameters.ToArray());
         }
 
 
@@ -142,8 +141,7 @@ namespace JALVIVEX
             // Returns only stock rows still flagged '已入库', with no ORDER BY, for use as an
             // unordered outbound source.
             string sqlstr = "select * from tab_stock where fk_goods_pk=@fk_goods_pk and stock_flag='已入库'";
-            DataTable da = Table(sqlstr, Param("@fk_goods_pk", fk_goods_pk));
-            return da;
+            return Table(sqlstr, Param("@fk_goods_pk", fk_goods_pk));
         }
 
 
@@ -151,16 +149,14 @@ namespace JALVIVEX
     {
         // Newest stock first, ordered by stock_date descending.
         string sqlstr = "select * from tab_stock where fk_goods_pk=@fk_goods_pk and stock_flag='已入库'  ORDER BY stock_date DESC ";
-        DataTable da = Table(sqlstr, Param("@fk_goods_pk", fk_goods_pk));
-        return da;
+        return Table(sqlstr, Param("@fk_goods_pk", fk_goods_pk));
     }
 
     public DataTable findBystrategyXIXO(string fk_goods_pk)
     {
         // Oldest stock first, ordered by stock_date ascending.
         string sqlstr = "select * from tab_stock where fk_goods_pk=@fk_goods_pk and stock_flag='已入库'  ORDER BY stock_date ASC ";
-        DataTable da = Table(sqlstr, Param("@fk_goods_pk", fk_goods_pk));
-        return da;
+        return Table(sqlstr, Param("@fk_goods_pk", fk_goods_pk));
     }
         /// <summary>
         /// 修改出库单商品出库数量

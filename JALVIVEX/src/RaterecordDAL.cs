@@ -124,8 +124,7 @@ namespace JALVIVEX
            // pageindex starts at 1. For example, page 2 of size 15 gives LIMIT 15,15.
            sqlstr.Append(" order by my_date desc  LIMIT " + (pageindex - 1) * pagesize + "," + pagesize + "");
            dbc.Close();
-           DataTable dt = Table(sqlstr.ToString(), parameters.ToArray());
-           return dt;
+           return Table(sqlstr.ToString(), parameters.ToArray());
        }
 
        public int SelectDataCount(RaterecordModel model, string begindate, string enddate)

@@ -136,7 +136,6 @@ namespace JALVIVEX
             }
 
             cmd = new MySqlCommand();
-            cmd = new MySqlCommand();
             cmd.Connection = dbc.GetConn();
             cmd.CommandText = sb.ToString();
             object count = cmd.ExecuteScalar();

@@ -447,8 +447,7 @@ namespace JALVIVEX
         {
             // stock_date must match exactly, including any time part stored in the column.
             String sql = "SELECT * FROM tab_stock WHERE stock_date='" + EscapeSql(date) + "'";
-            DataTable dt = dbc.Table(sql);
-            return dt;
+            return dbc.Table(sql);
 
         }
         /// <summary>
@@ -752,7 +751,7 @@ namespace JALVIVEX
                 MySqlCommand cmd = new MySqlCommand();
                 cmd.Connection = dbc.GetConn();
                 cmd.CommandText = sql.ToString();
-                object o = cmd.ExecuteScalar();
+                cmd.ExecuteScalar();
                 dbc.Close();
                 
                 return dbc.Table(sql.ToString());
@@ -795,7 +794,7 @@ namespace JALVIVEX
                 MySqlCommand cmd = new MySqlCommand();
                 cmd.Connection = dbc.GetConn();
                 cmd.CommandText = sql.ToString();
-                object o = cmd.ExecuteScalar();
+                cmd.ExecuteScalar();
                 dbc.Close();
                 return dbc.Table(sql.ToString());
             }

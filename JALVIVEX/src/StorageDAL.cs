@@ -153,10 +153,10 @@ namespace JALVIVEX
         public int Delete(int pk)
         {
             MySqlTransaction tran = null;
-            object obj2 = ("DELETE FROM tab_storage WHERE id  IN ('" + pk + "')");
+            string cmdText = "DELETE FROM tab_storage WHERE id  IN ('" + pk + "')";
             MySqlCommand command = new MySqlCommand
             {
-                CommandText = obj2.ToString(),
+                CommandText = cmdText,
                 Connection = this.dc.GetConn()
             };
             tran = this.dc.CreateTransaction();
