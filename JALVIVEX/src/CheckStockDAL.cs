@@ -17,7 +17,7 @@ namespace JALVIVEX
         /// <returns></returns>
         public int Insert(CheckStockModel model)
         {
-            int id = 0;
+            int count = 0;
             MySqlTransaction transaction = null;
             try
             {
@@ -35,9 +35,9 @@ namespace JALVIVEX
                 // so commit or rollback covers only that row.
                 transaction = dbc.CreateTransaction();
                 Sqlcmd.CommandText = MySqlStr;
-                // ExecuteNonQuery returns the affected row count, so id is 1 on success, not a
+                // ExecuteNonQuery returns the affected row count, so count is 1 on success, not a
                 // generated key.
-                id = Sqlcmd.ExecuteNonQuery();
+                count = Sqlcmd.ExecuteNonQuery();
 
                 transaction.Commit();//提交事务
                 dbc.Close();//关闭
@@ -48,7 +48,7 @@ namespace JALVIVEX
                 dbc.Close();
             }
             // Returns 0 when the insert fails and was rolled back.
-            return id;//返回受影响的行数
+            return count;//返回受影响的行数
 
         }
 

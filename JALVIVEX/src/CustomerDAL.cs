@@ -67,7 +67,7 @@ namespace JALVIVEX
         /// </summary>
         public int Insert()
         {
-            int num = 0;
+            int count = 0;
             MySqlTransaction tran = null;
             try
             {
@@ -81,7 +81,7 @@ namespace JALVIVEX
                 tran = this.dbc.CreateTransaction();
                 command.CommandText = cmdText;
                 this.AddCustomerParameters(command);
-                num = command.ExecuteNonQuery();
+                count = command.ExecuteNonQuery();
                 tran.Commit();
                 this.dbc.Close();
             }
@@ -90,7 +90,7 @@ namespace JALVIVEX
                 tran?.Rollback();
                 this.dbc.Close();
             }
-            return num;
+            return count;
         }
 
         public List<string> SelectALLCustomerNumber()
@@ -263,7 +263,7 @@ namespace JALVIVEX
         /// </summary>
         public int Change()
         {
-            int num = 0;
+            int count = 0;
             MySqlTransaction tran = null;
             try
             {
@@ -276,7 +276,7 @@ namespace JALVIVEX
                 command.CommandText = cmdText;
                 this.AddCustomerParameters(command);
                 command.Parameters.AddWithValue("@customer_pk", model.customer_pk);
-                num = command.ExecuteNonQuery();
+                count = command.ExecuteNonQuery();
                 tran.Commit();
                 this.dbc.Close();
             }
@@ -285,7 +285,7 @@ namespace JALVIVEX
                 tran?.Rollback();
                 this.dbc.Close();
             }
-            return num;
+            return count;
         }
 
         /// <summary>
@@ -294,7 +294,7 @@ namespace JALVIVEX
         /// </summary>
         public int Delete()
         {
-            int num = 0;
+            int count = 0;
             MySqlTransaction tran = null;
             try
             {
@@ -306,7 +306,7 @@ namespace JALVIVEX
                 };
                 command.Parameters.AddWithValue("@customer_pk", model.customer_pk);
                 tran = this.dbc.CreateTransaction();
-                num = command.ExecuteNonQuery();
+                count = command.ExecuteNonQuery();
                 tran.Commit();
                 this.dbc.Close();
             }
@@ -315,7 +315,7 @@ namespace JALVIVEX
                 tran?.Rollback();
                 this.dbc.Close();
             }
-            return num;
+            return count;
         }
 
         public DataTable selectName()
@@ -450,10 +450,10 @@ namespace JALVIVEX
                 CommandText = cmdText
             };
             command.Parameters.AddWithValue("@customer_pk", customer_pk ?? "");
-            int num = command.ExecuteNonQuery();
+            int count = command.ExecuteNonQuery();
             this.dbc.Close();
             // Returns the rows affected. 0 means no customer has that key.
-            return num;
+            return count;
         }
     }
 }

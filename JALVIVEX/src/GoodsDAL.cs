@@ -132,7 +132,7 @@ namespace JALVIVEX
         /// <returns></returns>
         public int Insert(GoodsModel model)
         {
-            int num = 0;
+            int count = 0;
             MySqlTransaction mySqlTransaction = null;
             try
             {
@@ -144,7 +144,7 @@ namespace JALVIVEX
                 mySqlTransaction = dbc.CreateTransaction();
 
                 SqlCmd.CommandText = sqlstr;
-                num = SqlCmd.ExecuteNonQuery();
+                count = SqlCmd.ExecuteNonQuery();
 
                 mySqlTransaction.Commit();
                 dbc.Close();
@@ -154,7 +154,7 @@ namespace JALVIVEX
                 mySqlTransaction?.Rollback();
                 dbc.Close();
             }
-            return num;
+            return count;
         }
         /// <summary>
         /// 编辑
@@ -163,7 +163,7 @@ namespace JALVIVEX
         /// <returns></returns>
         public int Updata(GoodsModel model)
         {
-            int num = 0;
+            int count = 0;
             MySqlTransaction mySqlTransaction = null;
             try
             {
@@ -175,7 +175,7 @@ namespace JALVIVEX
                 mySqlTransaction = dbc.CreateTransaction();
 
                 SqlCmd.CommandText = sqlstr;
-                num = SqlCmd.ExecuteNonQuery();
+                count = SqlCmd.ExecuteNonQuery();
 
                 mySqlTransaction.Commit();
                 dbc.Close();
@@ -185,7 +185,7 @@ namespace JALVIVEX
                 mySqlTransaction?.Rollback();
                 dbc.Close();
             }
-            return num;
+            return count;
         }
 
         /// <summary>
@@ -195,7 +195,7 @@ namespace JALVIVEX
         /// <returns></returns>
         public int Delete(GoodsModel model)
         {
-            int num = 0;
+            int count = 0;
 
             MySqlTransaction mySqlTransaction = null;
             try
@@ -207,7 +207,7 @@ namespace JALVIVEX
                 mySqlTransaction = dbc.CreateTransaction();
 
                 SqlCmd.CommandText = sqlstr;
-                num = SqlCmd.ExecuteNonQuery();
+                count = SqlCmd.ExecuteNonQuery();
 
                 mySqlTransaction.Commit();
                 dbc.Close();
@@ -217,7 +217,7 @@ namespace JALVIVEX
                 mySqlTransaction?.Rollback();
                 dbc.Close();
             }
-            return num;
+            return count;
         }
         #endregion
         /// <summary>

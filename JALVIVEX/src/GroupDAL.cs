@@ -18,7 +18,7 @@ namespace JALVIVEX
         /** 添加组 */
         public int InsetGroup(VelvaTro.GroupModel model)
         {
-            int i = 0;
+            int count = 0;
             MySqlTransaction tsn = null;
             try
             {
@@ -29,9 +29,9 @@ namespace JALVIVEX
                 tsn = dbc.CreateTransaction();
                 cmd.CommandText = sql;
                 cmd.Parameters.AddWithValue("@group_name", model.Group_name);
-                // The rows affected are returned, so 1 means the group was added. i stays 0 if the
+                // The rows affected are returned, so 1 means the group was added. count stays 0 if the
                 // statement throws.
-                i = cmd.ExecuteNonQuery();
+                count = cmd.ExecuteNonQuery();
 
                 // Commit runs before Close so the change is kept when the connection is released.
                 tsn.Commit();
@@ -42,13 +42,13 @@ namespace JALVIVEX
                 tsn?.Rollback();
                 dbc.Close();
             }
-            return i;
+            return count;
         }
 
         /** 删除组 */
         public int deleteGroup(VelvaTro.GroupModel model)
         {
-            int i = 0;
+            int count = 0;
             MySqlTransaction tsn = null;
             try
             {
@@ -60,7 +60,7 @@ namespace JALVIVEX
                 cmd.CommandText = sql;
                 cmd.Parameters.AddWithValue("@group_pk", model.Group_pk);
                 // Returns 0 when no group has this key.
-                i = cmd.ExecuteNonQuery();
+                count = cmd.ExecuteNonQuery();
 
                 tsn.Commit();
                 dbc.Close();
@@ -70,14 +70,14 @@ namespace JALVIVEX
                 tsn?.Rollback();
                 dbc.Close();
             }
-            return i;
+            return count;
         }
 
 
         /** 更新组 */
         public int updataGroup(VelvaTro.GroupModel model)
         {
-            int i = 0;
+            int count = 0;
             MySqlTransaction tsn = null;
             try
             {
@@ -91,7 +91,7 @@ namespace JALVIVEX
                 cmd.Parameters.AddWithValue("@group_name", model.Group_name);
                 cmd.Parameters.AddWithValue("@group_pk", model.Group_pk);
                 // Both parameters must be set, and only the row matching group_pk is renamed.
-                i = cmd.ExecuteNonQuery();
+                count = cmd.ExecuteNonQuery();
 
                 tsn.Commit();
                 dbc.Close();
@@ -101,7 +101,7 @@ namespace JALVIVEX
                 tsn?.Rollback();
                 dbc.Close();
             }
-            return i;
+            return count;
         }
         /** 查询组 */
         public DataTable SelectAllGroup()

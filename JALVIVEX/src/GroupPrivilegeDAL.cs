@@ -36,7 +36,7 @@ namespace JALVIVEX
         /// <returns></returns>
         public int InsetGroupPrivilege(string group_pk, string privilege_pk)
         {
-            int num = 0;
+            int count = 0;
 
             MySqlTransaction mySqlTransaction = null;
             try
@@ -50,7 +50,7 @@ namespace JALVIVEX
                 mySqlTransaction = dbc.CreateTransaction();
 
                 SqlCmd.CommandText = sqlstr;
-                num = SqlCmd.ExecuteNonQuery();
+                count = SqlCmd.ExecuteNonQuery();
 
                 mySqlTransaction.Commit();
                 dbc.Close();
@@ -62,7 +62,7 @@ namespace JALVIVEX
             }
             // The method returns the affected row count: 1 on success, or 0 when the insert failed
             // and was rolled back.
-            return num;
+            return count;
         }
         /// <summary>
         /// 查询权限
@@ -83,7 +83,7 @@ namespace JALVIVEX
         /// <returns></returns>
         public int deleteById(string group_pk)
         {
-            int num = 0;
+            int count = 0;
             MySqlCommand SqlCmd = null;
             MySqlTransaction mySqlTransaction = null;
             try
@@ -96,7 +96,7 @@ namespace JALVIVEX
                 mySqlTransaction = dbc.CreateTransaction();
 
                 SqlCmd.CommandText = sqlstr;
-                num = SqlCmd.ExecuteNonQuery();
+                count = SqlCmd.ExecuteNonQuery();
 
                 mySqlTransaction.Commit();
             }
@@ -111,7 +111,7 @@ namespace JALVIVEX
                 SqlCmd.Dispose();
                 dbc.Close();
             }
-            return num;
+            return count;
         }
 
     }

@@ -30,7 +30,7 @@ namespace JALVIVEX
         /// <returns></returns>
         public int Insert(LandSurfaceModel model)
         {
-            int num = 0;
+            int count = 0;
             MySqlCommand SqlCmd = null;
             MySqlTransaction mySqlTransaction = null;
             try
@@ -45,7 +45,7 @@ namespace JALVIVEX
 
                 SqlCmd.CommandType = CommandType.Text;
                 SqlCmd.Parameters.Add(new MySqlParameter("?imageByte", MySqlDbType.Blob)).Value = model.ImageByte;
-                num = SqlCmd.ExecuteNonQuery();
+                count = SqlCmd.ExecuteNonQuery();
                 // If the commit fails, the catch block rolls back, and the finally block still
                 // disposes the command and closes the connection.
                 mySqlTransaction.Commit();
@@ -60,7 +60,7 @@ namespace JALVIVEX
                 SqlCmd.Dispose();
                 dbc.Close();
             }
-            return num;
+            return count;
         }
         /// <summary>
         /// 查询图标
@@ -79,7 +79,7 @@ namespace JALVIVEX
         /// <returns></returns>
         public int deleteById(int picture_pk)
         {
-            int num = 0;
+            int count = 0;
             MySqlCommand SqlCmd = null;
             MySqlTransaction mySqlTransaction = null;
             try
@@ -91,7 +91,7 @@ namespace JALVIVEX
                 SqlCmd.CommandText = sqlstr;
                 SqlCmd.Connection = dbc.GetConn();
                 mySqlTransaction = dbc.CreateTransaction();
-                num = SqlCmd.ExecuteNonQuery();
+                count = SqlCmd.ExecuteNonQuery();
                 mySqlTransaction.Commit();
             }
             catch
@@ -104,7 +104,7 @@ namespace JALVIVEX
                 SqlCmd.Dispose();
                 dbc.Close();
             }
-            return num;
+            return count;
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace JALVIVEX
         /// <returns></returns>
         public int Insert(UnRateModel model)
         {
-            int num = 0;
+            int count = 0;
             MySqlTransaction mySqlTransaction = null;
             try
             {
@@ -41,7 +41,7 @@ namespace JALVIVEX
                 // The parameter name must match the ?imageByte placeholder in the SQL text
                 // exactly.
                 SqlCmd.Parameters.Add(new MySqlParameter("?imageByte", MySqlDbType.Blob)).Value = model.Myimage;
-                num = SqlCmd.ExecuteNonQuery();
+                count = SqlCmd.ExecuteNonQuery();
                 SqlCmd.Dispose();
                 // The row count is kept only if the commit succeeds. On any exception the caller
                 // gets 0.
@@ -53,7 +53,7 @@ namespace JALVIVEX
                 mySqlTransaction?.Rollback();
                 dbc.Close();
             }
-            return num;
+            return count;
         }
         /// <summary>
         /// 分页查找
@@ -134,7 +134,7 @@ namespace JALVIVEX
         /// <returns></returns>
         public int delete(UnRateModel model)
         {
-            int num = 0;
+            int count = 0;
 
             MySqlTransaction mySqlTransaction = null;
             try
@@ -146,7 +146,7 @@ namespace JALVIVEX
                 mySqlTransaction = dbc.CreateTransaction();
 
                 SqlCmd.CommandText = sqlstr;
-                num = SqlCmd.ExecuteNonQuery();
+                count = SqlCmd.ExecuteNonQuery();
 
                 mySqlTransaction.Commit();
                 dbc.Close();
@@ -156,7 +156,7 @@ namespace JALVIVEX
                 mySqlTransaction?.Rollback();
                 dbc.Close();
             }
-            return num;
+            return count;
         }
         /// <summary>
         /// 编辑
@@ -165,7 +165,7 @@ namespace JALVIVEX
         /// <returns></returns>
         public int Updata(UnRateModel model)
         {
-            int num = 0;
+            int count = 0;
             MySqlTransaction mySqlTransaction = null;
             try
             {
@@ -181,7 +181,7 @@ namespace JALVIVEX
 
                 SqlCmd.CommandType = CommandType.Text;
                 SqlCmd.Parameters.Add(new MySqlParameter("?imageByte", MySqlDbType.Blob)).Value = model.Myimage;
-                num = SqlCmd.ExecuteNonQuery();
+                count = SqlCmd.ExecuteNonQuery();
 
                 mySqlTransaction.Commit();
                 SqlCmd.Dispose();
@@ -192,7 +192,7 @@ namespace JALVIVEX
                 mySqlTransaction?.Rollback();
                 dbc.Close();
             }
-            return num;
+            return count;
         }
         /// <summary>
         /// 通过客户名和月份查询
