@@ -132,10 +132,10 @@ namespace JALVIVEX
                 Sqlcmd.Parameters.AddWithValue("@checkdate", model.Checkdate);
                 // SUM over no matching rows yields DBNull, which Convert.ToInt32 turns into 0, so
                 // "no movements" and "total of zero" look the same to the caller.
-                object OutAmount = Sqlcmd.ExecuteScalar();//执行
+                object amount = Sqlcmd.ExecuteScalar();//执行
                 Sqlcmd.Dispose();
                 dbc.Close();//关闭
-                return Convert.ToInt32(OutAmount);
+                return Convert.ToInt32(amount);
             }
             catch
             {
@@ -174,10 +174,10 @@ namespace JALVIVEX
                 Sqlcmd.Parameters.AddWithValue("@location", model.GoodsLoaction);
                 Sqlcmd.Parameters.AddWithValue("@goodsNumber", model.GoodsNumber);
                 Sqlcmd.Parameters.AddWithValue("@checkdate", model.Checkdate);
-                object OutAmount = Sqlcmd.ExecuteScalar();//执行
+                object amount = Sqlcmd.ExecuteScalar();//执行
                 Sqlcmd.Dispose();
                 dbc.Close();//关闭
-                return Convert.ToInt32(OutAmount);
+                return Convert.ToInt32(amount);
             }
             catch
             {
@@ -222,9 +222,9 @@ namespace JALVIVEX
                 Sqlcmd.Parameters.AddWithValue("@location", "%" + model.GoodsLoaction + "→%");
                 Sqlcmd.Parameters.AddWithValue("@goodsNumber", model.GoodsNumber);
                 Sqlcmd.Parameters.AddWithValue("@checkdate", model.Checkdate);
-                object OutAmount = Sqlcmd.ExecuteScalar();//执行
+                object amount = Sqlcmd.ExecuteScalar();//执行
                 dbc.Close();//关闭
-                return Convert.ToInt32(OutAmount);
+                return Convert.ToInt32(amount);
             }
             catch
             {
@@ -270,10 +270,10 @@ namespace JALVIVEX
                 Sqlcmd.Parameters.AddWithValue("@location", "%→" + model.GoodsLoaction + "%");
                 Sqlcmd.Parameters.AddWithValue("@goodsNumber", model.GoodsNumber);
                 Sqlcmd.Parameters.AddWithValue("@checkdate", model.Checkdate);
-                object OutAmount = Sqlcmd.ExecuteScalar();//执行
+                object amount = Sqlcmd.ExecuteScalar();//执行
                 
                 dbc.Close();//关闭
-                return Convert.ToInt32(OutAmount);
+                return Convert.ToInt32(amount);
             }
             catch
             {
@@ -296,13 +296,13 @@ namespace JALVIVEX
             MySqlCommand sqlcmd = new MySqlCommand();
             sqlcmd.Connection = dbc.GetConn();//连接数据库
             sqlcmd.CommandText = sql;
-            object obj = sqlcmd.ExecuteScalar();
+            object checkdate = sqlcmd.ExecuteScalar();
             dbc.Close();
             // An empty table gives null from ExecuteScalar, and a NULL checkdate gives DBNull;
             // both return an empty string.
-            if (obj != null && obj != DBNull.Value)
+            if (checkdate != null && checkdate != DBNull.Value)
             {
-                return obj.ToString();
+                return checkdate.ToString();
             }
             else
             {

@@ -157,14 +157,14 @@ namespace JALVIVEX
                 CommandText = cmdText
             };
             command.Parameters.AddWithValue("@customername", "%" + customername + "%");
-            object obj2 = command.ExecuteScalar();
+            object number = command.ExecuteScalar();
             this.dbc.Close();
             // No match gives null, and a NULL column gives DBNull. Both become an empty string.
-            if ((obj2 == null) || (obj2 == DBNull.Value))
+            if ((number == null) || (number == DBNull.Value))
             {
                 return "";
             }
-            return obj2.ToString();
+            return number.ToString();
         }
 
         /// <summary>
@@ -252,9 +252,9 @@ namespace JALVIVEX
             }
             command.Connection = this.dbc.GetConn();
             command.CommandText = builder.ToString();
-            object obj2 = command.ExecuteScalar();
+            object count = command.ExecuteScalar();
             this.dbc.Close();
-            return Convert.ToInt32(obj2);
+            return Convert.ToInt32(count);
         }
 
         /// <summary>
@@ -359,13 +359,13 @@ namespace JALVIVEX
                 CommandText = cmdText
             };
             command.Parameters.AddWithValue("@customername", customername ?? "");
-            object obj2 = command.ExecuteScalar();
+            object number = command.ExecuteScalar();
             this.dbc.Close();
-            if ((obj2 == null) || (obj2 == DBNull.Value))
+            if ((number == null) || (number == DBNull.Value))
             {
                 return "";
             }
-            return obj2.ToString();
+            return number.ToString();
         }
 
         /// <summary>

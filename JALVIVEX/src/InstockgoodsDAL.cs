@@ -174,15 +174,15 @@ namespace JALVIVEX
                 // The same command and its parameters are reused; only the SQL text changes
                 // between the three queries.
                 myCommand.CommandText = sql1.ToString();
-                var obj = myCommand.ExecuteScalar();
+                var pending = myCommand.ExecuteScalar();
                 // SUM over no matching rows yields NULL, which is reported as 0.
-                if (obj == DBNull.Value)
+                if (pending == DBNull.Value)
                 {
                     data[1] = 0;
                 }
                 else
                 {
-                    data[1] = Convert.ToInt32(obj);
+                    data[1] = Convert.ToInt32(pending);
                 }
 
 
@@ -204,15 +204,15 @@ namespace JALVIVEX
                     sql2.Append("AND fk_goods_pk LIKE CONCAT('%',@fk_goods_pk,'%') ");
                 }
                 myCommand.CommandText = sql2.ToString();
-                var obj1 = myCommand.ExecuteScalar();
+                var received = myCommand.ExecuteScalar();
                 // Same NULL-to-zero rule as for the pending sum.
-                if (obj1 == DBNull.Value)
+                if (received == DBNull.Value)
                 {
                     data[2] = 0;
                 }
                 else
                 {
-                    data[2] = Convert.ToInt32(obj1);
+                    data[2] = Convert.ToInt32(received);
                 }
             }
             finally

@@ -178,9 +178,9 @@ namespace JALVIVEX
             MySqlCommand cmd = new MySqlCommand();
             cmd.Connection = dc.GetConn();
             cmd.CommandText = strSql.ToString();
-            Object obj = cmd.ExecuteScalar();
+            Object count = cmd.ExecuteScalar();
             dc.Close();
-            return Convert.ToInt32(obj);
+            return Convert.ToInt32(count);
         }
         /// <summary>
         /// Reads the newest movestock_number for today's date and returns the four characters at
@@ -196,18 +196,18 @@ namespace JALVIVEX
             cmd.CommandText = sql;
             // ExecuteScalar takes only the first row, and the DESC ordering makes that the highest
             // number for the day.
-            Object obj = cmd.ExecuteScalar();
+            Object result = cmd.ExecuteScalar();
             cmd.Dispose();
             dc.Close();
-            if (obj == null || (obj == DBNull.Value))
+            if (result == null || (result == DBNull.Value))
             {
                 return 0;
             }
             else
             {
-                String sum = obj.ToString();
-                sum = sum.Substring(10, 4);
-                return Convert.ToInt32(sum);
+                String movestocknumber = result.ToString();
+                movestocknumber = movestocknumber.Substring(10, 4);
+                return Convert.ToInt32(movestocknumber);
             }
         }
         /// <summary>
@@ -298,10 +298,10 @@ namespace JALVIVEX
             MySqlCommand cmd = new MySqlCommand();
             cmd.Connection = dc.GetConn();
             cmd.CommandText = sql;
-            Object obj = cmd.ExecuteScalar();
+            Object count = cmd.ExecuteScalar();
             cmd.Dispose();
             dc.Close();
-            return Convert.ToInt32(obj);
+            return Convert.ToInt32(count);
         }
     }
 }

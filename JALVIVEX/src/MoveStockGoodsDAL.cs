@@ -281,17 +281,17 @@ namespace JALVIVEX
             myCommand.CommandText = sb.ToString();
             myCommand.Parameters.AddWithValue("@aa", ParamValue(aa));
             myCommand.Connection = dc.GetConn();
-            var obj = myCommand.ExecuteScalar();
+            var count = myCommand.ExecuteScalar();
             myCommand.Dispose();
             dc.Close();
             // A null or DBNull scalar is treated as a count of 0.
-            if ((object.Equals(obj, DBNull.Value)) || (object.Equals(obj, null)))
+            if ((object.Equals(count, DBNull.Value)) || (object.Equals(count, null)))
             {
                 return 0;
             }
             else
             {
-                return Convert.ToInt32(obj);
+                return Convert.ToInt32(count);
             }
 
         }
@@ -403,10 +403,10 @@ namespace JALVIVEX
 
             myCommand.Connection = dc.GetConn();
             myCommand.CommandText = sb.ToString();
-            var obj = myCommand.ExecuteScalar();
+            var count = myCommand.ExecuteScalar();
             myCommand.Dispose();
             dc.Close();
-            return Convert.ToInt32(obj);
+            return Convert.ToInt32(count);
         }
         /// <summary>
         /// 得到商品id

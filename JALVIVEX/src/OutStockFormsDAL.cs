@@ -127,9 +127,9 @@ namespace JALVIVEX
             MySqlCommand cmd = new MySqlCommand();
             cmd.Connection = dbc.GetConn();
             cmd.CommandText = strSql.ToString();
-            Object obj = cmd.ExecuteScalar();
+            Object count = cmd.ExecuteScalar();
             dbc.Close();
-            return Convert.ToInt32(obj);
+            return Convert.ToInt32(count);
         }
 
 
@@ -221,10 +221,10 @@ namespace JALVIVEX
             MySqlCommand cmd = new MySqlCommand();
             cmd.Connection = dbc.GetConn();
             cmd.CommandText = sql;
-            Object obj = cmd.ExecuteScalar();
+            Object sum = cmd.ExecuteScalar();
             cmd.Dispose();
             dbc.Close();
-            return obj == DBNull.Value ? 0 : Convert.ToInt32(obj);
+            return sum == DBNull.Value ? 0 : Convert.ToInt32(sum);
         }
         public DataTable findLocationByNumber(string fk_goods_pk)
         {
@@ -261,10 +261,10 @@ namespace JALVIVEX
             MySqlCommand cmd = new MySqlCommand();
             cmd.Connection = dbc.GetConn();
             cmd.CommandText = sql;
-            Object obj = cmd.ExecuteScalar();
+            Object count = cmd.ExecuteScalar();
             cmd.Dispose();
             dbc.Close();
-            return Convert.ToInt32(obj);
+            return Convert.ToInt32(count);
         }
         /// <summary>
         /// Marks every order with the given outstock_number as 已完成 and returns the number of

@@ -66,10 +66,10 @@ namespace JALVIVEX
             MySqlCommand cmd = new MySqlCommand();//创建命令对象
             cmd.Connection = dbc.GetConn();//传进命令对象
             cmd.CommandText = strSql.ToString();//将输入转换为字符串赋给命令对象
-            Object obj = cmd.ExecuteScalar();//执行该对象的属性（CommandText）
+            Object count = cmd.ExecuteScalar();//执行该对象的属性（CommandText）
             cmd.Dispose();//释放MySqlCommand对象
             dbc.Close();//关闭dbc
-            return Convert.ToInt32(obj);//将obj转换为int返回
+            return Convert.ToInt32(count);//将count转换为int返回
         }
         /// <summary>
         /// 根据客户查询该客户的所拥有的费率

@@ -151,10 +151,10 @@ namespace JALVIVEX
            sqlcommand.Connection = dbc.GetConn();
            sqlcommand.CommandText = sqlstr.ToString();
            sqlcommand.Parameters.AddRange(parameters.ToArray());
-           object coun=sqlcommand.ExecuteScalar();
+           object count=sqlcommand.ExecuteScalar();
            sqlcommand.Dispose();
            dbc.Close();
-           return Convert.ToInt32(coun);
+           return Convert.ToInt32(count);
        }
 
 

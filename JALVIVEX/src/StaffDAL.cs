@@ -40,8 +40,8 @@ namespace JALVIVEX
 
             //ExecuteScalar方法仅返回查询的第一行第一列的结果
             //如果没有符合条件的用户名和密码，将执行第一行第一列为null
-            string Result = Convert.ToString(cmd.ExecuteScalar());
-            if (Result == null)
+            string staffName = Convert.ToString(cmd.ExecuteScalar());
+            if (staffName == null)
             {
                 cmd.Dispose();
                 dbc.Close();
@@ -51,7 +51,7 @@ namespace JALVIVEX
             {
                 cmd.Dispose();
                 dbc.Close();
-                return Result;
+                return staffName;
             }
         }
 

@@ -329,9 +329,9 @@ namespace JALVIVEX
             MySqlCommand cmd = new MySqlCommand();
             cmd.Connection = dbc.GetConn();
             cmd.CommandText = sql.ToString();
-            object o = cmd.ExecuteScalar();
+            object count = cmd.ExecuteScalar();
             dbc.Close();
-            return Convert.ToInt32(o);
+            return Convert.ToInt32(count);
         }
 
         /// <summary>
@@ -463,9 +463,9 @@ namespace JALVIVEX
                 MySqlCommand cmd = new MySqlCommand();
                 cmd.Connection = dbc.GetConn();
                 cmd.CommandText = sql;
-                object o = cmd.ExecuteScalar();
+                object sum = cmd.ExecuteScalar();
                 dbc.Close();
-                return Convert.ToInt32(o);
+                return Convert.ToInt32(sum);
             }
             catch
             {
@@ -500,9 +500,9 @@ namespace JALVIVEX
             MySqlCommand cmd = new MySqlCommand();
             cmd.Connection = dbc.GetConn();
             cmd.CommandText = sql;
-            object o = cmd.ExecuteScalar();
+            object count = cmd.ExecuteScalar();
             dbc.Close();
-            return Convert.ToInt32(o);
+            return Convert.ToInt32(count);
         }
         /// <summary>
         /// 根据货物编号以月为单位获取库位记录中库位个数最多的月
@@ -612,9 +612,9 @@ namespace JALVIVEX
             MySqlCommand cmd = new MySqlCommand();
             cmd.Connection = dbc.GetConn();
             cmd.CommandText = sql.ToString();
-            object o = cmd.ExecuteScalar();
+            object count = cmd.ExecuteScalar();
             dbc.Close();
-            return Convert.ToInt32(o);
+            return Convert.ToInt32(count);
         }
 
         /// <summary>
@@ -716,11 +716,11 @@ namespace JALVIVEX
             MySqlCommand cmd = new MySqlCommand();
             cmd.Connection = dbc.GetConn();
             cmd.CommandText = sql;
-            object o = cmd.ExecuteScalar();
+            object sum = cmd.ExecuteScalar();
             dbc.Close();
             // No matching row gives DBNull, which counts as 0. Unlike SelectStockcountBygoods,
             // this sum counts rows of every status.
-            return o == DBNull.Value ? 0 : Convert.ToInt32(o);
+            return sum == DBNull.Value ? 0 : Convert.ToInt32(sum);
         }
 
         /// <summary>
