@@ -139,11 +139,11 @@ namespace JALVIVEX
             }
            
 
-            DataTable db = Table(sqlstr.ToString(), parameters.ToArray());
+            DataTable dt = Table(sqlstr.ToString(), parameters.ToArray());
 
             // COUNT(*) always returns exactly one row, so Rows[0][0] is present even when nothing
             // matches.
-            return Convert.ToInt32(db.Rows[0][0]);
+            return Convert.ToInt32(dt.Rows[0][0]);
         }
 
         /// <summary>
@@ -204,7 +204,7 @@ namespace JALVIVEX
             MySqlDataAdapter da = new MySqlDataAdapter(sqlstr, dbc.GetConn());
             // The command builder needs the primary key returned by SELECT * to generate UPDATE
             // and DELETE commands. Without it, only inserts can be written.
-            MySqlCommandBuilder sb = new MySqlCommandBuilder(da);
+            MySqlCommandBuilder builder = new MySqlCommandBuilder(da);
             try
             {
                 da.Update(dt);
@@ -353,34 +353,34 @@ namespace JALVIVEX
 
         /// <summary>
         /// Puts one goods line into stock as a single batch: a stock row, a log row and an update
-        /// to the goods line, all in one transaction. If look1 is 1, the same batch also marks the
+        /// to the goods line, all in one transaction. If pendingCount is 1, the same batch also marks the
         /// remaining lines and the whole order as finished. On failure it rolls back and returns 0.
         /// </summary>
         public int instock(VelvaTro.StockModel stockmodel, VelvaTro.OutGoodsLogModel outgoodslogmodel, VelvaTro.InstockgoodsModel instockgoodsmodel,string instocknum)//执行综合单入库添加
         {
             // The state is read before the transaction begins, so a change made between this read
             // and the commit is not seen.
-            int look1 = instockgoodsDal.selectState(instocknum, 1);
+            int pendingCount = instockgoodsDal.selectState(instocknum, 1);
             int result = 0;
             MySqlCommand sqlcommand = null; 
             MySqlTransaction transaction = null;
             try
             {
-                string sqlstr = "INSERT INTO tab_stock(fk_goods_pk,fk_location_pk,stock_date,fk_staff_pk,stock_flag,loaction_count,loaction_surplus) VALUES(@s_goods,@s_location,@s_date,@s_staff,@s_flag,@s_count,@s_surplus);";
+                string stockSql = "INSERT INTO tab_stock(fk_goods_pk,fk_location_pk,stock_date,fk_staff_pk,stock_flag,loaction_count,loaction_surplus) VALUES(@s_goods,@s_location,@s_date,@s_staff,@s_flag,@s_count,@s_surplus);";
 
-                string sqlstr1 = "INSERT INTO tab_outstockgood_log (outgoods_name,outgoods_count,outgoods_date,outstock_number,fk_location_pk,stock_state,beizhu) VALUES(@l_name,@l_count,@l_date,@l_number,@l_location,@l_state,@l_beizhu);";
+                string logSql = "INSERT INTO tab_outstockgood_log (outgoods_name,outgoods_count,outgoods_date,outstock_number,fk_location_pk,stock_state,beizhu) VALUES(@l_name,@l_count,@l_date,@l_number,@l_location,@l_state,@l_beizhu);";
 
-                string sqlstr3 = "UPDATE tab_instock_goods SET instock_goods_flag=@g_flag,instock_goods_spec=@g_spec,instock_taoxiang=@g_taoxiang,instock_sdcount=@g_sdcount,instock_goods_xiehuo=@g_xiehuo,instock_goods_date=@g_date WHERE instock_goods_pk=@g_pk;";
+                string goodsSql = "UPDATE tab_instock_goods SET instock_goods_flag=@g_flag,instock_goods_spec=@g_spec,instock_taoxiang=@g_taoxiang,instock_sdcount=@g_sdcount,instock_goods_xiehuo=@g_xiehuo,instock_goods_date=@g_date WHERE instock_goods_pk=@g_pk;";
 
                 sqlcommand = new MySqlCommand();
                 sqlcommand.Connection = dbc.GetConn();
                 transaction = dbc.CreateTransaction();
-                sqlcommand.CommandText = sqlstr;
+                sqlcommand.CommandText = stockSql;
                 // The statements are sent as one multi-statement command. ExecuteNonQuery then
                 // returns the total number of affected rows across all of them, not a count for
                 // one statement.
-                sqlcommand.CommandText += sqlstr1;
-                sqlcommand.CommandText += sqlstr3;
+                sqlcommand.CommandText += logSql;
+                sqlcommand.CommandText += goodsSql;
 
                 sqlcommand.Parameters.Add(Param("@s_goods", stockmodel.Fk_goods_pk));
                 sqlcommand.Parameters.Add(Param("@s_location", stockmodel.Fk_location_pk));
@@ -408,15 +408,15 @@ namespace JALVIVEX
                 sqlcommand.Parameters.Add(Param("@g_date", instockgoodsmodel.instock_goods_date));
                 sqlcommand.Parameters.Add(Param("@g_pk", instockgoodsmodel.instock_goods_pk));
                 
-                if (look1 == 1)
+                if (pendingCount == 1)
                 {
                     // Only lines with instock_parent equal to 0 are marked, and fk_instock_pk is
                     // matched against the order number rather than a row key. The timestamp comes
                     // from the client clock.
-                    string sqlstr4 = "UPDATE tab_instock_goods SET instock_goods_flag='已入库',instock_goods_date='" + String.Format("{0:yyyy-MM-dd HH:mm:ss}", DateTime.Now) + "'  Where fk_instock_pk=@instocknum AND instock_parent='" + 0 + "';";
-                    String sql = "Update tab_instock SET instock_flag='已完成' WHERE instock_number=@instocknum;";
-                    sqlcommand.CommandText += sqlstr4;
-                    sqlcommand.CommandText += sql;
+                    string linesSql = "UPDATE tab_instock_goods SET instock_goods_flag='已入库',instock_goods_date='" + String.Format("{0:yyyy-MM-dd HH:mm:ss}", DateTime.Now) + "'  Where fk_instock_pk=@instocknum AND instock_parent='" + 0 + "';";
+                    String orderSql = "Update tab_instock SET instock_flag='已完成' WHERE instock_number=@instocknum;";
+                    sqlcommand.CommandText += linesSql;
+                    sqlcommand.CommandText += orderSql;
                     // @instocknum is only added in this branch, because only these two extra
                     // statements use it.
                     sqlcommand.Parameters.Add(Param("@instocknum", instocknum));

@@ -470,7 +470,7 @@ namespace JALVIVEX
         {
             // Returns true when every line of the order is 已入库. An order with no lines also
             // returns true, because the flag starts true and no row can clear it.
-            var bFlag = true;
+            var allReceived = true;
             string sql = "SELECT instock_goods_flag FROM tab_instock_goods WHERE fk_instock_pk=@instocknum AND instock_parent='" + parent + "'";
             var myCommand = new MySqlCommand();
             myCommand.CommandText = sql;
@@ -483,13 +483,13 @@ namespace JALVIVEX
                 // incomplete.
                 if (myReader[0].ToString() != "已入库")
                 {
-                    bFlag = false;
+                    allReceived = false;
                 }
             }
             myReader.Close();
             myCommand.Dispose();
             dbc.Close();
-            return bFlag;
+            return allReceived;
         }
         /// <summary>
         /// 更新所有入库商品状态
