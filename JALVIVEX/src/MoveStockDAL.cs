@@ -28,14 +28,14 @@ namespace JALVIVEX
         /// Returns 1 when a row was inserted and committed, and 2 when nothing was inserted and the
         /// transaction was rolled back.
         /// </summary>
-        public int Add(VelvaTro.MoveStockModel stockModelmodel)
+        public int Add(VelvaTro.MoveStockModel moveStockModel)
         {
             MySqlTransaction tran = null;
             StringBuilder strSql = new StringBuilder();
             strSql.Append("INSERT INTO tab_movestock ");
             strSql.Append("(movestock_number,fk_staff_pk,movestock_date,movestock_bz,movestock_state) ");
             strSql.Append(" VALUES ");
-            strSql.Append("('" + DataConnection.Escape(stockModelmodel.movestock_number) + "','" + DataConnection.Escape(stockModelmodel.fk_staff_pk) + "','" + DataConnection.Escape(stockModelmodel.movestock_date) + "','" + DataConnection.Escape(stockModelmodel.movestock_bz) + "','" + DataConnection.Escape(stockModelmodel.movestock_state) + "')");
+            strSql.Append("('" + DataConnection.Escape(moveStockModel.movestock_number) + "','" + DataConnection.Escape(moveStockModel.fk_staff_pk) + "','" + DataConnection.Escape(moveStockModel.movestock_date) + "','" + DataConnection.Escape(moveStockModel.movestock_bz) + "','" + DataConnection.Escape(moveStockModel.movestock_state) + "')");
 
             MySqlCommand cmd = new MySqlCommand();
             cmd.CommandText = strSql.ToString();
@@ -93,15 +93,15 @@ namespace JALVIVEX
             }
             return dc.Table(strSql.ToString());
         }
-        public int Update(VelvaTro.MoveStockModel stockModelmodel)
+        public int Update(VelvaTro.MoveStockModel moveStockModel)
         {
             MySqlTransaction tran = null;
             StringBuilder strSql = new StringBuilder();
             strSql.Append("UPDATE tab_movestock ");
-            strSql.Append("SET movestock_number='" + DataConnection.Escape(stockModelmodel.movestock_number) + "',fk_staff_pk='" + DataConnection.Escape(stockModelmodel.fk_staff_pk) + "',"
-                + "movestock_date='" + DataConnection.Escape(stockModelmodel.movestock_date) + "',movestock_bz='" + DataConnection.Escape(stockModelmodel.movestock_bz) 
-                +"',movestock_state='" + DataConnection.Escape(stockModelmodel.movestock_state) + "' ");
-            strSql.Append("WHERE movestock_pk='" + DataConnection.Escape(stockModelmodel.movestock_pk)+"'");
+            strSql.Append("SET movestock_number='" + DataConnection.Escape(moveStockModel.movestock_number) + "',fk_staff_pk='" + DataConnection.Escape(moveStockModel.fk_staff_pk) + "',"
+                + "movestock_date='" + DataConnection.Escape(moveStockModel.movestock_date) + "',movestock_bz='" + DataConnection.Escape(moveStockModel.movestock_bz) 
+                +"',movestock_state='" + DataConnection.Escape(moveStockModel.movestock_state) + "' ");
+            strSql.Append("WHERE movestock_pk='" + DataConnection.Escape(moveStockModel.movestock_pk)+"'");
 
             MySqlCommand cmd = new MySqlCommand();
             cmd.CommandText = strSql.ToString();
@@ -248,16 +248,16 @@ namespace JALVIVEX
         /// <summary>
         /// 改变货品移库状态
         /// </summary>
-        /// <param name="movestock_goods_pk"></param>
+        /// <param name="movestock_number"></param>
         /// <returns></returns>
-        public int UpdateState(string movestock_goods_pk)
+        public int UpdateState(string movestock_number)
         {
             int result = 0;
             MySqlCommand cmd = null;
             MySqlTransaction tran = null;
             try
             {
-                string sql = "UPDATE tab_movestock SET movestock_state='已完成' WHERE movestock_number='" + DataConnection.Escape(movestock_goods_pk) + "'";
+                string sql = "UPDATE tab_movestock SET movestock_state='已完成' WHERE movestock_number='" + DataConnection.Escape(movestock_number) + "'";
                 cmd = new MySqlCommand();
                 cmd.CommandText = sql;
                 cmd.Connection = dc.GetConn();

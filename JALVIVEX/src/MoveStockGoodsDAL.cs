@@ -194,9 +194,9 @@ namespace JALVIVEX
         /// <summary>
         /// 提取指定的移库商品数据
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="movestockid"></param>
         /// <returns></returns>
-        public DataTable SelectGoods(string a)
+        public DataTable SelectGoods(string movestockid)
         {
             var myCommand = new MySqlCommand();
             var sb = new StringBuilder();
@@ -231,7 +231,7 @@ namespace JALVIVEX
 
             // The move order filter is always applied and is an exact match.
             sb.Append("AND fk_movestock_pk=@fk_movestock_pk ");
-            myCommand.Parameters.AddWithValue("@fk_movestock_pk", ParamValue(a));
+            myCommand.Parameters.AddWithValue("@fk_movestock_pk", ParamValue(movestockid));
 
             myCommand.CommandText = sb.ToString();
             return Table(myCommand);
@@ -239,24 +239,24 @@ namespace JALVIVEX
         /// <summary>
         /// 提取指定的移库商品数据
         /// </summary>
-        /// <param name="aa"></param>
+        /// <param name="movestockid"></param>
         /// <returns></returns>
-        public DataTable SelectGoods2(string aa)
+        public DataTable SelectGoods2(string movestockid)
         {
             var sb = new StringBuilder();
             // Returns only the columns needed for display, for one move order.
             sb.Append("SELECT fk_movestock_pk,fk_goodsnub,fk_srclocation_pk,fk_tarlocation_pk,movestock_goods_flag FROM tab_movestock_goods WHERE fk_movestock_pk =@aa ");
 
             var myCommand = new MySqlCommand(sb.ToString());
-            myCommand.Parameters.AddWithValue("@aa", ParamValue(aa));
+            myCommand.Parameters.AddWithValue("@aa", ParamValue(movestockid));
             return Table(myCommand);
         }
         /// <summary>
         /// 提取指定的移库商品数据
         /// </summary>
-        /// <param name="aa"></param>
+        /// <param name="movestockid"></param>
         /// <returns></returns>
-        public DataTable SelectGoods3(string aa, int pageindex, int pagesize)
+        public DataTable SelectGoods3(string movestockid, int pageindex, int pagesize)
         {
             var sb = new StringBuilder();
             sb.Append("SELECT * FROM tab_movestock_goods WHERE fk_movestock_pk =@aa ");
@@ -265,21 +265,21 @@ namespace JALVIVEX
             sb.Append("LIMIT " + ((pageindex - 1) * pagesize) + "," + pagesize);
 
             var myCommand = new MySqlCommand(sb.ToString());
-            myCommand.Parameters.AddWithValue("@aa", ParamValue(aa));
+            myCommand.Parameters.AddWithValue("@aa", ParamValue(movestockid));
             return Table(myCommand);
         }
         /// <summary>
         /// 返回移库商品总数
         /// </summary>
-        /// <param name="aa"></param>
+        /// <param name="movestockid"></param>
         /// <returns></returns>
-        public int GetGoodsCount(string aa)
+        public int GetGoodsCount(string movestockid)
         {
             var sb = new StringBuilder();
             sb.Append("SELECT count(*) FROM tab_movestock_goods WHERE fk_movestock_pk =@aa ");
             var myCommand = new MySqlCommand();
             myCommand.CommandText = sb.ToString();
-            myCommand.Parameters.AddWithValue("@aa", ParamValue(aa));
+            myCommand.Parameters.AddWithValue("@aa", ParamValue(movestockid));
             myCommand.Connection = dc.GetConn();
             var count = myCommand.ExecuteScalar();
             myCommand.Dispose();
@@ -298,18 +298,18 @@ namespace JALVIVEX
         /// <summary>
         /// 删除指定移库商品
         /// </summary>
-        /// <param name="pk"></param>
-        /// <param name="pk2"></param>
+        /// <param name="goodsnum"></param>
+        /// <param name="movestockid"></param>
         /// <returns></returns>
-        public int Delete(string pk, string pk2)
+        public int Delete(string goodsnum, string movestockid)
         {
             MySqlTransaction myTrans = null;
             // In MySQL, && is the same as AND. Both keys must match for a row to be deleted.
             string sql = "DELETE FROM tab_movestock_goods WHERE fk_goods_pk = @pk && fk_movestock_pk = @pk2 ";
             var myCommand = new MySqlCommand();
             myCommand.CommandText = sql;
-            myCommand.Parameters.AddWithValue("@pk", ParamValue(pk));
-            myCommand.Parameters.AddWithValue("@pk2", ParamValue(pk2));
+            myCommand.Parameters.AddWithValue("@pk", ParamValue(goodsnum));
+            myCommand.Parameters.AddWithValue("@pk2", ParamValue(movestockid));
             myCommand.Connection = dc.GetConn();
             myTrans = dc.CreateTransaction();
             // Returns 1 when rows were deleted and 2 after a rollback when none matched.
@@ -331,9 +331,9 @@ namespace JALVIVEX
         /// <summary>
         /// 删除指定移库商品
         /// </summary>
-        /// <param name="pk2"></param>
+        /// <param name="movestockid"></param>
         /// <returns></returns>
-        public void Delete2(string pk2)
+        public void Delete2(string movestockid)
         {
             MySqlCommand myCommand = null;
             MySqlTransaction myTrans = null;
@@ -344,7 +344,7 @@ namespace JALVIVEX
                 string sql = "DELETE FROM tab_movestock_goods WHERE fk_movestock_pk = @pk2 ";
                 myCommand = new MySqlCommand();
                 myCommand.CommandText = sql;
-                myCommand.Parameters.AddWithValue("@pk2", ParamValue(pk2));
+                myCommand.Parameters.AddWithValue("@pk2", ParamValue(movestockid));
                 myCommand.Connection = dc.GetConn();
                 myTrans = dc.CreateTransaction();
                 myCommand.ExecuteNonQuery();
