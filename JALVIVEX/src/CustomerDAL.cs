@@ -320,8 +320,8 @@ namespace JALVIVEX
 
         public DataTable selectName()
         {
-            string str = "SELECT customer_name,customer_number FROM tab_customer";
-            return this.dbc.Table(str);
+            string cmdText = "SELECT customer_name,customer_number FROM tab_customer";
+            return this.dbc.Table(cmdText);
         }
 
         /// <summary>
@@ -377,8 +377,8 @@ namespace JALVIVEX
             // The WHERE clause tests customer_name, which comes from the right side of the left
             // joins. This drops any stock row with no matching goods or customer, so the joins act
             // as inner joins.
-            string str = "select ts.stock_date,tc.customer_name, tg.goods_number,ts.loaction_surplus,tg.goods_unit from tab_stock ts left join tab_goods tg  on ts.fk_goods_pk=tg.goods_number left join tab_customer tc  on tc.customer_number=tg.fk_customer_number where customer_name=@customerName and ts.stock_date<=@stockdatetime";
-            MySqlCommand command = new MySqlCommand { CommandText = str };
+            string cmdText = "select ts.stock_date,tc.customer_name, tg.goods_number,ts.loaction_surplus,tg.goods_unit from tab_stock ts left join tab_goods tg  on ts.fk_goods_pk=tg.goods_number left join tab_customer tc  on tc.customer_number=tg.fk_customer_number where customer_name=@customerName and ts.stock_date<=@stockdatetime";
+            MySqlCommand command = new MySqlCommand { CommandText = cmdText };
             command.Parameters.AddWithValue("@customerName", customerName ?? "");
             command.Parameters.AddWithValue("@stockdatetime", stockdatetime ?? "");
             return this.FillTable(command);
@@ -390,16 +390,16 @@ namespace JALVIVEX
         /// </summary>
         public DataTable selectCustomerByCustomerAndCustomerCode(string customerName, string customerNumber, int customerId)
         {
-            string str = "";
+            string cmdText = "";
             if (customerId != 0)
             {
-                str = "select * from tab_customer tc where tc.customer_name=@customerName and tc.customer_number=@customerNumber and tc.customer_pk != '" + customerId + "'";
+                cmdText = "select * from tab_customer tc where tc.customer_name=@customerName and tc.customer_number=@customerNumber and tc.customer_pk != '" + customerId + "'";
             }
             else
             {
-                str = "select * from tab_customer tc where tc.customer_name=@customerName and tc.customer_number=@customerNumber";
+                cmdText = "select * from tab_customer tc where tc.customer_name=@customerName and tc.customer_number=@customerNumber";
             }
-            MySqlCommand command = new MySqlCommand { CommandText = str };
+            MySqlCommand command = new MySqlCommand { CommandText = cmdText };
             command.Parameters.AddWithValue("@customerName", customerName ?? "");
             command.Parameters.AddWithValue("@customerNumber", customerNumber ?? "");
             return this.FillTable(command);
@@ -424,8 +424,8 @@ namespace JALVIVEX
         {
             // Only customers whose state is '启用' are returned. The mydate argument is not used in
             // this query.
-            string str = "select * from tab_customer where customer_name=@customername and customer_state='启用'";
-            MySqlCommand command = new MySqlCommand { CommandText = str };
+            string cmdText = "select * from tab_customer where customer_name=@customername and customer_state='启用'";
+            MySqlCommand command = new MySqlCommand { CommandText = cmdText };
             command.Parameters.AddWithValue("@customername", customername ?? "");
             return this.FillTable(command);
         }

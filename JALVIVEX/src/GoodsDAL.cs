@@ -227,8 +227,8 @@ namespace JALVIVEX
         /// <returns></returns>
         public DataTable findByGoodNumber(String goodsNumber)
         {
-            string str= "select goods_name from  tab_goods  where goods_number='" + Escape(goodsNumber) + "'";
-            return dbc.Table(str);
+            string sqlstr= "select goods_name from  tab_goods  where goods_number='" + Escape(goodsNumber) + "'";
+            return dbc.Table(sqlstr);
         }
         /// <summary>
         /// 根据客户编号查找货物编号
@@ -299,21 +299,21 @@ namespace JALVIVEX
         /// <returns></returns>
         public List<string> SelectGoodsNumberByCusNumber(string fk_customer_number)
         {
-            List<string> addrs = new List<string>();
-            String str = "select goods_number from  tab_goods where fk_customer_number='" + Escape(fk_customer_number) + "' ORDER BY goods_number";
+            List<string> goodsnumber = new List<string>();
+            String sqlstr = "select goods_number from  tab_goods where fk_customer_number='" + Escape(fk_customer_number) + "' ORDER BY goods_number";
 
-            MySqlCommand cmd = new MySqlCommand(str, dbc.GetConn());
+            MySqlCommand cmd = new MySqlCommand(sqlstr, dbc.GetConn());
 
             MySqlDataReader sdr = cmd.ExecuteReader();
             while (sdr.Read())
             {
-                addrs.Add(sdr[0].ToString());
+                goodsnumber.Add(sdr[0].ToString());
             }
             // The connection is closed directly through the conn field instead of through Close,
             // which releases the open reader along with it.
             dbc.conn.Close();
 
-            return addrs;
+            return goodsnumber;
 
         }
 
@@ -322,9 +322,9 @@ namespace JALVIVEX
             List<string> list = new List<string>();
             // DISTINCT collapses names that are shared by several goods of the same customer. The
             // match on customer name is exact.
-            string isstr = "select distinct goods_name from tab_goods,tab_customer where fk_customer_number=customer_number and customer_name='" + Escape(cname) + "'";
+            string sqlstr = "select distinct goods_name from tab_goods,tab_customer where fk_customer_number=customer_number and customer_name='" + Escape(cname) + "'";
 
-            MySqlCommand cmd = new MySqlCommand(isstr, dbc.GetConn());
+            MySqlCommand cmd = new MySqlCommand(sqlstr, dbc.GetConn());
 
             MySqlDataReader sdr = cmd.ExecuteReader();
             while (sdr.Read())
@@ -380,8 +380,8 @@ namespace JALVIVEX
         /// <returns></returns>
         public DataTable selectcustomerbygoodsNum(string goodsNumber,string customerName)
         {
-            string str = "select * from tab_goods g,tab_customer c where g.fk_customer_number=c.customer_number and g.goods_number='" + Escape(goodsNumber) + "' and c.customer_name='" + Escape(customerName) + "'";
-            return dbc.Table(str);
+            string sqlstr = "select * from tab_goods g,tab_customer c where g.fk_customer_number=c.customer_number and g.goods_number='" + Escape(goodsNumber) + "' and c.customer_name='" + Escape(customerName) + "'";
+            return dbc.Table(sqlstr);
         }
         /// <summary>
         /// 根据客户编号，货物编码，货物名称查寻是否重复货物
@@ -390,15 +390,15 @@ namespace JALVIVEX
         /// <param name="goodsName"></param>
         /// <param name="goodsNumber"></param>
         /// <returns></returns>
-        public DataTable selectGoodsByCustomerNumberAndGoodsName(string customerNumber, string goodsName, string goodsNumber, int number)
+        public DataTable selectGoodsByCustomerNumberAndGoodsName(string customerNumber, string goodsName, string goodsNumber, int goodsId)
         {
             String sqlstr = "";
-            // A nonzero number is the goods_pk of the row being edited, and it is left out so the
+            // A nonzero goodsId is the goods_pk of the row being edited, and it is left out so the
             // row does not count as a duplicate of itself. Zero means a new record, so every
             // matching row counts.
-            if (number != 0)
+            if (goodsId != 0)
             {
-                sqlstr = "select * from tab_goods g where g.goods_number='"  + Escape(goodsNumber) + "' and g.FK_customer_number='"  + Escape(customerNumber) +  "' and g.goods_name = '" + Escape(goodsName) + "' and g.goods_pk !='" + number + "'";
+                sqlstr = "select * from tab_goods g where g.goods_number='"  + Escape(goodsNumber) + "' and g.FK_customer_number='"  + Escape(customerNumber) +  "' and g.goods_name = '" + Escape(goodsName) + "' and g.goods_pk !='" + goodsId + "'";
             }
             else
             {

@@ -162,9 +162,9 @@ namespace JALVIVEX
         /// 修改出库单商品出库数量
         /// </summary>
         /// <param name="goods_outcount"></param>
-        /// <param name="outstock_pk"></param>
+        /// <param name="outstock_goods_pk"></param>
         /// <returns></returns>
-        public int UpdataOutsock_goods(int goods_outcount,int outstock_pk)
+        public int UpdataOutsock_goods(int goods_outcount,int outstock_goods_pk)
         {
             int result = 0;
             MySqlCommand sqlcommand = null;
@@ -173,7 +173,7 @@ namespace JALVIVEX
             {
                 // The values are integers, so inserting them into the SQL text cannot change the
                 // statement's structure.
-                string sqlstr = "UPDATE tab_outstock_goods SET  goods_outcount='"+goods_outcount+"'"+" where outsock_goods_pk='"+outstock_pk+"'";
+                string sqlstr = "UPDATE tab_outstock_goods SET  goods_outcount='"+goods_outcount+"'"+" where outsock_goods_pk='"+outstock_goods_pk+"'";
                 sqlcommand = new MySqlCommand();
                 sqlcommand.Connection = dbc.GetConn();
                 transaction = dbc.CreateTransaction();
@@ -195,11 +195,10 @@ namespace JALVIVEX
 
 
 
-        public int findgoods_outcount(int fk_goods_pk)
+        public int findgoods_outcount(int outstock_goods_pk)
         {
-            // The parameter is compared with the line key outsock_goods_pk, not with a goods key.
             // If no line matches, Convert.ToInt32(null) returns 0.
-            string sqlstr = "select goods_outcount from  tab_outstock_goods where outsock_goods_pk=" + "'" + fk_goods_pk + "'";
+            string sqlstr = "select goods_outcount from  tab_outstock_goods where outsock_goods_pk=" + "'" + outstock_goods_pk + "'";
             MySqlCommand sqlcommand = new MySqlCommand();
             sqlcommand.Connection = dbc.GetConn();
             sqlcommand.CommandText = sqlstr;
@@ -216,16 +215,16 @@ namespace JALVIVEX
         /// <summary>
         /// 将出库单商品标记为已出库
         /// </summary>
-        /// <param name="outstock_pk"></param>
+        /// <param name="outstock_goods_pk"></param>
         /// <returns></returns>
-        public int UpdataOutsock_goods(int outstock_pk)
+        public int UpdataOutsock_goods(int outstock_goods_pk)
         {
             int result = 0;
             MySqlCommand sqlcommand = null;
             MySqlTransaction transaction = null;
             try
             {
-                string sqlstr = "UPDATE tab_outstock_goods SET  outstock_goods_flag='已出库', outstock_date='" + String.Format("{0:yyyy-MM-dd HH:mm:ss}", DateTime.Now) + "' where outsock_goods_pk=" + "'" + outstock_pk + "'";
+                string sqlstr = "UPDATE tab_outstock_goods SET  outstock_goods_flag='已出库', outstock_date='" + String.Format("{0:yyyy-MM-dd HH:mm:ss}", DateTime.Now) + "' where outsock_goods_pk=" + "'" + outstock_goods_pk + "'";
                 sqlcommand = new MySqlCommand();
                 sqlcommand.Connection = dbc.GetConn();
                 transaction = dbc.CreateTransaction();

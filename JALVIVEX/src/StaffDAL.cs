@@ -327,12 +327,12 @@ namespace JALVIVEX
             return items;
         }
         //根据员工姓名查询并以类型分组
-        public DataTable selectStaffByStaffName(string staffName, string fk_group_pk, int number)
+        public DataTable selectStaffByStaffName(string staffName, string fk_group_pk, int staffId)
         {
             string sql = "";            //赋值行
-            if (number != 0)
+            if (staffId != 0)
             {
-                sql = "select * from tab_staff where staff_name='" + Escape(staffName) + "' and fk_group_pk ='" + Escape(fk_group_pk) + "' and staff_pk != '" + number + "'";            //判断sql
+                sql = "select * from tab_staff where staff_name='" + Escape(staffName) + "' and fk_group_pk ='" + Escape(fk_group_pk) + "' and staff_pk != '" + staffId + "'";            //判断sql
             }
             else
             {

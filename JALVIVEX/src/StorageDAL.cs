@@ -262,21 +262,21 @@ namespace JALVIVEX
         }
 
         /// <summary>
-        /// A duplicate check on area and id. A non-zero number excludes that row id so an edited
+        /// A duplicate check on area and id. A non-zero id excludes that row so an edited
         /// record does not match itself. Pass 0 for new records.
         /// </summary>
-        public DataTable selectStorageByStorageName(string storagemodel_Area, string storagemodel_Id, int number)
+        public DataTable selectStorageByStorageName(string storagemodel_Area, string storagemodel_Id, int id)
         {
-            string str = "";
-            if (number != 0)
+            string cmdText = "";
+            if (id != 0)
             {
-                str = "select * from tab_storage where storage_area=@storage_area and storage_id = @storage_id and id != '" + number + "' ";
+                cmdText = "select * from tab_storage where storage_area=@storage_area and storage_id = @storage_id and id != '" + id + "' ";
             }
             else
             {
-                str = "select * from tab_storage where storage_area=@storage_area and storage_id = @storage_id";
+                cmdText = "select * from tab_storage where storage_area=@storage_area and storage_id = @storage_id";
             }
-            MySqlCommand command = new MySqlCommand { CommandText = str };
+            MySqlCommand command = new MySqlCommand { CommandText = cmdText };
             command.Parameters.AddWithValue("@storage_area", storagemodel_Area ?? "");
             command.Parameters.AddWithValue("@storage_id", storagemodel_Id ?? "");
             return this.FillTable(command);

@@ -197,15 +197,14 @@ namespace JALVIVEX
         /// <summary>
         /// 通过客户名和月份查询
         /// </summary>
-        /// <param name="customer_pk"></param>
+        /// <param name="customerName"></param>
         /// <param name="cratedate"></param>
         /// <returns></returns>
-        public DataTable SelectdateAndCname(String customer_pk, String cratedate)
+        public DataTable SelectdateAndCname(String customerName, String cratedate)
         {
-            // Despite its name, customer_pk is compared against customerName. Both conditions are
-            // exact matches, not LIKE.
-            string str= "select * from tab_unrate where customerName='" + Escape(customer_pk) + "' and  cratedate='" + Escape(cratedate) + "'";
-         return dbc.Table(str);
+            // Both conditions are exact matches, not LIKE.
+            string sqlstr= "select * from tab_unrate where customerName='" + Escape(customerName) + "' and  cratedate='" + Escape(cratedate) + "'";
+         return dbc.Table(sqlstr);
         }
         /// <summary>
         /// 根据id查找
