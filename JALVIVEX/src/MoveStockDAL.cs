@@ -215,7 +215,7 @@ namespace JALVIVEX
         /// </summary>
         /// <param name="dt"></param>
         /// <returns></returns>
-        public int Updata2(DataTable dt)
+        public int Updata(DataTable dt)
         {
             // This local connection hides the field dc, so the adapter works on a connection of
             // its own.

@@ -241,7 +241,7 @@ namespace JALVIVEX
         /// </summary>
         /// <param name="movestockid"></param>
         /// <returns></returns>
-        public DataTable SelectGoods2(string movestockid)
+        public DataTable SelectGoodsBrief(string movestockid)
         {
             var sb = new StringBuilder();
             // Returns only the columns needed for display, for one move order.
@@ -256,7 +256,7 @@ namespace JALVIVEX
         /// </summary>
         /// <param name="movestockid"></param>
         /// <returns></returns>
-        public DataTable SelectGoods3(string movestockid, int pageindex, int pagesize)
+        public DataTable SelectGoodsPage(string movestockid, int pageindex, int pagesize)
         {
             var sb = new StringBuilder();
             sb.Append("SELECT * FROM tab_movestock_goods WHERE fk_movestock_pk =@aa ");
@@ -333,7 +333,7 @@ namespace JALVIVEX
         /// </summary>
         /// <param name="movestockid"></param>
         /// <returns></returns>
-        public void Delete2(string movestockid)
+        public void DeleteByMovestock(string movestockid)
         {
             MySqlCommand myCommand = null;
             MySqlTransaction myTrans = null;
@@ -432,7 +432,7 @@ namespace JALVIVEX
 
         }
         //msql更新数据
-        public void Updata2(DataTable dt)
+        public void Updata(DataTable dt)
         {
             // Uses a fresh DataConnection rather than this instance's dc. MySqlCommandBuilder
             // derives the write statements from the SELECT *, so the table needs a primary key.

@@ -133,7 +133,7 @@ namespace JALVIVEX
             return this.dc.Table(builder.ToString());
         }
 
-        public DataTable SelectStorage2(StorageModel model, int pageindex, int pagesize)
+        public DataTable SelectStoragePage(StorageModel model, int pageindex, int pagesize)
         {
             StringBuilder builder = new StringBuilder();
             MySqlCommand command = new MySqlCommand();

@@ -172,7 +172,7 @@ namespace JALVIVEX
         #endregion 查询某库区有多少个库位盘点
 
         #region 查询库区有多少个库位盘点
-        public int selectStrorageVolumeAreacount1(string volume_date,string volume_state)
+        public int selectStrorageVolumeStatecount(string volume_date,string volume_state)
         {
             try
             {

@@ -109,7 +109,7 @@ namespace LORRIRIA
         /// <returns></returns>
         public int selectStrorageVolumeAreacount1(string volume_date, string volume_state)
         {
-            return _volumdal.selectStrorageVolumeAreacount1(volume_date, volume_state);
+            return _volumdal.selectStrorageVolumeStatecount(volume_date, volume_state);
         }
     }
 }

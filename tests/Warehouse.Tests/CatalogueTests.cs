@@ -155,12 +155,12 @@ namespace Warehouse.Tests
 
             var filter = new StorageModel { Storagemodel_Area = area };
             Assert.Equal(2, dal.GetTotalCount(filter));
-            DataRow newest = dal.SelectStorage2(filter, 1, 1).Rows[0];
+            DataRow newest = dal.SelectStoragePage(filter, 1, 1).Rows[0];
             Assert.Equal(t + "-02", newest["storage_id"]);
             int id = Db.Int(newest["id"]);
             dal.model = new StorageModel { Id = id.ToString(), Storagemodel_Area = area, Storagemodel_Id = t + "-03", Storagemodel_Usableaera = "9", Storagemodel_Type = "floor" };
             Assert.Equal(1, dal.UpdateStorage());
-            Assert.Equal(t + "-03", dal.SelectStorage2(new StorageModel { Storagemodel_Area = area, Storagemodel_Type = "floor" }, 1, 10).Rows[0]["storage_id"]);
+            Assert.Equal(t + "-03", dal.SelectStoragePage(new StorageModel { Storagemodel_Area = area, Storagemodel_Type = "floor" }, 1, 10).Rows[0]["storage_id"]);
 
             Assert.Equal(2, dal.findStorage_area(area));
             Assert.True(dal.findAllStorage() >= 2);

@@ -206,8 +206,8 @@ namespace Warehouse.Tests
             var byGoods = new MoveStockGoods { Fk_goods_pk = g };
             Assert.Equal(1, lines.GetTotalCount(byGoods));
             Assert.Equal(6, Db.Int(lines.Select(byGoods, 1, 10).Rows[0]["movestock_goods_count"]));
-            Assert.Equal(g, lines.SelectGoods2(num).Rows[0]["fk_goodsnub"]);
-            Assert.Single(lines.SelectGoods3(num, 1, 10).Rows);
+            Assert.Equal(g, lines.SelectGoodsBrief(num).Rows[0]["fk_goodsnub"]);
+            Assert.Single(lines.SelectGoodsPage(num, 1, 10).Rows);
             lines.model = new MoveStockGoods { Movestock_goods_pk = lines.Select(byGoods, 1, 10).Rows[0]["movestock_goods_pk"].ToString(), Fk_goods_pk = g, Movestock_goods_nub = "4", Oldstock = src, Newstock = tar };
             Assert.Equal(1, lines.UpdateGoods());
             Assert.Equal(4, Db.Int(lines.Select(byGoods, 1, 10).Rows[0]["movestock_goods_count"]));

@@ -94,7 +94,7 @@ namespace Warehouse.Tests
             Assert.Throws<MySqlException>(() => Db.Unreachable(new InstockDAL()).UpdateState("R"));
             Assert.Equal(0, Db.Unreachable(new OutGoodsLogDAL()).Insert(new OutGoodsLogModel()));
             Assert.Equal(0, Db.Unreachable(new UnRateDAL()).Insert(new UnRateModel()));
-            Assert.Throws<MySqlException>(() => Db.Unreachable(new MoveStockGoodsDAL()).Delete2("M"));
+            Assert.Throws<MySqlException>(() => Db.Unreachable(new MoveStockGoodsDAL()).DeleteByMovestock("M"));
         }
 
         [Fact]
