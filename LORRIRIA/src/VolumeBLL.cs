@@ -107,7 +107,7 @@ namespace LORRIRIA
         /// <param name="volume_date"></param>
         /// <param name="volume_state"></param>
         /// <returns></returns>
-        public int selectStrorageVolumeAreacount1(string volume_date, string volume_state)
+        public int selectStrorageVolumeStatecount(string volume_date, string volume_state)
         {
             return _volumdal.selectStrorageVolumeStatecount(volume_date, volume_state);
         }

@@ -138,7 +138,7 @@ namespace Warehouse.Tests
             Assert.Equal(2, volume.selectStrorageVolumeArea("A" + t, date));
             Assert.Equal(1, volume.selectStrorageVolumeAreacount("A" + t, date, "2"));
             Assert.Equal(2, volume.selectStrorageVolumelocatiocount(date));
-            Assert.Equal(1, volume.selectStrorageVolumeAreacount1(date, "1"));
+            Assert.Equal(1, volume.selectStrorageVolumeStatecount(date, "1"));
 
             var check = new CheckStockBLL();
             Assert.Equal(1, check.Insert(new CheckStockModel { GoodsNumber = g, GoodsCount = "4", GoodsLoaction = l1, Checkdate = "2999-12-31" }));
